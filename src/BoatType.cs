@@ -1,0 +1,6 @@
+public enum BoatType
+{
+    Grasshopper = 0,
+    Small = 1,
+    Unknown = 2
+}

@@ -1,0 +1,22 @@
+/*
+ * Bit flags naming clip settings, each member its own bit, with `LastOne` at 1024 above all of
+ * them.
+ */
+using System;
+
+[Flags]
+public enum ClipParameters
+{
+    None = 0,
+    Start = 1,
+    NormalizedStart = 2,
+    Length = 4,
+    NormalizedLength = 8,
+    Speed = 16,
+    WrapMode = 32,
+    BlendMode = 64,
+    PlayMode = 128,
+    TransitionTime = 256,
+    BlendWeight = 512,
+    LastOne = 1024
+}

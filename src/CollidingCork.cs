@@ -1,0 +1,14 @@
+/*
+ * Forwards the OnAntCollision message to the assigned ant's OnCorkCollision.
+ */
+using UnityEngine;
+
+public class CollidingCork : AdventureItem
+{
+	public LockingAntNPC Ant;
+
+	void OnAntCollision()
+	{
+		Ant.OnCorkCollision();
+	}
+}

@@ -1,0 +1,15 @@
+/*
+ * Results carry a Status; ResultCallback accepts only types implementing Result.
+ */
+namespace Com.Google.Android.Gms.Common.Api
+{
+    public interface Result
+    {
+        Status getStatus();
+    }
+
+    public interface ResultCallback<R> where R : Result
+    {
+        void onResult(R result);
+    }
+}

@@ -1,0 +1,4 @@
+/// <summary>
+/// Callback given the cutscene and an integer custom event code.
+/// </summary>
+public delegate void CutsceneCustomFinishedEventHandler(Cutscene cut, int customEvent);

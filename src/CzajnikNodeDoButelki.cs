@@ -1,0 +1,21 @@
+/*
+ * A fly node that on arrival snaps the fly onto this node with a fixed rotation and sets variable
+ * 30150 to 1.
+ */
+using UnityEngine;
+
+public class CzajnikNodeDoButelki : CzajnikFlyNode
+{
+
+	public override void Execute(CzajnikMucha fly)
+	{
+
+		fly.transform.position = transform.position;
+		fly.transform.localEulerAngles = new Vector3(0, 85, 95);
+
+		AdventureManager.Instance.SetVariable(30150, 1);
+
+	}
+
+
+}

@@ -1,0 +1,19 @@
+/*
+ * Adds no cases and passes every expression id straight to BaseSceneEvaluator.
+ */
+using System;
+using UnityEngine;
+using Pathfinding;
+[Serializable]
+public class FinalEvaluator : BaseSceneEvaluator
+{
+	public FinalEvaluator()
+	{
+
+	}
+	public override int EvaluateExpression(int expressionId)
+	{
+		return base.EvaluateExpression(expressionId);
+
+	}
+}

@@ -1,0 +1,32 @@
+/*
+ * Keeps this object at a fixed z offset from the main camera, measured once in Start, and leaves x
+ * and y untouched.
+ */
+using UnityEngine;
+
+/// <summary>
+/// Script che fa seguire sull'asse delle Z l'oggetto a cui è attaccato
+/// </summary>
+
+public class FollowCameraZ : MonoBehaviour {
+	Transform target;
+
+	float delta; //distanza deltaZ
+
+	// Use this for initialization
+	void Start () {
+		target = Camera.main.transform;
+		delta = Mathf.Abs(target.position.z - this.transform.position.z);
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		if (target != null) {
+			Vector3 position = this.transform.position;
+			// Delta is an absolute distance, so the object always sits at a lower z than the
+			// camera, even if it started at a higher one.
+			position.z = target.position.z - delta;
+			this.transform.position = position;
+		}
+	}
+}

@@ -1,0 +1,18 @@
+/*
+ * Holds scene references to the camera and to the amulet, inventory, backpack and talk-cloud
+ * interface parts.
+ */
+using UnityEngine;
+
+public class GuiViolett : MonoBehaviour
+{
+	public Camera cam;
+
+	public GuiViolettAmulet guiAmulet;
+
+	public GuiViolettInventory guiInventory;
+
+	public GuiViolettBackpack backPack;
+
+	public TalkCloud talkCloud;
+}

@@ -1,0 +1,23 @@
+/*
+ * Per-NPC scale, shade colour, normal and zoom vectors; SetDefaults copies all four from a
+ * DefaultProperty.
+ */
+using UnityEngine;
+using System;
+
+[Serializable]
+public class NPCProperty
+{
+    public float scale;
+    public Color shade;
+    public Vector3 normal;
+    public Vector3 zoom;
+
+    public void SetDefaults(DefaultProperty defaultProperty)
+    {
+        scale = defaultProperty.scale;
+        shade = defaultProperty.shade;
+        normal = defaultProperty.normal;
+        zoom = defaultProperty.zoom;
+    }
+}

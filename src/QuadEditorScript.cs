@@ -1,0 +1,12 @@
+	using UnityEngine;
+	
+	#if UNITY_EDITOR
+	 
+	using UnityEditor;
+	
+	#endif
+	
+
+	public class QuadEditorScript : MonoBehaviour {
+	
+}

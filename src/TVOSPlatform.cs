@@ -1,0 +1,8 @@
+/*
+ * An empty component with no fields, methods or behavior of its own.
+ */
+using UnityEngine;
+
+public class TVOSPlatform : MonoBehaviour
+{
+}

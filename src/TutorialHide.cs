@@ -1,0 +1,24 @@
+/*
+ * Stops the given animation player as soon as input begins on the linked collider.
+ */
+using UnityEngine;
+
+public class TutorialHide : MonoBehaviour
+{
+	public BroadcastCollider broadcastCollider;
+
+	public AnimationPlayer player;
+
+	private void Awake()
+	{
+		broadcastCollider.Input += OnInput;
+	}
+
+	private void OnInput(InputPhase inputPhase, BroadcastCollider broadcastCollider)
+	{
+		if (inputPhase == InputPhase.InputBegan)
+		{
+			player.StopAnimation();
+		}
+	}
+}

@@ -1,0 +1,16 @@
+/*
+ * Bit flags with no zero member; an empty set is (ViolettPlayerPrefsFlags)0.
+ */
+using System;
+
+[Flags]
+public enum ViolettPlayerPrefsFlags
+{
+	LanguageForced = 0x1,
+	AllowHelpHints = 0x2,
+	LowestQuality = 0x4,
+	NoSwipe = 0x8,
+	NewHints = 0x10,
+	SocialAutoLogin = 0x20,
+	FullScreen = 0x40
+}

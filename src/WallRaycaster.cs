@@ -1,0 +1,332 @@
+/*
+ * Finds where a character should walk when its move direction meets a wall. It casts a ray on the
+ * wall layer, finds the hit polygon segment from the triangle index, and, unless the direction is
+ * nearly perpendicular to the segment, follows the outline in the direction of travel. Points are
+ * added to path until wallRayDistanceLimit is used up, and walkPosition is the last path point.
+ * The last* fields keep the latest cast's results, and Update repeats the cast along forward while
+ * WantUpdate is set.
+ */
+using System.Collections.Generic;
+using UnityEngine;
+
+public class WallRaycaster : MonoBehaviour
+{
+	protected Transform tr;
+
+	public Vector3 lastHit;
+
+	public GameObject HitPointGO;
+
+	/// <summary>
+	/// Same value as the literal passed to Physics.Raycast: only bit 31 is set, so only layer 31 is
+	/// hit.
+	/// </summary>
+	public const int wallLayerMask = int.MinValue;
+
+	public bool WantUpdate;
+
+	public WallContainer lastWallContainer;
+
+	public float lastDot;
+
+	public Vector3 lastNormal;
+
+	public Vector3 lastHitPoint;
+
+	public float rayDistance = 1f;
+
+	public float wallRayDistanceLimit = 1f;
+
+	public int lastTriangleIndex = -1;
+
+	public int lastPoint = -1;
+
+	public int lastPolygon = -1;
+
+	public List<Vector3> path = new List<Vector3>();
+
+	private void Awake()
+	{
+		tr = base.transform;
+	}
+
+	/// <summary>
+	/// Returns true when a registered wall is hit and a slide or early exit picked a point. Returns
+	/// false when nothing is hit, when the collider has no container, or when the hit lies beyond
+	/// wallRayDistanceLimit.
+	/// </summary>
+	public bool Raycast(out Vector3 walkPosition, Vector3 padDir)
+	{
+		bool flag = false;
+		walkPosition = Vector3.zero;
+		RaycastHit hitInfo;
+		if (Physics.Raycast(tr.position, padDir, out hitInfo, rayDistance, -2147483648))
+		{
+			WallContainer wallContainer = WallManager.Instance.GetWallContainer(hitInfo.collider);
+			lastWallContainer = wallContainer;
+			if (wallContainer == null)
+			{
+				return false;
+			}
+			lastHit = hitInfo.point;
+			Debug.DrawLine(tr.position, lastHit, Color.blue);
+			int point;
+			// The triangle index gives the polygon and the segment's start point; the segment runs
+			// to the next point, wrapping to point 0 on closed outlines.
+			int hitPolygon = GetHitPolygon(wallContainer, hitInfo.triangleIndex, out point);
+			lastTriangleIndex = hitInfo.triangleIndex;
+			lastPolygon = hitPolygon;
+			lastPoint = point;
+			Polygon polygon = wallContainer.worldPolygons[hitPolygon];
+			path.Clear();
+			Vector3 a = polygon.points[point];
+			Vector3 b = Vector3.zero;
+			if (point >= polygon.points.Count - 1)
+			{
+				if (polygon.isClosed)
+				{
+					b = polygon.points[0];
+				}
+				else
+				{
+					path.Clear();
+					path.Add(lastHitPoint);
+					walkPosition = lastHitPoint;
+					return true;
+				}
+			}
+			else
+			{
+				b = polygon.points[point + 1];
+			}
+			Vector3 normalized = (b - a).normalized;
+			lastNormal = normalized;
+			// The sign of the dot product between the segment direction and padDir picks the slide
+			// direction (num2 = +1 forward along the points, -1 backward). A magnitude below 0.1
+			// means nearly head-on, so the character just walks to the closest point on the
+			// segment.
+			float num = Vector3.Dot(normalized, padDir);
+			lastDot = num;
+			int num2 = ((num > 0f) ? 1 : (-1));
+			path.Add(tr.position);
+			Vector3 position = tr.position;
+			lastHitPoint = GetClosestPointOnLineSegment(a, b, hitInfo.point);
+			if (Mathf.Abs(num) < 0.1f)
+			{
+				path.Clear();
+				path.Add(lastHitPoint);
+				walkPosition = lastHitPoint;
+				return true;
+			}
+			// The slide budget is the limit minus the distance to the hit; a limit of 1 with a hit
+			// 0.3 away leaves 0.7 to spend along the wall.
+			float num3 = Vector3.Distance(tr.position, hitInfo.point);
+			float num4 = wallRayDistanceLimit - num3;
+			Vector3 from = lastHitPoint;
+			Vector3 to = Vector3.zero;
+			int num5 = point;
+			// num5 is the first corner reached: the segment's end point when sliding forward, or
+			// its start point when sliding back; -1 marks running off the end of an open outline.
+			if (num > 0f)
+			{
+				num5 = (point + 1) % polygon.points.Count;
+				if (num5 == 0 && !lastWallContainer.polygons[lastPolygon].isClosed)
+				{
+					num5 = -1;
+				}
+			}
+			else if (num5 == 0 && !lastWallContainer.polygons[lastPolygon].isClosed)
+			{
+				num5 = -1;
+			}
+			if (num4 > 0f)
+			{
+				if (num5 == -1)
+				{
+					// Off the open end, the target is the end point pushed half of rayDistance
+					// further, away from the hit.
+					walkPosition = polygon.points[point] + (polygon.points[point] - lastHitPoint).normalized * rayDistance * 0.5f;
+					return true;
+				}
+				flag = true;
+				path.Add(from);
+				to = polygon.points[num5];
+				num3 = Vector3.Distance(from, to);
+				// If the budget runs out before the corner, the point is interpolated; 0.7 left
+				// with a corner 1.4 away stops halfway.
+				if (num3 >= num4)
+				{
+					Vector3 end = Vector3.Lerp(lastHitPoint, to, num4 / num3);
+					// A dot below 0.1 means that, seen from the character, the new point lies
+					// sideways or behind relative to the hit, so the slide stops at the last
+					// accepted point.
+					if (Vector3.Dot((tr.position - end).normalized, (tr.position - lastHitPoint).normalized) < 0.1f)
+					{
+						walkPosition = path[path.Count - 1];
+						return true;
+					}
+					path.Add(end);
+				}
+				else
+				{
+					if (Vector3.Dot((tr.position - to).normalized, (tr.position - lastHitPoint).normalized) < 0.1f)
+					{
+						walkPosition = path[path.Count - 1];
+						return true;
+					}
+					path.Add(to);
+					from = to;
+				}
+				num4 -= num3;
+			}
+			else
+			{
+				// When the hit is farther than the limit, the character walks only limit divided
+				// by distance of the way toward it.
+				path.Add(Vector3.Lerp(tr.position, hitInfo.point, wallRayDistanceLimit / num3));
+			}
+			// Moves corner to corner in direction num2 until the budget is spent; at an open end
+			// the last point is pushed half of rayDistance outward.
+			while (num4 > 0f)
+			{
+				int nextIndex = GetNextIndex(num5 + num2, polygon.points.Count);
+				if (nextIndex == -1)
+				{
+					int nextIndex2 = GetNextIndex(num5 - num2, polygon.points.Count);
+					path[path.Count - 1] += (path[path.Count - 1] - polygon.points[nextIndex2]).normalized * rayDistance * 0.5f;
+					break;
+				}
+				to = polygon.points[nextIndex];
+				num3 = Vector3.Distance(from, to);
+				if (num3 > num4)
+				{
+					Vector3 end2 = Vector3.Lerp(from, to, num4 / num3);
+					if (Vector3.Dot((tr.position - end2).normalized, (tr.position - lastHitPoint).normalized) < 0.1f)
+					{
+						walkPosition = path[path.Count - 1];
+						return true;
+					}
+					path.Add(end2);
+				}
+				else
+				{
+					if (Vector3.Dot((tr.position - to).normalized, (tr.position - lastHitPoint).normalized) < 0.1f)
+					{
+						walkPosition = path[path.Count - 1];
+						return true;
+					}
+					path.Add(to);
+					from = to;
+					num5 = nextIndex;
+				}
+				num4 -= num3;
+			}
+		}
+		else
+		{
+			lastPoint = -1;
+		}
+		if (path.Count > 0)
+		{
+			walkPosition = path[path.Count - 1];
+		}
+		return flag;
+	}
+
+	/// <summary>
+	/// Projects P onto AB and clamps t to 0..1; with A=(0,0,0), B=(2,0,0) and P=(1,1,0), t is 0.5
+	/// and the result is (1,0,0).
+	/// </summary>
+	public static Vector3 GetClosestPointOnLineSegment(Vector3 A, Vector3 B, Vector3 P)
+	{
+		Vector3 vector = P - A;
+		Vector3 vector2 = B - A;
+		float sqrMagnitude = vector2.sqrMagnitude;
+		float num = Vector3.Dot(vector, vector2);
+		float num2 = num / sqrMagnitude;
+		if (num2 < 0f)
+		{
+			return A;
+		}
+		if (num2 > 1f)
+		{
+			return B;
+		}
+		return A + vector2 * num2;
+	}
+
+	/// <summary>
+	/// Wraps index into 0..count-1 for closed outlines and returns -1 for open ones.
+	/// </summary>
+	private int GetNextIndex(int index, int count)
+	{
+		if (index < 0)
+		{
+			if (!lastWallContainer.polygons[lastPolygon].isClosed)
+			{
+				index = -1;
+			}
+			else
+			{
+				index = count - 1;
+			}
+		}
+		else if (index >= count)
+		{
+			if (!lastWallContainer.polygons[lastPolygon].isClosed)
+			{
+				index = -1;
+			}
+			else
+			{
+				index = 0;
+			}
+		}
+		return index;
+	}
+
+	/// <summary>
+	/// Treats each group of four triangles as one segment, then subtracts each polygon's point
+	/// count until the number fits; from the first open polygon on, the count subtracted is one
+	/// less. With two closed 5-point polygons, triIndex 26 gives 6, which passes the first polygon
+	/// and leaves point 1 in polygon 1.
+	/// </summary>
+	private int GetHitPolygon(WallContainer wallContainer, int triIndex, out int point)
+	{
+		point = Mathf.FloorToInt(triIndex / 4);
+		int num = 0;
+		int result = 0;
+		for (int i = 0; i < wallContainer.polygons.Count; i++)
+		{
+			if (!wallContainer.polygons[i].isClosed)
+			{
+				num = 1;
+			}
+			if (point + num >= wallContainer.polygons[i].points.Count)
+			{
+				point -= wallContainer.polygons[i].points.Count;
+				point += num;
+			}
+			else
+			{
+				result = i;
+				break;
+			}
+		}
+		return result;
+	}
+
+	public void Raycast()
+	{
+		Vector3 walkPosition = Vector3.zero;
+		Raycast(out walkPosition, base.transform.forward);
+	}
+
+	private void Update()
+	{
+		if (Application.isPlaying && WantUpdate)
+		{
+			Raycast();
+		}
+	}
+}

@@ -1,0 +1,40 @@
+/*
+ * Synchronized cutscene step bound to a scene object named in the stream. It plays only when a
+ * WiezaWinda was found on that object, and leaves sync and finalize handling to the base class.
+ */
+using UnityEngine;
+
+public class WiezaElevatorCutscene : SynchronizedCutscene
+{
+	public WiezaWinda elevator;
+
+	public WiezaElevatorCutscene(GameBinaryReader reader) : base(reader)
+	{
+		string winda = reader.ReadString();
+		elevator = GameObject.Find(winda).GetComponent<WiezaWinda>();
+	}
+
+	public override void Start()
+	{
+		base.Start();
+
+		if(elevator != null)
+		{
+			IsPlaying = true;
+		}
+		else
+		{
+			IsPlaying = false;
+		}
+	}
+
+	public override void OnSync(bool preSync)
+	{
+		base.OnSync(preSync);
+	}
+
+	public override void FinalizeCutscene()
+	{
+		base.FinalizeCutscene();
+	}
+}

@@ -1,0 +1,8 @@
+public enum WyspaPogoda
+{
+	Burzowa,
+	Deszczowa,
+	Pochmurna,
+	Sloneczna,
+	Promien
+}
