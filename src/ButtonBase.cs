@@ -6,15 +6,6 @@
  */
 using System;
 using UnityEngine;
-public enum InputPhase
-{
-	FocusOn,
-	FocusOff,
-	InputBegan,
-	InputFocusOn,
-	InputFocusOff,
-	InputEnded
-}
 public class ButtonBase : MonoBehaviour
 {
 	public BroadcastCollider broadCollider;

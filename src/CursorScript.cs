@@ -10,7 +10,7 @@
 using UnityEngine;
 using System.Collections;
 
-using Platform;
+using static Platform;
 using System.Collections.Generic;
 
 public class CursorScript : MonoBehaviour {

@@ -41,6 +41,11 @@ public enum Location
 	Empty = 256
 }
 
+/// <summary>
+/// PlaySfx uses each value's integer position as an index into audioClips, so this order must match
+/// the clip array. PlayRandomSfx picks from consecutive values, between a start and an end value
+/// inclusive.
+/// </summary>
 public enum FinalSceneSFX
 {
 	AmuletDoPieca,

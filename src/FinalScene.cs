@@ -12,38 +12,6 @@ using System;
 using UnityEngine;
 using System.Collections;
 
-/// <summary>
-/// PlaySfx uses each value's integer position as an index into audioClips, so this order must match
-/// the clip array. PlayRandomSfx picks from consecutive values, so pairs such as VitalityScoreStart
-/// and VitalityScoreEnd mark an inclusive range.
-/// </summary>
-public enum FinalSceneSFX {
-  ShieldOpen,
-  ShieldClose,
-  ShieldIdleStart,
-  ShieldIdleEnd,
-  ShieldGrowth,
-  ShieldWithering,
-  ShieldHit,
-  ShieldHitExplosion,
-  ShieldTensionStart,
-  ShieldTensionEnd,
-  VitalityScoreStart,
-  VitalityScoreEnd,
-  Medalion,
-  CreateBall,
-  StartForceField,
-  EndForceField,
-  ForceFieldLoop,
-  BallLost,
-  BallIdleLoop,
-  ViollettGrow,
-  ViollettWither,
-  ViollettStrongCast,
-  ViollettStep,
-  ViollettEndStrongCast,
-  ViollettShieldExplosion
-}
 
 public class FinalScene : AdventureScene {
 

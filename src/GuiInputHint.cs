@@ -9,7 +9,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System;
-using Platform;
+using static Platform;
 
 public class GuiInputHint : MonoBehaviour
 {

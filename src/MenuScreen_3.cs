@@ -11,7 +11,7 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Platform;
+using static Platform;
 
 public class MenuScreen_3 : MenuScreen
 {

@@ -9,7 +9,6 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Platform;
 
 public class MenuScreen_4 : MenuScreen
 {

@@ -2,7 +2,6 @@
  * Keeps a single SaveDataHandler in a static instance; Awake destroys the GameObject of any later
  * duplicate.
  */
-using Violett;
 
 using UnityEngine;
 

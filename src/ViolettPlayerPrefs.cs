@@ -9,7 +9,6 @@
 using System;
 using System.IO;
 using System.Collections;
-using Platform;
 
 public static class ViolettPlayerPrefs {
     public const int _BestiaryPageCount = 21;
