@@ -65,6 +65,7 @@ namespace UnityEngine
                     Coroutines.Resume(false, true);
                 }
                 Broadcast("Update");
+                TickComponents();
                 Coroutines.Resume(false, false);
                 Invokes.Run();
                 Broadcast("LateUpdate");
@@ -185,6 +186,26 @@ namespace UnityEngine
                     if (mb != null && !mb.destroyed && mb.enabled && mb.awoken && go.activeInHierarchy)
                     {
                         yield return mb;
+                    }
+                }
+            }
+        }
+
+        /// <summary>Advances the engine's own components (animation states, audio sources) by a frame.</summary>
+        private static void TickComponents()
+        {
+            foreach (GameObject go in objects.ToArray())
+            {
+                if (go.destroyed || !go.activeInHierarchy)
+                {
+                    continue;
+                }
+                foreach (Component c in go.ComponentList.ToArray())
+                {
+                    ITicking ticking = c as ITicking;
+                    if (ticking != null && !c.destroyed && (!(c is Behaviour) || ((Behaviour)c).enabled))
+                    {
+                        ticking.Tick();
                     }
                 }
             }
@@ -386,5 +407,11 @@ namespace UnityEngine
             go.destroyed = true;
             objects.Remove(go);
         }
+    }
+
+    /// <summary>An engine component that EngineLoop advances once a frame, after Update.</summary>
+    internal interface ITicking
+    {
+        void Tick();
     }
 }
