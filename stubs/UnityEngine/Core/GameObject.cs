@@ -100,6 +100,16 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>Unity's old call: sets this object and every child active or inactive.</summary>
+        public void SetActiveRecursively(bool state)
+        {
+            foreach (Transform child in ownTransform)
+            {
+                child.gameObject.SetActiveRecursively(state);
+            }
+            SetActive(state);
+        }
+
         public bool CompareTag(string tag)
         {
             return this.tag == tag;

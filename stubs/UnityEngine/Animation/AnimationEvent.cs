@@ -1,0 +1,9 @@
+// Engine stand-in: Unity's AnimationEvent, a method called by name when a playing clip passes its time.
+namespace UnityEngine
+{
+    public sealed class AnimationEvent
+    {
+        public string functionName;
+        public float time;
+    }
+}

@@ -1,0 +1,13 @@
+// Engine stand-in: Unity's WrapMode, what a clip does when its time passes the end.
+namespace UnityEngine
+{
+    public enum WrapMode
+    {
+        Default = 0,
+        Once = 1,
+        Clamp = 1,
+        Loop = 2,
+        PingPong = 4,
+        ClampForever = 8
+    }
+}

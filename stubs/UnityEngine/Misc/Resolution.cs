@@ -1,0 +1,12 @@
+// Engine stand-in: Unity's Resolution, a display mode.
+namespace UnityEngine
+{
+    public struct Resolution
+    {
+        public int width { get; set; }
+
+        public int height { get; set; }
+
+        public int refreshRate { get; set; }
+    }
+}

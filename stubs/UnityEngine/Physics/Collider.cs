@@ -1,0 +1,14 @@
+// Engine stand-in: Unity's Collider, the base of the collider components; keeps its values, nothing collides.
+namespace UnityEngine
+{
+    public class Collider : Component
+    {
+        private bool isEnabled = true;
+
+        public bool enabled
+        {
+            get { return isEnabled; }
+            set { isEnabled = value; }
+        }
+    }
+}

@@ -1,0 +1,7 @@
+// Engine stand-in: Unity's MeshRenderer; a Renderer, draws nothing.
+namespace UnityEngine
+{
+    public class MeshRenderer : Renderer
+    {
+    }
+}
