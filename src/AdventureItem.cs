@@ -478,7 +478,7 @@ public class AdventureItem : BaseAdventureItem
     /// </summary>
     public virtual void OnTouchDown(BroadcastCollider broadcastCollider)
     {
-        if (gestureType == GestureType.Touch)
+        if (gestureType == GestureType.TouchDown)
         {
             if (forceNoNo)
             {
@@ -597,7 +597,7 @@ public class AdventureItem : BaseAdventureItem
            )
         {
             if (
-                    inputPhase == InputPhase.InputStarted &&
+                    inputPhase == InputPhase.InputBegan &&
                     angleData.Count > 0
                 )
             {
@@ -612,7 +612,7 @@ public class AdventureItem : BaseAdventureItem
         {
             // On press, runs the touch handler, then for swipes takes the grab cursor and arms
             // startDragging so the next drag event records the start point.
-            if (inputPhase == InputPhase.InputStarted)
+            if (inputPhase == InputPhase.InputBegan)
             {
                 OnTouchDown(broadcastCollider);
                 if (gestureType == GestureType.Swipe)
@@ -1013,7 +1013,7 @@ public class AdventureItem : BaseAdventureItem
             AdventureScene.Instance.SetObjectRenderQueue(Graphics[i], renderQueue, recursively);
     }
 
-    public override void SetColliderEnabled(bool state, bool recursively)
+    public override void SetColliderEnabled(bool state, bool recursively = true)
     {
         for (int i = 0; i < Colliders.Length; i++)
             AdventureScene.Instance.SetObjectCollider(Colliders[i].gameObject, state, recursively);

@@ -869,11 +869,11 @@ public class AdventureScene : BaseAdventureItem
 
     /// <summary>
     /// Toggles pause from Escape or the gamepad start button, but only when the game is not paused,
-    /// no fade is running, and the pause manager's state is something other than None.
+    /// no fade is running, and the pause manager's state is something other than Transition.
     /// </summary>
     public virtual void GoBack()
     {
-        if (!gameUI.pause.IsPaused && !fade.IsFading && gameUI.pause.state != SuperGui.PauseManager.PauseState.None)
+        if (!gameUI.pause.IsPaused && !fade.IsFading && gameUI.pause.state != PauseUI.PauseUIState.Transition)
             TogglePause(false);
     }
 
@@ -1178,7 +1178,7 @@ public class AdventureScene : BaseAdventureItem
     /// </summary>
     protected virtual void OnSurfaceUnderInput(InputPhase inputPhase, BroadcastCollider broadcastCollider)
     {
-        if (inputPhase != InputPhase.Released) return;
+        if (inputPhase != InputPhase.InputEnded) return;
         if (CurrentHero == null || CurrentHero.NPCController == null)
         {
             return;
@@ -1197,7 +1197,7 @@ public class AdventureScene : BaseAdventureItem
     /// </summary>
     protected virtual void OnSurfaceInput(InputPhase inputPhase, BroadcastCollider broadcastCollider)
     {
-        if (inputPhase != InputPhase.Released) return;
+        if (inputPhase != InputPhase.InputEnded) return;
         if (CurrentHero == null || CurrentHero.NPCController == null)
         {
             return;

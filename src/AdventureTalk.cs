@@ -70,11 +70,11 @@ public class AdventureTalk : MonoBehaviour {
     }
 
     /// <summary>
-    /// Reacts only to the End phase of an input, so one press and release starts one talk, with no
+    /// Reacts only to the InputEnded phase of an input, so one press and release starts one talk, with no
     /// clip name.
     /// </summary>
     void Click(InputPhase inputPhase, BroadcastCollider broad) {
-        if (inputPhase == InputPhase.End)
+        if (inputPhase == InputPhase.InputEnded)
             StartTalk();
     }
 

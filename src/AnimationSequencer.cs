@@ -122,7 +122,7 @@ public class AnimationSequencer : MonoBehaviour
         {
             animationState.blendMode = clip.blendMode;
         }
-        if (this.playMode == SequencePlayMode.Stack)
+        if (this.playMode == SequencePlayMode.Play)
         {
             this.animateObject.GetComponent<Animation>().Play(clip.clipName);
         }

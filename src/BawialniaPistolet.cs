@@ -94,7 +94,7 @@ public class BawialniaPistolet : BawialniaBasic
     {
         // A press restarts both counters and clears every drag flag, so each press begins a fresh
         // hold.
-        if (inputPhase == global::InputPhase.InputStarted)
+        if (inputPhase == global::InputPhase.InputBegan)
         {
             if(!cursorLock)
             {

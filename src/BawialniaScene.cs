@@ -27,14 +27,14 @@ public class BawialniaScene : AdventureScene
 	
 	protected override void OnSurfaceInput(InputPhase inputPhase, BroadcastCollider broadcastCollider)
 	{
-		if(inputPhase==InputPhase.InputStarted)
+		if(inputPhase==InputPhase.InputBegan)
 			ZoomOut ();
 		base.OnSurfaceInput(inputPhase,broadcastCollider);
 	}
 	
 	protected override void OnSurfaceUnderInput(InputPhase inputPhase, BroadcastCollider broadcastCollider)
 	{
-		if(inputPhase==InputPhase.InputStarted)
+		if(inputPhase==InputPhase.InputBegan)
 			ZoomOut ();
 		base.OnSurfaceUnderInput(inputPhase,broadcastCollider);
 	}

@@ -48,7 +48,7 @@ public class BawialniaSmiglo : BawialniaBasic
 	
 	void Click(InputPhase inputPhase,ButtonBase button)
 	{
-		if(inputPhase==InputPhase.InputStarted)
+		if(inputPhase==InputPhase.InputBegan)
 		{
 			if(!cursorLock)
 			{

@@ -68,7 +68,7 @@ public class BibliotekaScene : AdventureScene
     
     protected override void OnSurfaceInput(InputPhase inputPhase, BroadcastCollider broadcastCollider)
     {
-        if (inputPhase == InputPhase.Ended)
+        if (inputPhase == InputPhase.InputEnded)
         {
             ZoomOut();
             // Ladder table: state 2 or 9 with ladderUp, and state 3 with ladderDown, play cutscene
@@ -107,7 +107,7 @@ public class BibliotekaScene : AdventureScene
     /// </summary>
     protected override void OnSurfaceUnderInput(InputPhase inputPhase, BroadcastCollider broadcastCollider)
     {
-        if (inputPhase == InputPhase.Ended)
+        if (inputPhase == InputPhase.InputEnded)
         {
             ZoomOut();
             if (broadcastCollider == ladderUp || broadcastCollider == ladderDown && CanPlayCutscene)

@@ -116,7 +116,7 @@ public class BibliotekaSymbole : MonoBehaviour
 
     public void OnSymbolClick(InputPhase inputPhase, BroadcastCollider broadcastCollider)
     {
-        if (inputPhase == InputPhase.Ended)
+        if (inputPhase == InputPhase.InputEnded)
         {
             // While 30223 is 0, a click only plays cutscene 3, and does nothing if a cutscene is
             // blocking.

@@ -9,7 +9,6 @@
  */
 using System;
 using UnityEngine;
-using Pathfinding;
 /// <summary>
 /// Marked Serializable so Unity can serialize instances. It adds no fields of its own, so anything
 /// serialized comes from BaseSceneEvaluator.

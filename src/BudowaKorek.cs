@@ -254,9 +254,9 @@ public class BudowaKorek : AdventureItem
 			}				
 		}		
 	}
-	public override void AdventureItem_Input(AdventureScript.InputPhase inputPhase, BroadcastCollider broadcastCollider)
+	public override void AdventureItem_Input(InputPhase inputPhase, BroadcastCollider broadcastCollider)
 	{
-		if (inputPhase == (AdventureScript.InputPhase.InputStarted))
+		if (inputPhase == (InputPhase.InputBegan))
 		{
 			// A press acts only while the scene refuses direct dragging and allows a cutscene, and
 			// only on the bike does it arm _startDragging for the next drag callback.
@@ -278,7 +278,7 @@ public class BudowaKorek : AdventureItem
 				}
 			}
 		}
-		if(inputPhase == AdventureScript.InputPhase.InputEnded){
+		if(inputPhase == InputPhase.InputEnded){
 			if(main.scene.IsViolettOnBike == true){
 				if(_dragging){
 					// A release before the frame threshold counts as a click and runs Move.

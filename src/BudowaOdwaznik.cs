@@ -248,9 +248,9 @@ public class BudowaOdwaznik : AdventureItem
 		isMoving = false;
 	}
 
-	public override void AdventureItem_Input(AdventureScript.InputPhase inputPhase, BroadcastCollider broadcastCollider)
+	public override void AdventureItem_Input(InputPhase inputPhase, BroadcastCollider broadcastCollider)
 	{
-		if (inputPhase == (AdventureScript.InputPhase.InputStarted))
+		if (inputPhase == (InputPhase.InputBegan))
 		{
 			if(!main.scene.CanViolettDragg)
 			{
@@ -270,7 +270,7 @@ public class BudowaOdwaznik : AdventureItem
 				}
 			}
 		}
-		if(inputPhase == AdventureScript.InputPhase.InputEnded){
+		if(inputPhase == InputPhase.InputEnded){
 			if(main.scene.IsViolettOnBike == true){
 				// Release is not gated on _dragging, so any release on the bike before the frame
 				// threshold runs Move.

@@ -586,7 +586,7 @@ public class BudowaScene : AdventureScene
 	}
 	protected override void OnSurfaceUnderInput(InputPhase inputPhase, BroadcastCollider broadcastCollider)
 	{
-		if(inputPhase == InputPhase.FirstTouch){
+		if(inputPhase == InputPhase.InputBegan){
 			ViolettNiePaczy();
 		}
 		base.OnSurfaceUnderInput(inputPhase, broadcastCollider);
@@ -594,7 +594,7 @@ public class BudowaScene : AdventureScene
 
 	protected override void OnSurfaceInput(InputPhase inputPhase, BroadcastCollider broadcastCollider)
 	{
-		if(inputPhase == InputPhase.FirstTouch){
+		if(inputPhase == InputPhase.InputBegan){
 			ViolettNiePaczy();
 		}
 		base.OnSurfaceInput(inputPhase, broadcastCollider);

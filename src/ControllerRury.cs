@@ -8,10 +8,6 @@
  */
 using System.Collections.Generic;
 using UnityEngine;
-using Violett.Sound;
-using Violett.Cutscene;
-using Violett.Camera;
-using Violett.Adventure.Inputs;
 
 public class ControllerRury : MonoBehaviour {
 

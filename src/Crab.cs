@@ -20,7 +20,7 @@ public class Crab : MonoBehaviour
 
 	private void OnInput(InputPhase inputPhase, BroadcastCollider broadcastCollider)
 	{
-		if (inputPhase == InputPhase.Began)
+		if (inputPhase == InputPhase.InputBegan)
 		{
 			// With the collider off, later touches no longer hit this object.
 			base.GetComponent<Collider>().enabled = false;

@@ -6,7 +6,6 @@
  */
 using System;
 using UnityEngine;
-using Pathfinding;
 [Serializable]
 public class CzajnikEvaluator : BaseSceneEvaluator
 {

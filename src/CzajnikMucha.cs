@@ -331,7 +331,7 @@ public class CzajnikMucha : AdventureItem
 	public void Click(InputPhase inputPhase, ButtonBase button)
 	{
 
-		if(inputPhase == InputPhase.InputStarted) {
+		if(inputPhase == InputPhase.InputBegan) {
 
 			if(state != MuchaState.fly)
 				Invoke("TouchFlyInvoke", 0.8f);

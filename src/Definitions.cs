@@ -83,7 +83,11 @@ public enum FinalSceneSFX
 	Violett_Kula,
 	Violett_Poziom,
 	Violett_WyczerpanaBariera,
-	Violett_Zamrozenie
+	Violett_Zamrozenie,
+	ForceFieldOn,
+	ForceFieldoff,
+	METELA,
+	BOMKA_WYLACZ
 }
 
 [Flags]

@@ -21,7 +21,7 @@ public class DemoExit : MonoBehaviour {
 	private void exitClick(InputPhase inputPhase, ButtonBase button)
 	{
 		// Reacts only to the start phase of the press.
-		if(inputPhase == InputPhase.Start)
+		if(inputPhase == InputPhase.InputBegan)
 		{
 			UnityEngine.SceneManagement.SceneManager.LoadSceneAsync(Location.Menu.ToString().ToLower());
 		}
@@ -29,7 +29,7 @@ public class DemoExit : MonoBehaviour {
 
 	private void buyClick(InputPhase inputPhase, ButtonBase button)
 	{
-		if(inputPhase == InputPhase.Start)
+		if(inputPhase == InputPhase.InputBegan)
 		{
 			Debug.Log("BANG!");
 		}

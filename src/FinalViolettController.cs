@@ -434,11 +434,11 @@ public class FinalViolettController : MonoBehaviour
 		{
 			GetComponent<Collider>().enabled = !state;
 			GetComponent<Rigidbody>().isKinematic = state;
-			shield.SetVisible(state, setImmediate: true);
+			shield.SetVisible(state, playSfx: true);
 		}
 		else
 		{
-			shield.SetVisible(state, setImmediate: true);
+			shield.SetVisible(state, playSfx: true);
 			GetComponent<Collider>().enabled = !state;
 			GetComponent<Rigidbody>().isKinematic = state;
 		}

@@ -7,7 +7,6 @@
  * that fade finishes.
  */
 using UnityEngine;
-using io;
 
 public class FlyingPage : MonoBehaviour
 {
@@ -38,7 +37,7 @@ public class FlyingPage : MonoBehaviour
 
 	private void OnInput(InputPhase inputPhase, BroadcastCollider broadcastCollider)
 	{
-		if(inputPhase == InputPhase.Began)
+		if(inputPhase == InputPhase.InputBegan)
 		{
 			SetPageVisible(false);
 		}

@@ -3,7 +3,6 @@
  * come back as 1 for true and 0 for false, and the other checks return fixed numbers. Any id
  * outside 0 to 15 is handed to the base evaluator.
  */
-using NPBehave;
 
 /// <summary>
 /// This class evaluates all expressions for the scene 'Globals'

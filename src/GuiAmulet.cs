@@ -5,7 +5,6 @@
  * variable equals 2, and it arrives as a fraction of the maximum.
  */
 using UnityEngine;
-using io;
 
 public class GuiAmulet : GuiStateTimer
 {

@@ -3,7 +3,6 @@
  * together with the amulet, hides the hints and this button, and stops the hero.
  */
 using UnityEngine;
-using io;
 
 public class GuiBackpack : GuiState
 {
@@ -18,7 +17,7 @@ public class GuiBackpack : GuiState
 	{
 		if(Platform.InputManagerScript.UseMouseAndKeyboard == true)
 		{
-			if(inputPhase == InputPhase.Began)
+			if(inputPhase == InputPhase.InputBegan)
 			{
 				OpenInventory();
 				button.OnFocusOff();

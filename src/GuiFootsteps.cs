@@ -5,7 +5,6 @@
  * deactivates it after one second.
  */
 using UnityEngine;
-using io;
 
 public class GuiFootsteps : MonoBehaviour
 {

@@ -102,7 +102,7 @@ public class GuiHints : GuiState
         return;
       }
 
-    if (inputPhase == InputPhase.PRESSED)
+    if (inputPhase == InputPhase.InputBegan)
 	    {
         ShowFinalHint ();
         
@@ -393,7 +393,7 @@ public class GuiHints : GuiState
   /// </summary>
   public void Click (InputPhase inputPhase, ButtonBase button)
   {
-      if (inputPhase == InputPhase.PRESSED)
+      if (inputPhase == InputPhase.InputBegan)
       {
           for (int i = 0; i < hints_count; i++)
           {

@@ -176,7 +176,7 @@ public class GuiHintsMobile : GuiState
 	/// </summary>
 	private void ClickFinal(InputPhase inputPhase, ButtonBase button)
 	{
-		if (!Platform.InputManagerScript.UseGamePad && inputPhase == InputPhase.InputStarted)
+		if (!Platform.InputManagerScript.UseGamePad && inputPhase == InputPhase.InputBegan)
 		{
 			ShowFinalHint();
 			button.OnFocusOff();
@@ -605,7 +605,7 @@ public class GuiHintsMobile : GuiState
 			ButtonMobile buttonMobile;
 			if (askButton != button)
 			{
-				if (inputPhase == InputPhase.InputStarted)
+				if (inputPhase == InputPhase.InputBegan)
 				{
 					buttonMobile = (ButtonMobile)(object)button;
 					autoNormal = true;
@@ -789,7 +789,7 @@ public class GuiHintsMobile : GuiState
 			}
 			// askButton follows the same tap-versus-hold scheme, but always requests a hint rather
 			// than opening a specific one.
-			if (inputPhase == InputPhase.InputStarted)
+			if (inputPhase == InputPhase.InputBegan)
 			{
 				autoNormal = true;
 				if (readyForClick)
@@ -862,7 +862,7 @@ public class GuiHintsMobile : GuiState
 		{
 			// Old mode: a press on a hint button shows its popup, a press on askButton requests a
 			// hint, and focus is then dropped.
-			if (inputPhase != InputPhase.InputStarted)
+			if (inputPhase != InputPhase.InputBegan)
 			{
 				return;
 			}

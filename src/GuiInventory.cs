@@ -257,7 +257,7 @@ public class GuiInventory : GuiStateTimer
 		{
 			selectedPadItem = Mathf.Clamp(selectedPadItem, 0, items.Count-1);
 			// Reselects the current slot when its outline has gone, for example after a regroup.
-			if(itemHeld == null && items[selectedPadItem].CurrentState == GuiItem.OutlineState.None || items[selectedPadItem].CurrentState == GuiItem.OutlineState.Hiding)
+			if(itemHeld == null && items[selectedPadItem].CurrentState == GuiItem.OutlineState.Hidden || items[selectedPadItem].CurrentState == GuiItem.OutlineState.Hiding)
 			{
 				taskSelectPadItem();
 			}

@@ -26,6 +26,17 @@ public class GuiLoadGame : MonoBehaviour
     public PauseUI pauseUI;
 
     /// <summary>
+    /// The main menu's slot screen, set when the popup sits in the menu scene. It then stands for
+    /// menu and pauseUI, which the menu scene does not have, and LoadMenuGame answers Yes.
+    /// </summary>
+    public MenuScreen_3 menuScreen;
+
+    ISlotMenu Owner
+    {
+        get { return menuScreen != null ? (ISlotMenu)menuScreen : menu; }
+    }
+
+    /// <summary>
     /// Set when a checkpoint slot is confirmed, with -1 meaning none. animPlayer_onAnimationEnded
     /// hands it to the menu and then clears it.
     /// </summary>
@@ -74,9 +85,9 @@ public class GuiLoadGame : MonoBehaviour
 
     public void Button_No(InputPhase inputPhase, ButtonBase button)
     {
-        if (inputPhase == InputPhase.Began)
+        if (inputPhase == InputPhase.InputBegan)
         {
-            pauseUI.DisableTC();
+            if (menuScreen != null) menuScreen.menuScene.DisableInput(); else pauseUI.DisableTC();
             animNoPlayer.onAnimationEnded += animPlayer_onAnimationEnded;
             // preventing multiple load starts
             InputManager.AllowGamePad = false;
@@ -95,19 +106,19 @@ public class GuiLoadGame : MonoBehaviour
         InputManager.AllowGamePad = true;
         if (loadGame)
         {
-            LoadGame(menu.focusedId);
+            LoadGame(Owner.focusedId);
         }
         else
         {
-            pauseUI.EnableTC();
+            if (menuScreen != null) menuScreen.menuScene.EnableInput(); else pauseUI.EnableTC();
             Hide();
-            menu.FocusOff();
-            menu.SlidersEnabled(true);
+            Owner.FocusOff();
+            Owner.SlidersEnabled(true);
             // Only the checkpoint branch of LoadGame sets this, so a plain No just closes the
             // dialog.
             if (checkpointSlot >= 0)
             {
-                menu.SelectAutosaveForCheckpoint(checkpointSlot);
+                Owner.SelectAutosaveForCheckpoint(checkpointSlot);
             }
             checkpointSlot = -1;
         }
@@ -115,9 +126,9 @@ public class GuiLoadGame : MonoBehaviour
 
     public void Button_Yes(InputPhase inputPhase, ButtonBase button)
     {
-        if (inputPhase == InputPhase.Began)
+        if (inputPhase == InputPhase.InputBegan)
         {
-            pauseUI.DisableTC();
+            if (menuScreen != null) menuScreen.menuScene.DisableInput(); else pauseUI.DisableTC();
             animYesPlayer.onAnimationEnded += animPlayer_onAnimationEnded;
             // preventing multiple load starts
             InputManager.AllowGamePad = false;
@@ -142,7 +153,7 @@ public class GuiLoadGame : MonoBehaviour
             upSprite.SetActive(false);
             downSprite.SetActive(true);
         }
-        menu.SlidersEnabled(false);
+        Owner.SlidersEnabled(false);
         if (Platform.InputManagerScript.UseGamePad)
         {
             // With a gamepad, Yes starts with focus.
@@ -172,7 +183,12 @@ public class GuiLoadGame : MonoBehaviour
 
     private void LoadGame(int slot)
     {
-        if (menu.mode == Mode.Load)
+        if (menuScreen != null)
+        {
+            LoadMenuGame(slot);
+            return;
+        }
+        if (menu.mode == GuiLoadSave.Mode.LoadGame)
         {
             // A virtual save is entered by setting the location and fading out. OnFadeFinished
             // then only switches to the loading scene.
@@ -259,6 +275,48 @@ public class GuiLoadGame : MonoBehaviour
             pauseUI.DisableTC();
             AdventureScene.Instance.gameUI.pause.BackToOptionsFromLoadSave();
         }
+    }
+
+    /// <summary>
+    /// Yes in the main menu. Load mode loads the save, or enters a virtual slot's location, or hands
+    /// a checkpoint to SelectAutosaveForCheckpoint as the pause screen does. NewGame mode copies the
+    /// checkpoint being placed into the slot and loads it, or else starts a new game at the first
+    /// location, saving into the slot. Each start then leaves through the Loading screen, whose
+    /// fade-out loads the loading scene.
+    /// </summary>
+    private void LoadMenuGame(int slot)
+    {
+        ViolettMenuScene.SaveGameInfo info = menuScreen.menuScene.SaveGames[slot];
+        if (menuScreen.mode == MenuScreen_3.Mode.Load)
+        {
+            if (info.isVirtual)
+            {
+                AdventureManager.Instance.SetLocation(Location.Menu, info.location, Location.Menu);
+                ViolettPlayerPrefs.LastSaveGameSlot = 0;
+            }
+            else if (info.isCheckpoint)
+            {
+                checkpointSlot = slot;
+                loadGame = false;
+                animPlayer_onAnimationEnded("yesno_click");
+                return;
+            }
+            else
+            {
+                AdventureManager.Instance.LoadGame(slot);
+            }
+        }
+        else if (menuScreen.checkpointSlot >= 0)
+        {
+            CopySaveGame(menuScreen.checkpointSlot, slot);
+            AdventureManager.Instance.LoadGame(slot);
+        }
+        else
+        {
+            AdventureManager.Instance.SetLocation(Location.Menu, Location.Poczatek, Location.Menu);
+            ViolettPlayerPrefs.LastSaveGameSlot = slot;
+        }
+        menuScreen.ChangeScreenAfter(ViolettMenuScene.MenuScreens.Loading);
     }
 
     private void CopySaveGame(int src, int dst)

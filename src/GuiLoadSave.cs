@@ -10,7 +10,7 @@
 using UnityEngine;
 using System.Collections;
 
-public class GuiLoadSave : MonoBehaviour
+public class GuiLoadSave : MonoBehaviour, ISlotMenu
 {
 	public const float WHEEL_SPEED = 100;
 
@@ -831,7 +831,7 @@ public class GuiLoadSave : MonoBehaviour
 	public int slot;
 	public ButtonBase[] slotSlider;
 	public ButtonBase slotSliderParent;
-	public GuiSlotData[] slotData;
+	public SlotData[] slotData;
 	
 	/// <summary>
 	/// Builds 31 save-slot entries, plus 21 level entries when IsDeveloper is true. Each slot entry
@@ -918,7 +918,7 @@ public class GuiLoadSave : MonoBehaviour
 	/// 31, and pulls back one tick from 29 because row 29 is hidden. Index 31 gives -142.6 - 4 +
 	/// 4.6 = -142.0.
 	/// </summary>
-	private GuiSlotData CloneSlot(GuiSlotData source, int index)
+	private SlotData CloneSlot(SlotData source, int index)
 	{
 		GameObject go = (GameObject)Instantiate(source.gameObject);
 		go.transform.parent = source.gameObject.transform.parent;
@@ -947,7 +947,7 @@ public class GuiLoadSave : MonoBehaviour
 		go.transform.localScale = Vector3.one;
 		go.name = "SLOT_" + index;
 
-		GuiSlotData slot = go.GetComponent<GuiSlotData>();
+		SlotData slot = go.GetComponent<SlotData>();
 		slot.slotId = index;
 		if (slot.slotSprite != null)
 		{
@@ -959,6 +959,11 @@ public class GuiLoadSave : MonoBehaviour
 
 	private float sliderTick = 4.6f;
 	public int focusedId = -1;
+
+	int ISlotMenu.focusedId { get { return focusedId; } }
+	ButtonBase ISlotMenu.draggedSlot { get { return draggedSlot; } }
+	ButtonBase[] ISlotMenu.slotSlider { get { return slotSlider; } }
+
 	public ViolettMenuScene.SaveGameInfo[] SaveGames;
 	
 	/// <summary>

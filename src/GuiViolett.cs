@@ -8,11 +8,11 @@ public class GuiViolett : MonoBehaviour
 {
 	public Camera cam;
 
-	public GuiViolettAmulet guiAmulet;
+	public GuiAmulet guiAmulet;
 
-	public GuiViolettInventory guiInventory;
+	public GuiInventory guiInventory;
 
-	public GuiViolettBackpack backPack;
+	public GuiBackpack backPack;
 
 	public TalkCloud talkCloud;
 }

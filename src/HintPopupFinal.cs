@@ -36,7 +36,7 @@ public class HintPopupFinal : HintPopup {
 
 	protected override void OnUnderClicked (InputPhase inputPhase, BroadcastCollider broadcastCollider)
 	{
-		if(inputPhase==InputPhase.Ended){
+		if(inputPhase==InputPhase.InputEnded){
 			PowerHide();
 		}
 	}

@@ -55,7 +55,7 @@ public class KuchniaScene : AdventureScene {
 				CutsceneManager.Instance.PlayCutscene(73);
 			}
 			if (Input.GetKeyDown (KeyCode.Alpha5)) {
-				InventorySet(1850, "szklanka");
+				InventorySet(1850, "szklanka", 0);
 			}
 		}
 

@@ -8,7 +8,6 @@
  */
 using System;
 using System.Linq;
-using Adventure.AddScripts;
 using UnityEngine;
 
 public class LabiryntDoorActions
@@ -103,7 +102,7 @@ public class LabiryntDoorActions
                 AdventureItem item = target.GetComponent<AdventureItem>();
                 // Only interactable items are switched; items in any other state keep their
                 // current visibility.
-                if (item.State.value == (int)AdventureItemState.Interactable)
+                if (item.State.value == (int)AdventureItemState.ON)
                 {
                     HideAndDisableAdventureItem(item, go);
                 }
@@ -111,7 +110,7 @@ public class LabiryntDoorActions
             else if (isNote)
             {
                 AdventureItem item = go.GetComponent<AdventureItem>();
-                if (item.State.value == (int)AdventureItemState.Interactable)
+                if (item.State.value == (int)AdventureItemState.ON)
                 {
                     HideAndDisableAdventureItem(item, go);
                 }
@@ -167,7 +166,7 @@ public class LabiryntDoorActions
             {
                 GameObject target = go.transform.parent.gameObject;
                 AdventureItem item = target.GetComponent<AdventureItem>();
-                if (item.State.value == (int)AdventureItemState.Interactable)
+                if (item.State.value == (int)AdventureItemState.ON)
                 {
                     ShowAndEnableAdventureItem(item, go);
                 }
@@ -175,7 +174,7 @@ public class LabiryntDoorActions
             else if (isNote)
             {
                 AdventureItem item = go.GetComponent<AdventureItem>();
-                if (item.State.value == (int)AdventureItemState.Interactable)
+                if (item.State.value == (int)AdventureItemState.ON)
                 {
                     ShowAndEnableAdventureItem(item, go);
                 }
@@ -266,7 +265,7 @@ public class LabiryntDoorActions
             {
                 GameObject target = go.transform.parent.gameObject;
                 AdventureItem item = target.GetComponent<AdventureItem>();
-                if (item.State.value == (int)AdventureItemState.Interactable)
+                if (item.State.value == (int)AdventureItemState.ON)
                 {
                     HideAndDisableAdventureItem(item, go);
                 }
@@ -274,7 +273,7 @@ public class LabiryntDoorActions
             else if (isNote)
             {
                 AdventureItem item = go.GetComponent<AdventureItem>();
-                if (item.State.value == (int)AdventureItemState.Interactable)
+                if (item.State.value == (int)AdventureItemState.ON)
                 {
                     HideAndDisableAdventureItem(item, go);
                 }
@@ -327,7 +326,7 @@ public class LabiryntDoorActions
             {
                 GameObject target = go.transform.parent.gameObject;
                 AdventureItem item = target.GetComponent<AdventureItem>();
-                if (item.State.value == (int)AdventureItemState.Interactable)
+                if (item.State.value == (int)AdventureItemState.ON)
                 {
                     ShowAndEnableAdventureItem(item, go);
                 }
@@ -335,7 +334,7 @@ public class LabiryntDoorActions
             else if (isNote)
             {
                 AdventureItem item = go.GetComponent<AdventureItem>();
-                if (item.State.value == (int)AdventureItemState.Interactable)
+                if (item.State.value == (int)AdventureItemState.ON)
                 {
                     ShowAndEnableAdventureItem(item, go);
                 }

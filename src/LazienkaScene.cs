@@ -190,10 +190,10 @@ public class LazienkaScene : AdventureScene
 
     protected override void OnSurfaceInput(InputPhase inputPhase, BroadcastCollider broadcastCollider)
     {
-        if (inputPhase == InputPhase.Start)
+        if (inputPhase == InputPhase.InputBegan)
         {
             // While the camera is locked, the first tap only makes it follow the hero again and is
-            // not passed on; later taps reach the base handler. Only the Start phase is handled.
+            // not passed on; later taps reach the base handler. Only InputBegan is handled.
             if (cameraLock)
             {
                 AdventureScene.Instance.adventureCamera.followTarget = AdventureScene.Instance.CurrentHero.transform;
@@ -208,7 +208,7 @@ public class LazienkaScene : AdventureScene
 
     protected override void OnSurfaceUnderInput(InputPhase inputPhase, BroadcastCollider broadcastCollider)
     {
-        if (inputPhase == InputPhase.Start)
+        if (inputPhase == InputPhase.InputBegan)
         {
             // Taps under the surface follow the same rule.
             if (cameraLock)

@@ -70,7 +70,7 @@ public class LazienkaTratwaBuilder : AdventureItem {
 	}
 	//metoda która eventem włącza się w momencie kliknięcia w tratwę
 	public void Click(InputPhase inputPhase, ButtonBase button){
-		if (inputPhase == InputPhase.Ended) {															//jeżeli klikniemy w lasso
+		if (inputPhase == InputPhase.InputEnded) {															//jeżeli klikniemy w lasso
 			// Same guard as in PullOnLand: there must be a match left in the scene or one already
 			// held, and at least one free slot.
 			if ((scena.zapalki.Count > 0 || zapalka!=null) && slots.Count>0) {							//a w scenie jest zapałka do klikania, lub ciągniemy przypiętą zapałkę i wolna jest jakaś dziura w tratwie

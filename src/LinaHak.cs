@@ -6,7 +6,6 @@
  * the opposite position.
  */
 using UnityEngine;
-using Violett.Cutscene;
 
 public class LinaHak : AdventureItem {
 

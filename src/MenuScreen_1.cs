@@ -1,7 +1,7 @@
 /*
  * Drives the title menu: Initialize wires the first six entries of the inherited button array to
  * their handlers, and OnEnter runs CheckButtons, then hands the gamepad manager this screen's
- * button list with a restored focus index. Most handlers act only on InputFinished, store the
+ * button list with a restored focus index. Most handlers act only on InputBegan, store the
  * focused index and leave through ChangeScreenAfter. The exit prompt is closed by starting the
  * showMenu animation with input disabled; a one-shot Animate.Finished handler re-enables input and
  * restores gamepad focus. GoBack picks between closing that prompt, exiting directly on Android,
@@ -89,7 +89,7 @@ public class MenuScreen_1 : MenuScreen
 	}
 	private void Button_Exit(InputPhase inputPhase, ButtonBase button)
 	{
-		if (inputPhase != InputPhase.InputFinished)
+		if (inputPhase != InputPhase.InputBegan)
 		{
 			return;
 		}
@@ -114,7 +114,7 @@ public class MenuScreen_1 : MenuScreen
 	}
 	private void Button_Yes(InputPhase inputPhase, ButtonBase button)
 	{
-		if (inputPhase != InputPhase.InputFinished)
+		if (inputPhase != InputPhase.InputBegan)
 		{
 			return;
 		}
@@ -126,7 +126,7 @@ public class MenuScreen_1 : MenuScreen
 	}
 	private void Button_No(InputPhase inputPhase, ButtonBase button)
 	{
-		if (inputPhase != InputPhase.InputFinished)
+		if (inputPhase != InputPhase.InputBegan)
 		{
 			return;
 		}
@@ -143,7 +143,7 @@ public class MenuScreen_1 : MenuScreen
 	}
 	public void Button_NewGame(InputPhase inputPhase, ButtonBase button)
 	{
-		if (inputPhase == InputPhase.InputFinished)
+		if (inputPhase == InputPhase.InputBegan)
 		{
 			// Unlike the other screen changes, the focus index is not stored here, so the
 			// previously saved one is kept.
@@ -154,7 +154,7 @@ public class MenuScreen_1 : MenuScreen
 	}
 	public void Button_LoadGame(InputPhase inputPhase, ButtonBase button)
 	{
-		if (inputPhase == InputPhase.InputFinished)
+		if (inputPhase == InputPhase.InputBegan)
 		{
 			this.currentGamePadButton = GamePadManager.Instance.GetFocusButtonIndex();
 			button.OnFocusOff();
@@ -164,7 +164,7 @@ public class MenuScreen_1 : MenuScreen
 	}
 	public void Button_GameLog(InputPhase inputPhase, ButtonBase button)
 	{
-		if (inputPhase == InputPhase.InputFinished)
+		if (inputPhase == InputPhase.InputBegan)
 		{
 			this.currentGamePadButton = GamePadManager.Instance.GetFocusButtonIndex();
 			button.OnFocusOff();
@@ -173,7 +173,7 @@ public class MenuScreen_1 : MenuScreen
 	}
 	public void Button_Options(InputPhase inputPhase, ButtonBase button)
 	{
-		if (inputPhase == InputPhase.InputFinished)
+		if (inputPhase == InputPhase.InputBegan)
 		{
 			this.currentGamePadButton = GamePadManager.Instance.GetFocusButtonIndex();
 			button.OnFocusOff();
@@ -182,7 +182,7 @@ public class MenuScreen_1 : MenuScreen
 	}
 	public void Button_Credits(InputPhase inputPhase, ButtonBase button)
 	{
-		if (inputPhase == InputPhase.InputFinished)
+		if (inputPhase == InputPhase.InputBegan)
 		{
 			this.currentGamePadButton = GamePadManager.Instance.GetFocusButtonIndex();
 			button.OnFocusOff();
@@ -191,7 +191,7 @@ public class MenuScreen_1 : MenuScreen
 	}
 	public void Button_ContinueGame(InputPhase inputPhase, ButtonBase button)
 	{
-		if (inputPhase == InputPhase.InputFinished)
+		if (inputPhase == InputPhase.InputBegan)
 		{
 			this.menuScene.DisableInput();
 			// LastSaveGameSlot selects the SaveGames entry, and that entry's index field is what
@@ -205,7 +205,7 @@ public class MenuScreen_1 : MenuScreen
 	}
 	public void Button_Gamepad(InputPhase inputPhase, ButtonBase button)
 	{
-		if (inputPhase == InputPhase.InputFinished)
+		if (inputPhase == InputPhase.InputBegan)
 		{
 			if (button != null)
 			{
@@ -219,7 +219,7 @@ public class MenuScreen_1 : MenuScreen
 	}
 	public void Button_BuyGame(InputPhase inputPhase, ButtonBase button)
 	{
-		if (inputPhase == InputPhase.InputFinished)
+		if (inputPhase == InputPhase.InputBegan)
 		{
 			button.OnFocusOff();
 			// Starts the coroutine by its method name; it yields one half-second WaitForSeconds

@@ -13,7 +13,7 @@ using System.Collections;
 using System.Collections.Generic;
 using static Platform;
 
-public class MenuScreen_3 : MenuScreen
+public class MenuScreen_3 : MenuScreen, ISlotMenu
 {
 
     /// <summary>
@@ -67,7 +67,7 @@ public class MenuScreen_3 : MenuScreen
     [NonSerialized]
     public ButtonBase[] slotSlider;
 
-    public MenuLoadGame loadGame;
+    public GuiLoadGame loadGame;
 
     public GameObject[] arrows;
 
@@ -164,6 +164,10 @@ public class MenuScreen_3 : MenuScreen
     /// Slot whose popup is open, or -1 when none is.
     /// </summary>
     public int focusedId = -1;
+
+    int ISlotMenu.focusedId { get { return focusedId; } }
+    ButtonBase ISlotMenu.draggedSlot { get { return draggedSlot; } }
+    ButtonBase[] ISlotMenu.slotSlider { get { return slotSlider; } }
 
     /// <summary>
     /// Slot that last had the selection marker attached. It starts at -1000 so that the first

@@ -13,7 +13,7 @@ using System.Collections.Generic;
 public class MenuScreen_4 : MenuScreen
 {
     public GameObject kameraObj;
-    public CreditsAnimation[] animNapisy;
+    public AnimationPlayer[] animNapisy;
     public GameObject[] fotki;
 
     public BroadcastCollider slider;
@@ -46,7 +46,7 @@ public class MenuScreen_4 : MenuScreen
 
     public override void Initialize()
     {
-        CameraCourtains.instance.SetCamera(creditsCam);
+        CameraCourtains.Instance.SetCamera(creditsCam);
 
         base.Initialize();
         button[(int)Buttons.Back].OnClick += Button_Back;

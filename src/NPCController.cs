@@ -1103,7 +1103,7 @@ public class NPCController : MonoBehaviour
         {
           ignoreRootBone = true;
           // Requests the enter animation, choosing the top or bottom entry variant by direction.
-          UpdateAnimation(0, 0, (int)NPCAnimations.Idle, false, (int)LadderAnimationState.Enter, goingDown ? ladder.TopEntryType : ladder.BottomEntryType);
+          UpdateAnimation(0, 0, (int)NPCAnimations.Idle, false, (int)LadderState.Enter, goingDown ? ladder.TopEntryType : ladder.BottomEntryType);
         }
       } break;
 
@@ -1147,7 +1147,7 @@ public class NPCController : MonoBehaviour
 
       case LadderState.Exit:
       {
-        UpdateAnimation(vertTime, 0, (int)NPCAnimations.Idle, false,  (int)LadderAnimationState.Exit, goingDown ? ladder.BottomExitType : ladder.TopExitType);
+        UpdateAnimation(vertTime, 0, (int)NPCAnimations.Idle, false,  (int)LadderState.Exit, goingDown ? ladder.BottomExitType : ladder.TopExitType);
 
         // Waits for the exit animation to hand back to an idle or move state.
         if (animator.GetCurrentAnimatorStateInfo(0).IsTag("idle") || animator.GetCurrentAnimatorStateInfo(0).IsTag("move"))
@@ -1179,7 +1179,7 @@ public class NPCController : MonoBehaviour
           {
             // Aligned ladders keep requesting the exit while ladderAlignFactor grows by 15 per
             // second, which OnAnimatorMove uses to turn back to defaultRotation.
-            UpdateAnimation(0, 0, (int)NPCAnimations.Idle, false, (int)LadderAnimationState.Exit, goingDown ? ladder.BottomExitType : ladder.TopExitType);
+            UpdateAnimation(0, 0, (int)NPCAnimations.Idle, false, (int)LadderState.Exit, goingDown ? ladder.BottomExitType : ladder.TopExitType);
             if (ladderAlignFactor >= 1f)
             {
               ladderAlignFactor = 1f;
@@ -1218,13 +1218,13 @@ public class NPCController : MonoBehaviour
             }
             else
             {
-              UpdateAnimation(0, 0, (int)NPCAnimations.Idle, false, (int)LadderAnimationState.Pick, 0);
+              UpdateAnimation(0, 0, (int)NPCAnimations.Idle, false, (int)LadderState.Pick, 0);
             }
           }
         }
         else
         {
-          UpdateAnimation(0, 0, (int)NPCAnimations.Idle, false, (int)LadderAnimationState.Pick, ladderSide);
+          UpdateAnimation(0, 0, (int)NPCAnimations.Idle, false, (int)LadderState.Pick, ladderSide);
         }
       } break;
     }

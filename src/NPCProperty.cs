@@ -1,6 +1,6 @@
 /*
- * Per-NPC scale, shade colour, normal and zoom vectors; SetDefaults copies all four from a
- * DefaultProperty.
+ * Per-NPC scale, shade colour, normal and zoom vectors; SetDefaults copies all four from the
+ * defaults held in another NPCProperty.
  */
 using UnityEngine;
 using System;
@@ -13,7 +13,7 @@ public class NPCProperty
     public Vector3 normal;
     public Vector3 zoom;
 
-    public void SetDefaults(DefaultProperty defaultProperty)
+    public void SetDefaults(NPCProperty defaultProperty)
     {
         scale = defaultProperty.scale;
         shade = defaultProperty.shade;

@@ -84,7 +84,7 @@ public class OgrodScene : AdventureScene {
 
 	//Metoda która informuje co ma się stać jeżeli klikniemy w ground
 	protected override void OnSurfaceInput(InputPhase inputPhase, BroadcastCollider broadcastCollider) {
-		if(CanPlayCutscene && inputPhase == InputPhase.Ended) {
+		if(CanPlayCutscene && inputPhase == InputPhase.InputEnded) {
             // Unless variable 2002 equals 7, a finished tap on one of rightColliders plays
             // cutscene 3 instead of starting a normal walk; all other input goes to the base
             // handler.
@@ -99,7 +99,7 @@ public class OgrodScene : AdventureScene {
     }
 	
 	protected override void OnSurfaceUnderInput(InputPhase inputPhase, BroadcastCollider broadcastCollider) {		//tu jest bardzo podobnie do powyższej metody
-        if(CanPlayCutscene && inputPhase == InputPhase.Ended) {
+        if(CanPlayCutscene && inputPhase == InputPhase.InputEnded) {
             if(AdventureManager.Instance.GetVariable(2002) != 7 && rightColliders.Contains(broadcastCollider)) {
                 CutsceneManager.Instance.PlayCutscene(3);
             } else {

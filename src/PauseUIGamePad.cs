@@ -167,7 +167,7 @@ public class PauseUIGamePad : MonoBehaviour
     private void Button_Back(InputPhase inputPhase, ButtonBase button)
     {
         // Only the press phase closes the panel, so other phases of the same input do nothing.
-        if (inputPhase == InputPhase.PRESS)
+        if (inputPhase == InputPhase.InputBegan)
         {
             if (button != null)
             {

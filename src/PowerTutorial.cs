@@ -53,7 +53,7 @@ public class PowerTutorial : AdventureItem
     {
         // Clicks made before the show animation finishes are ignored, because isVisible is set
         // only on event 0.
-        if (inputPhase == InputPhase.Began && isVisible)
+        if (inputPhase == InputPhase.InputBegan && isVisible)
         {
             PowerHide();
         }

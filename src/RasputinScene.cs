@@ -20,7 +20,7 @@ public class RasputinScene : AdventureScene
         if (Input.GetKeyDown(KeyCode.Alpha1))
             CutsceneManager.Instance.PlayCutscene(40);
 
-        if (npcController.state == NPCController.NPCState.Mostek1 && violettNaMostku)
+        if (npcController.state == NPCController.State.NavmeshWalk && violettNaMostku)
         {
             PlayMostekSound();
         }

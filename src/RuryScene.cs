@@ -4,7 +4,6 @@
  * the running cutscene stop and the hit point go to navigation.
  */
 using UnityEngine;
-using Violett.Adventure.Inputs;
 
 public class RuryScene : AdventureScene {
 
@@ -12,7 +11,7 @@ public class RuryScene : AdventureScene {
 	public SwietlikTheFollower follower;
 
 	protected override void OnSurfaceInput(InputPhase inputPhase, BroadcastCollider broadcastCollider) {
-	    if (inputPhase == InputPhase.BEGIN && CurrentHero != null && CurrentHero.NPCController != null && CanPlayCutscene) {
+	    if (inputPhase == InputPhase.InputBegan && CurrentHero != null && CurrentHero.NPCController != null && CanPlayCutscene) {
 	    	if (controller.CanMove(TraceCollider.Instance.Hit.collider)) {
 	    		cutsceneScript.StopCutscene();
 				CurrentHero.NPCController.OnNavMeshClicked(TraceCollider.Instance.Hit.point);
@@ -22,7 +21,7 @@ public class RuryScene : AdventureScene {
 	}
 
 	protected override void OnSurfaceUnderInput(InputPhase inputPhase, BroadcastCollider broadcastCollider) {
-	    if (inputPhase == InputPhase.BEGIN && CurrentHero != null && CurrentHero.NPCController != null && CanPlayCutscene) {
+	    if (inputPhase == InputPhase.InputBegan && CurrentHero != null && CurrentHero.NPCController != null && CanPlayCutscene) {
 	    	if (controller.CanMove(TraceCollider.Instance.Hit.collider)) {
 	    		cutsceneScript.StopCutscene();
 	    		CurrentHero.NPCController.OnUnderClicked(TraceCollider.Instance.Hit.point);

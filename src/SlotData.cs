@@ -30,7 +30,7 @@ public class SlotData : MonoBehaviour
     /// <summary>
     /// Menu obsługujące ten street pass
     /// </summary>
-    public MenuScreen_3 menu;
+    public ISlotMenu menu;
     /// <summary>
     /// Informacje o akrualnie załadowanym Street passie
     /// </summary>
@@ -64,7 +64,7 @@ public class SlotData : MonoBehaviour
     float selectedPosX;
     float targetPosX;
     
-    public void Init(MenuScreen_3 menu)
+    public void Init(ISlotMenu menu)
     {
         this.menu = menu;
         // Reading the renderer colors here fixes the base tint of the slot and its text for as

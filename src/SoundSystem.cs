@@ -7,7 +7,6 @@
  * player. LeaveLocation clears the static instance, so the next Instance access finds and
  * initializes the current scene's SoundSystem.
  */
-using Violett;
 
 using System;
 using System.Collections.Generic;

@@ -151,7 +151,7 @@ public class StalagnatCylinder : AdventureItem
 	/// </summary>
 	public override void AdventureItem_Input(InputPhase inputPhase, BroadcastCollider broadcastCollider)
 	{
-		if (inputPhase == InputPhase.Began)
+		if (inputPhase == InputPhase.InputBegan)
 		{
 			int dir = this.rotX;
 			int num = -1;

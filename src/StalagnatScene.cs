@@ -68,16 +68,16 @@ public class StalagnatScene : AdventureScene
 	
 	protected override void OnSurfaceUnderInput(InputPhase inputPhase, BroadcastCollider broadcastCollider)
 	{
-		// Only the Begin phase is handled, and the base handler runs only when no cutscene was
+		// Only InputBegan is handled, and the base handler runs only when no cutscene was
 		// started. All other phases are dropped.
-		if (inputPhase == InputPhase.Begin)
+		if (inputPhase == InputPhase.InputBegan)
 			if(!ViolettStopPlay())
 				base.OnSurfaceUnderInput(inputPhase, broadcastCollider);		
 	}
 	
 	protected override void OnSurfaceInput(InputPhase inputPhase, BroadcastCollider broadcastCollider)
 	{
-		if (inputPhase == InputPhase.Begin)
+		if (inputPhase == InputPhase.InputBegan)
 			if(!ViolettStopPlay())
 				base.OnSurfaceInput(inputPhase, broadcastCollider);		
 	}

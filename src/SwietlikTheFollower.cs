@@ -3,8 +3,6 @@
  * toward the target minus offset while keeping its own z, and drags hole along.
  */
 using UnityEngine;
-using Violett.Cutscene;
-using Violett.Camera;
 
 public class SwietlikTheFollower : MonoBehaviour {
 

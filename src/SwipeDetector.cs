@@ -6,7 +6,6 @@
  * one can write a fail variable and raise the failed event. In tap-only mode a press picks the
  * swipe directly, and PlaySwipeSuccess lets other code trigger the same outcomes without input.
  */
-using Assets.Scripts.Story.StoryObject.Config;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -149,7 +149,7 @@ public class TermityMinigraZawory : AdventureItem
 	
 	void RuryInput(InputPhase inputPhase, BroadcastCollider broadcastCollider)
 	{
-		if (inputPhase == InputPhase.Begin && (AdventureScene.Instance.CanPlayCutscene))
+		if (inputPhase == InputPhase.InputBegan && (AdventureScene.Instance.CanPlayCutscene))
 		{
 			// The checks run in order: variable 30025 must be 16 or 64, or cutscene 1 plays.
 			// Variable 3017 must be 13, or cutscene 31 plays. Outside game mode, cutscene 21
@@ -232,7 +232,7 @@ public class TermityMinigraZawory : AdventureItem
 	{
 		// Clicks on the scene collider end the minigame only in game mode and when a cutscene may
 		// play.
-		if (inputPhase == InputPhase.Begin && inGameMode && AdventureScene.Instance.CanPlayCutscene)
+		if (inputPhase == InputPhase.InputBegan && inGameMode && AdventureScene.Instance.CanPlayCutscene)
         {
             EndMinigame();
         }

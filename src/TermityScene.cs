@@ -56,11 +56,11 @@ public class TermityScene : AdventureScene
 		
 	protected override void OnSurfaceInput(InputPhase inputPhase, BroadcastCollider broadcastCollider)
 	{
-		// During the minigame every surface phase is swallowed, and only Begin ends the game; the
+		// During the minigame every surface phase is swallowed, and only InputBegan ends the game; the
 		// base handler never runs.
 		if(zawory.IsPlaying)
 		{
-			if (inputPhase == InputPhase.Begin)			
+			if (inputPhase == InputPhase.InputBegan)			
 				zawory.EndMinigame();
 		}
 		else
@@ -73,7 +73,7 @@ public class TermityScene : AdventureScene
 	{
 		if(zawory.IsPlaying)
 		{
-			if (inputPhase == InputPhase.Begin)			
+			if (inputPhase == InputPhase.InputBegan)			
 				zawory.EndMinigame();
 		}
 		else

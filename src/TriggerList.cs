@@ -11,5 +11,5 @@ public class TriggerList {
 	public string ItemName;
 	public int itemId = -1;
 	public int value = 0;
-	public AdventureCutsceneMode mode = AdventureCutsceneMode.ItemAny;
+	public AdventureCutsceneMode mode = AdventureCutsceneMode.OnEnterArea;
 }

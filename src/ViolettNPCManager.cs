@@ -389,7 +389,7 @@ public class ViolettNPCManager : AdventureItem
         if (!AdventureScene.Instance.CanPlayCutscene)
             return;
 
-        if (inputPhase == InputPhase.InputBegun)
+        if (inputPhase == InputPhase.InputBegan)
         {
 
 			if (!controller.IsMoving && !movingLadder)

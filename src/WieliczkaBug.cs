@@ -126,7 +126,7 @@ public class WieliczkaBug : MonoBehaviour
 			return;
 		}
 				
-        if(isEnabled && inputPhase == InputPhase.Began)
+        if(isEnabled && inputPhase == InputPhase.InputBegan)
         {
 			robaki.OnBugClick(this);	
         }

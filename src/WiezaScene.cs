@@ -178,9 +178,9 @@ public class WiezaScene : AdventureScene
 
     protected override void OnSurfaceUnderInput(InputPhase inputPhase, BroadcastCollider broadcastCollider)
     {
-        // Only Press is handled, and other phases are not passed to the base either; a refused
+        // Only InputBegan is handled, and other phases are not passed to the base either; a refused
         // click returns before ResumeViolett, so she stays attached.
-        if (inputPhase == InputPhase.Press)
+        if (inputPhase == InputPhase.InputBegan)
         {
             if (!CanWalk(broadcastCollider.GetComponent<Collider>()))
             {
@@ -193,7 +193,7 @@ public class WiezaScene : AdventureScene
 
     protected override void OnSurfaceInput(InputPhase inputPhase, BroadcastCollider broadcastCollider)
     {
-        if (inputPhase == InputPhase.Press)
+        if (inputPhase == InputPhase.InputBegan)
         {
             if (!CanWalk(broadcastCollider.GetComponent<Collider>()))
             {
@@ -276,7 +276,7 @@ public class WiezaScene : AdventureScene
     /// </summary>
     public void ElevatorStarted(string s, int p)
     {
-        if (violett.NPCController.state == NPCController.State.Walking)
+        if (violett.NPCController.state == NPCController.State.NavmeshWalk)
         {
             if (!CanContinueWalk())
             {

@@ -9,7 +9,6 @@
 using System.Collections.Generic;
 using System.Collections;
 using UnityEngine;
-using cakes.OGT.Adventure;
 
 public class WulkanArmata : AdventureItem {
     /// <summary>

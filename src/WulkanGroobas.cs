@@ -7,7 +7,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using cakes.OGT.Adventure;
 
 public class WulkanGroobas : AdventureItem {
     public GameObject test;

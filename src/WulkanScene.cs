@@ -60,9 +60,9 @@ public class WulkanScene : AdventureScene
 
 	protected override void OnSurfaceInput(InputPhase inputPhase, BroadcastCollider broadcastCollider)
 	{
-		// Only a stationary press triggers the zoom-out; every phase still goes on to the base
+		// Only a press (InputBegan) triggers the zoom-out; every phase still goes on to the base
 		// handler.
-		if (inputPhase == InputPhase.PHASE_STATIONARY)
+		if (inputPhase == InputPhase.InputBegan)
 		{
 			this.ZoomOut();
 		}
@@ -71,7 +71,7 @@ public class WulkanScene : AdventureScene
 
 	protected override void OnSurfaceUnderInput(InputPhase inputPhase, BroadcastCollider broadcastCollider)
 	{
-		if (inputPhase == InputPhase.PHASE_STATIONARY)
+		if (inputPhase == InputPhase.InputBegan)
 		{
 			this.ZoomOut();
 		}

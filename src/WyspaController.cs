@@ -364,7 +364,7 @@ public class WyspaController : MonoBehaviour
 		else if(obj.GetAttachedToType() == AttachedToType.SmallBoat) {
 			AttachToElevator();
 		}
-		else if(obj.GetAttachedToType() == AttachedToType.ElevatorDown) {
+		else if(obj.GetAttachedToType() == AttachedToType.Elevator) {
 			if(elevator.IsUp()) 
 				AttachToWalkmesh();
 		}

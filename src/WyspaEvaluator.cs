@@ -10,9 +10,6 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using GameCreator.Scene;
-using GameCreator.Option;
-using GameCreator.Shared;
 
 public class WyspaEvaluator : BaseSceneEvaluator
 {

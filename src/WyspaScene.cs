@@ -3,7 +3,7 @@
  * WyspaController, the swans, the Diva's music, the weather and the altar sound. It also runs the
  * fly mini-game: ToFliesGame plays a cutscene, sets variable 30320 to 1 and restarts a one-shot
  * timer of 12. Update ends the game when the timer fires or when the heroine is back in
- * AdventureWalk. The three FlyItems are tracked by their Telekinesed flags. Write and Read persist
+ * NavmeshWalk. The three FlyItems are tracked by their Telekinesed flags. Write and Read persist
  * camera, flies, the MUCHY collider, controller and weather in one fixed order, and OnEnter
  * restores the game from the variable.
  */
@@ -42,7 +42,7 @@ public class WyspaScene : AdventureScene
 	public FlyItem Fly3;
     public AdventureItem AllFlies;
 
-    public WyspaViolettLot violettLot;
+    public SamolotViolettLot violettLot;
     public AdventureItem muchyItem;
     /// <summary>
     /// Fires once after 12 units of time; Restart and Disable control it from the game entry and
@@ -290,7 +290,7 @@ public class WyspaScene : AdventureScene
 
     public void ForceJump(string StringParam, int intParam)
     {
-        violettLot.PrepareToFly(intParam);
+        violettLot.PrepareToFly(StringParam, intParam);
     }
 
     public bool AreSwansBlockingPass()
@@ -372,7 +372,7 @@ public class WyspaScene : AdventureScene
         {
             // Walking normally again also ends the game. FromFliesGame clears the flag, so this
             // runs only once.
-            if (Violett.state == NPCController.State.AdventureWalk)
+            if (Violett.state == NPCController.State.NavmeshWalk)
             {
                 OnTelekinesisGameFinished();
             }

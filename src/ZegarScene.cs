@@ -588,7 +588,7 @@ public class ZegarScene : AdventureScene
 	protected override void OnSurfaceInput(InputPhase inputPhase, BroadcastCollider broadcastCollider)
 	{
 		// Zooms out only on a press, before the base handler processes the input.
-		if (inputPhase == InputPhase.Pressed)
+		if (inputPhase == InputPhase.InputBegan)
 		{
 			ZoomOut();
 		}
@@ -597,7 +597,7 @@ public class ZegarScene : AdventureScene
 	
 	protected override void OnSurfaceUnderInput(InputPhase inputPhase, BroadcastCollider broadcastCollider)
 	{
-		if (inputPhase == InputPhase.Pressed)
+		if (inputPhase == InputPhase.InputBegan)
 		{
 			ZoomOut();
 		}
