@@ -67,7 +67,7 @@ namespace UnityEngine
                 CreatingAsset = true;
                 try
                 {
-                    return new GameObject(Path.GetFileNameWithoutExtension(file));
+                    return Prefab(file);
                 }
                 finally
                 {
@@ -79,6 +79,44 @@ namespace UnityEngine
                 return null;
             }
             return (Object)Activator.CreateInstance(type, true);
+        }
+
+        /// <summary>A prefab file is a blank object, or a text file naming its components one a line.</summary>
+        private static GameObject Prefab(string file)
+        {
+            GameObject prefab = new GameObject(Path.GetFileNameWithoutExtension(file));
+            foreach (string line in File.ReadAllLines(file))
+            {
+                string typeName = line.Trim();
+                if (typeName.Length == 0 || typeName.StartsWith("#"))
+                {
+                    continue;
+                }
+                Type componentType = FindType(typeName);
+                if (componentType == null)
+                {
+                    Debug.LogError("Prefab " + file + " names an unknown component " + typeName);
+                    continue;
+                }
+                if (prefab.GetComponent(componentType) == null)
+                {
+                    prefab.AddComponent(componentType);
+                }
+            }
+            return prefab;
+        }
+
+        private static Type FindType(string name)
+        {
+            foreach (System.Reflection.Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                Type t = assembly.GetType(name) ?? assembly.GetType("UnityEngine." + name);
+                if (t != null && typeof(Component).IsAssignableFrom(t))
+                {
+                    return t;
+                }
+            }
+            return null;
         }
 
         private static bool CreatingAsset

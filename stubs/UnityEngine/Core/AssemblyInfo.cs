@@ -1,0 +1,4 @@
+// Engine stand-in: the tests do a scene's part, so they may set what an asset holds (a clip's length).
+using System.Runtime.CompilerServices;
+
+[assembly: InternalsVisibleTo("Tests")]
