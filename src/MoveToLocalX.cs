@@ -1,71 +1,23 @@
 /*
- * Keyframe that eases a transform's local position x (Animate.LocalPositionX) to an end value.
+ * Keyframe that eases a transform's local position x (Animate.LocalPositionX).
  */
 using UnityEngine;
 
-public class MoveToLocalX : IAnimateKeyFrame
+public class MoveToLocalX : EaseKeyFrame
 {
-    public int Id;
     public Transform Target;
-    public float EndValue;
-    public float Duration;
 
-    private EaseFloat ease;
-    private float startValue;
-    private float elapsed;
-
-    public MoveToLocalX(int id, Transform target, float endValue, float dur, Ease easeFunc)
+    public MoveToLocalX(int id, Transform target, float endValue, float dur, Ease easeFunc) : base(id, endValue, dur, easeFunc)
     {
-        Id = id;
         Target = target;
-        EndValue = endValue;
-        Duration = dur;
-        ease = Animate.FloatDelegates[(int)easeFunc];
     }
 
-    /// <summary>
-    /// Eases from the value at Start to EndValue; the Update that reaches Duration sets EndValue
-    /// exactly and reports finished, so a zero or negative duration ends on the first.
-    /// </summary>
-    public bool Update()
+    protected override float ReadValue()
     {
-        elapsed += Time.deltaTime;
-        if (elapsed < Duration)
-        {
-            Apply(ease(elapsed, startValue, EndValue - startValue, Duration));
-            return true;
-        }
-        else
-        {
-            Apply(EndValue);
-            return false;
-        }
+        return Target.localPosition.x;
     }
 
-    /// <summary>
-    /// The start value is read here, not in the constructor, so a keyframe made ahead of time
-    /// starts from where its target is when it is played.
-    /// </summary>
-    public void Start()
-    {
-        elapsed = 0;
-        startValue = Target.localPosition.x;
-    }
-
-    /// <summary>
-    /// A keyframe stopped before its end leaves the target where it is.
-    /// </summary>
-    public void Stop()
-    {
-
-    }
-
-    public int GetId()
-    {
-        return Id;
-    }
-
-    private void Apply(float value)
+    protected override void Apply(float value)
     {
         Vector3 position = Target.localPosition;
         position.x = value;

@@ -1,72 +1,24 @@
 /*
- * Keyframe that eases a transform's local scale x (Animate.LocalScaleX) to an end value, leaving
- * y and z as they are: the non-proportional form of ScaleToLocalX.
+ * Keyframe that eases a transform's local scale x (Animate.LocalScaleX) alone, leaving y and z as
+ * they are.
  */
 using UnityEngine;
 
-public class NPScaleToLocalX : IAnimateKeyFrame
+public class NPScaleToLocalX : EaseKeyFrame
 {
-    public int Id;
     public Transform Target;
-    public float EndValue;
-    public float Duration;
 
-    private EaseFloat ease;
-    private float startValue;
-    private float elapsed;
-
-    public NPScaleToLocalX(int id, Transform target, float endValue, float dur, Ease easeFunc)
+    public NPScaleToLocalX(int id, Transform target, float endValue, float dur, Ease easeFunc) : base(id, endValue, dur, easeFunc)
     {
-        Id = id;
         Target = target;
-        EndValue = endValue;
-        Duration = dur;
-        ease = Animate.FloatDelegates[(int)easeFunc];
     }
 
-    /// <summary>
-    /// Eases from the value at Start to EndValue; the Update that reaches Duration sets EndValue
-    /// exactly and reports finished, so a zero or negative duration ends on the first.
-    /// </summary>
-    public bool Update()
+    protected override float ReadValue()
     {
-        elapsed += Time.deltaTime;
-        if (elapsed < Duration)
-        {
-            Apply(ease(elapsed, startValue, EndValue - startValue, Duration));
-            return true;
-        }
-        else
-        {
-            Apply(EndValue);
-            return false;
-        }
+        return Target.localScale.x;
     }
 
-    /// <summary>
-    /// The start value is read here, not in the constructor, so a keyframe made ahead of time
-    /// starts from where its target is when it is played.
-    /// </summary>
-    public void Start()
-    {
-        elapsed = 0;
-        startValue = Target.localScale.x;
-    }
-
-    /// <summary>
-    /// A keyframe stopped before its end leaves the target where it is.
-    /// </summary>
-    public void Stop()
-    {
-
-    }
-
-    public int GetId()
-    {
-        return Id;
-    }
-
-    private void Apply(float value)
+    protected override void Apply(float value)
     {
         Vector3 scale = Target.localScale;
         scale.x = value;

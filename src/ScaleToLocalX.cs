@@ -1,76 +1,28 @@
 /*
- * Keyframe that eases a transform's local scale x (Animate.LocalScaleX) to an end value and scales
- * y and z in proportion, so the shape it had at Start is kept; NPScaleToLocalX changes x alone.
+ * Keyframe that eases a transform's local scale x (Animate.LocalScaleX) and scales y and z in
+ * proportion, so the shape it had at Start is kept; NPScaleToLocalX changes x alone.
  */
 using UnityEngine;
 
-public class ScaleToLocalX : IAnimateKeyFrame
+public class ScaleToLocalX : EaseKeyFrame
 {
-    public int Id;
     public Transform Target;
-    public float EndValue;
-    public float Duration;
-
-    private EaseFloat ease;
-    private float startValue;
-    private float elapsed;
-
-    public ScaleToLocalX(int id, Transform target, float endValue, float dur, Ease easeFunc)
-    {
-        Id = id;
-        Target = target;
-        EndValue = endValue;
-        Duration = dur;
-        ease = Animate.FloatDelegates[(int)easeFunc];
-    }
-
-    /// <summary>
-    /// Eases from the value at Start to EndValue; the Update that reaches Duration sets EndValue
-    /// exactly and reports finished, so a zero or negative duration ends on the first.
-    /// </summary>
-    public bool Update()
-    {
-        elapsed += Time.deltaTime;
-        if (elapsed < Duration)
-        {
-            Apply(ease(elapsed, startValue, EndValue - startValue, Duration));
-            return true;
-        }
-        else
-        {
-            Apply(EndValue);
-            return false;
-        }
-    }
-
-    /// <summary>
-    /// The start value is read here, not in the constructor, so a keyframe made ahead of time
-    /// starts from where its target is when it is played.
-    /// </summary>
-    public void Start()
-    {
-        elapsed = 0;
-        startScale = Target.localScale;
-        startValue = startScale.x;
-    }
-
-    /// <summary>
-    /// A keyframe stopped before its end leaves the target where it is.
-    /// </summary>
-    public void Stop()
-    {
-
-    }
-
-    public int GetId()
-    {
-        return Id;
-    }
 
     private Vector3 startScale;
 
-    private void Apply(float value)
+    public ScaleToLocalX(int id, Transform target, float endValue, float dur, Ease easeFunc) : base(id, endValue, dur, easeFunc)
     {
-        Target.localScale = startScale * (value / startValue);
+        Target = target;
+    }
+
+    protected override float ReadValue()
+    {
+        startScale = Target.localScale;
+        return startScale.x;
+    }
+
+    protected override void Apply(float value)
+    {
+        Target.localScale = startScale * (value / startScale.x);
     }
 }
