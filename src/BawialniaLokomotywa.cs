@@ -71,6 +71,7 @@ public class BawialniaLokomotywa : AdventureItem
 
     public void SetCurentPos(string x, int a)
     {
+        StartCoroutine(SetPosTime());
     }
 
     IEnumerator SetPosTime()

@@ -74,7 +74,7 @@ public class BibliotekaScene : AdventureScene
             // Ladder table: state 2 or 9 with ladderUp, and state 3 with ladderDown, play cutscene
             // 100; state 9 with ladderDown plays 99. Any other combination falls back to base
             // handling.
-            if (broadcastCollider == ladderUp || broadcastCollider == ladderDown && CanPlayCutscene)
+            if ((broadcastCollider == ladderUp || broadcastCollider == ladderDown) && CanPlayCutscene)
             {
                 int state = AdventureManager.Instance.GetVariable(30212);
                 
@@ -92,7 +92,7 @@ public class BibliotekaScene : AdventureScene
                 }
                 else
                 {
-                    base.OnSurfaceUnderInput(inputPhase, broadcastCollider);
+                    base.OnSurfaceInput(inputPhase, broadcastCollider);
                 }
             }
             else
@@ -110,7 +110,7 @@ public class BibliotekaScene : AdventureScene
         if (inputPhase == InputPhase.InputEnded)
         {
             ZoomOut();
-            if (broadcastCollider == ladderUp || broadcastCollider == ladderDown && CanPlayCutscene)
+            if ((broadcastCollider == ladderUp || broadcastCollider == ladderDown) && CanPlayCutscene)
             {
                 int state = AdventureManager.Instance.GetVariable(30212);
                 

@@ -190,10 +190,11 @@ public class LazienkaScene : AdventureScene
 
     protected override void OnSurfaceInput(InputPhase inputPhase, BroadcastCollider broadcastCollider)
     {
-        if (inputPhase == InputPhase.InputBegan)
+        if (inputPhase == InputPhase.InputEnded)
         {
             // While the camera is locked, the first tap only makes it follow the hero again and is
-            // not passed on; later taps reach the base handler. Only InputBegan is handled.
+            // not passed on; later taps reach the base handler. Only the release is handled, the
+            // phase on which the base handler walks.
             if (cameraLock)
             {
                 AdventureScene.Instance.adventureCamera.followTarget = AdventureScene.Instance.CurrentHero.transform;
@@ -208,7 +209,7 @@ public class LazienkaScene : AdventureScene
 
     protected override void OnSurfaceUnderInput(InputPhase inputPhase, BroadcastCollider broadcastCollider)
     {
-        if (inputPhase == InputPhase.InputBegan)
+        if (inputPhase == InputPhase.InputEnded)
         {
             // Taps under the surface follow the same rule.
             if (cameraLock)

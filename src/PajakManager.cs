@@ -42,7 +42,7 @@ public class PajakManager : MonoBehaviour
 			DeploySpider(1);
 		}else if(AdventureManager.Instance.GetVariable(30172) == 0)
 		{
-			DeploySpider(2);
+			DeploySpider(0);
 		}else if(AdventureManager.Instance.GetVariable(30173) == 0)
 		{
 			if(var == 0)

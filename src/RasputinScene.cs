@@ -1,6 +1,6 @@
 /*
- * Plays the bridge sound only while the NPC controller is in Mostek1 and Violett is flagged as on
- * the bridge; the flag is restored from variable 30278 on entry. Otherwise the sound is stopped
+ * Plays the bridge sound only while the NPC controller walks the navmesh and Violett is flagged as
+ * on the bridge; the flag is restored from variable 30278 on entry. Otherwise the sound is stopped
  * and its position saved for resuming.
  */
 using UnityEngine;

@@ -106,13 +106,13 @@ public class SpinaczDrag : MonoBehaviour
 		{
 			attached = false;
 			socketId = -1;
-			// A socket captures the ghost when its screen position is within 30 pixels of the
-			// target; the first in array order wins and socketId becomes i+1.
+			// A socket other than the clip's own captures the ghost when its screen position is
+			// within 30 pixels of the target; the first in array order wins and socketId becomes i+1.
 			for (int i = 0; i < spinaczSocket.Length; i++)
 			{
 				Vector2 a = Camera.main.WorldToScreenPoint(targetPosition);
 				Vector2 b = Camera.main.WorldToScreenPoint(spinaczSocket[i].position);
-				if (Vector2.Distance(a, b) < 30f && spinaczPos != socketId)
+				if (Vector2.Distance(a, b) < 30f && spinaczPos != i + 1)
 				{
 					attached = true;
 					socketId = 1 + i;

@@ -280,6 +280,7 @@ public class ZegarScene : AdventureScene
 		{
 			Vector3 vector3 = KeyHints.transform.position;
 			vector3.Set(KeyHints.transform.position.x, 155, KeyHints.transform.position.z);
+			KeyHints.transform.position = vector3;
 		}
 
 		// Restores the footbridge blackberries flag from its saved field in variable 30270.
