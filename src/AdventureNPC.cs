@@ -381,7 +381,7 @@ public class AdventureNPC : AdventureItem
                 // With autoSavePlacement off, only the navigation state is restored.
                 if (autoSavePlacement)
                 {
-                    this.SetPosition(ref _saveData._savePos, true);
+                    this.SetPosition(ref _saveData._savePos, false);
                     this.SetRotation(ref _saveData._saveRot, true);
                     this.SetScale(ref _saveData._saveScale, true);
                 }

@@ -1693,13 +1693,13 @@ public class AdventureScene : BaseAdventureItem
         if (DebuggerLog.SaveGameSystem)
             Debug.Log(string.Format("SAVEGAME {0}, Mode {1}, Now {2}", nSlot, saveMode, now));
         byte[] sd = managerScript.MemorySaveGame(saveMode);
-        DataSaveGame(nSlot, sd);
+        DataSaveGame(nSlot, sd, now);
 
         if (saveMode == AdventureManager.SaveMode.EnterScene)
         {
             int nAutoSaveSlot = ((int)location + 10);
             if (!Platform.Current.IsFileExists(Platform.Current.GetSaveGameFilePath(nAutoSaveSlot, false)))
-                DataSaveGame(nAutoSaveSlot, sd);
+                DataSaveGame(nAutoSaveSlot, sd, now);
         }
     }
 

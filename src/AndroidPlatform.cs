@@ -210,11 +210,10 @@ public class AndroidPlatform : MonoBehaviour, IPlatform
 
 	public void ResetAchievements (System.Action<bool> resetComplete)
 	{
-		// Entries are rebuilt with the one-argument constructor, so ids become "ACHIEVEMENT_n"
-		// instead of the table ids, and nothing is sent to Play Games.
+		// Entries are rebuilt with their table ids, and nothing is sent to Play Games.
 		for (int i = 0; i < gameCenterAchievmentsIds.Length; i++)
 		{
-			achievements[i] = new PlatformAchievement((AchievementType)(i + 1));
+			achievements[i] = new PlatformAchievement((AchievementType)(i + 1), gameCenterAchievmentsIds[i]);
 		}
 		
 		if (resetComplete != null)

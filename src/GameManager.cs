@@ -73,7 +73,8 @@ public class GameManager : MonoBehaviour
 
     /// <summary>
     /// Runs its steps in order, each waiting for the one before: manifest, then scene, then the
-    /// cached assets. A null asset request throws and ends the coroutine there.
+    /// cached assets. A null asset request, or an asset the bundle does not hold, throws and ends the
+    /// coroutine there.
     /// </summary>
     private IEnumerator LoadingScene(string name)
     {
@@ -113,7 +114,7 @@ public class GameManager : MonoBehaviour
 
             yield return StartCoroutine(assetRequest);
             commonDummy = assetRequest.GetAsset<GameObject>();
-            if (assetRequest == null)
+            if (commonDummy == null)
             {
                 throw new UnityException("Error loading PostProcessGUI.prefab");
             }
@@ -132,7 +133,7 @@ public class GameManager : MonoBehaviour
 
             yield return StartCoroutine(assetRequest);
             SoundPlayerPrefab = assetRequest.GetAsset<GameObject>();
-            if (assetRequest == null)
+            if (SoundPlayerPrefab == null)
             {
                 throw new UnityException("Error loading SoundPlayer.prefab");
             }
@@ -152,7 +153,7 @@ public class GameManager : MonoBehaviour
 
             yield return StartCoroutine(assetRequest);
             musicDummy = assetRequest.GetAsset<AudioClip>();
-            if (assetRequest == null)
+            if (musicDummy == null)
             {
                 throw new UnityException("Error loading Menu.ogg");
             }
@@ -170,7 +171,7 @@ public class GameManager : MonoBehaviour
             }
             yield return StartCoroutine(assetRequest);
             soundDummy = assetRequest.GetAsset<AudioClip>();
-            if (assetRequest == null)
+            if (soundDummy == null)
             {
                 throw new UnityException("Error loading click.ogg");
             }

@@ -62,7 +62,7 @@ public class Localization
 		new Language(4, "Italian", "_IT", "it-IT", "ddd, MMM d, HH:mm", false),
 		new Language(5, "Russian", "_RU", "ru-RU", "ddd, MMM d, HH:mm", false),
 		new Language(6, "Polski", "_PL", "pl-Pl", "ddd, MMM d yyyy, HH:mm", false),
-		new Language(7, "Japanise", "_JP", "jp-JP", "ddd, MMM d, HH:mm", false)
+		new Language(7, "Japanise", "_JP", "ja-JP", "ddd, MMM d, HH:mm", false)
 	};
 	public event LanguaugeChangedEventHandler LanguageChanged;
 

@@ -55,9 +55,8 @@ public class Platform : MonoBehaviour
 			{
 				var go = new GameObject("InputManager");
 				_inputManager = go.AddComponent<InputManager>();
-				// Creating the input manager also initializes the current platform, regardless of
-				// _platformInitialized.
-				Platform.Current.Initialize(null);
+				// Creating the input manager also initializes the platform, once.
+				Platform.Initialize();
 			}
 			return _inputManager;
 		}

@@ -1,7 +1,7 @@
 /*
  * Holds one achievement's type, id, name, description, time and achieved flag for
  * IPlatformAchievement users. AndroidPlatform builds these with table ids at initialization and
- * with generated ids on reset.
+ * on reset.
  */
 using UnityEngine;
 

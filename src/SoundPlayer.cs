@@ -399,11 +399,11 @@ public class SoundPlayer : MonoBehaviour
 
 		if ((flags & SoundSystem.SoundPlayFlags.DontRelease) == 0)
 		{		
+			SoundSystem.Instance.UnloadClip(clip, flags);
+
 			clip = null;
 
 			audioSource.clip = null;
-
-			SoundSystem.Instance.UnloadClip(clip, flags);
 		}
 
 		SoundSystem.Instance.ReleasePlayer(this);

@@ -1,6 +1,7 @@
 // Engine stand-in: Unity's Resources, read from the Resources folder copied next to the build.
 // A TextAsset comes from any file of that path; a ScriptableObject type from <path>.json holding its
-// public fields; any other asset type is a blank placeholder where a file of that name exists.
+// public fields; a GameObject from a prefab file naming its components (and their references to each
+// other); any other asset type is a blank placeholder where a file of that name exists.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -81,17 +82,22 @@ namespace UnityEngine
             return (Object)Activator.CreateInstance(type, true);
         }
 
-        /// <summary>A prefab file is a blank object, or a text file naming its components one a line.</summary>
+        /// <summary>
+        /// A prefab file is a blank object, or a text file naming its components one a line; after a
+        /// component's name, `field=Type` sets a reference field to the prefab's component of that type.
+        /// </summary>
         private static GameObject Prefab(string file)
         {
             GameObject prefab = new GameObject(Path.GetFileNameWithoutExtension(file));
+            List<string[]> references = new List<string[]>();
             foreach (string line in File.ReadAllLines(file))
             {
-                string typeName = line.Trim();
-                if (typeName.Length == 0 || typeName.StartsWith("#"))
+                string[] words = line.Trim().Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+                if (words.Length == 0 || words[0].StartsWith("#"))
                 {
                     continue;
                 }
+                string typeName = words[0];
                 Type componentType = FindType(typeName);
                 if (componentType == null)
                 {
@@ -101,6 +107,16 @@ namespace UnityEngine
                 if (prefab.GetComponent(componentType) == null)
                 {
                     prefab.AddComponent(componentType);
+                }
+                references.Add(words);
+            }
+            foreach (string[] words in references)
+            {
+                Component owner = prefab.GetComponent(FindType(words[0]));
+                for (int i = 1; i < words.Length; i++)
+                {
+                    string[] pair = words[i].Split('=');
+                    owner.GetType().GetField(pair[0]).SetValue(owner, prefab.GetComponent(FindType(pair[1])));
                 }
             }
             return prefab;
