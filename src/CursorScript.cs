@@ -866,7 +866,7 @@ public class CursorScript : MonoBehaviour {
 				hotspot=new Vector2 (16, 16)
 			},
 			new CursorInfo() {
-				texture=LoadCursorTexture(AdventureItemHintIcon.Busy),
+				texture=LoadCursorTexture(AdventureItemHintIcon.Shield),
 				hotspot=new Vector2 (16, 16)
 			},
 			new CursorInfo() {
@@ -886,9 +886,9 @@ public class CursorScript : MonoBehaviour {
 		// The path is built from the icon's enum name under Textures/HardwareCursors.
 		string texturePath = string.Format("Textures/HardwareCursors/{0}", cursor.ToString());
 
-        Debug.Log("LOAD CURSOR: " + texturePath + ".png");
+        Debug.Log("LOAD CURSOR: " + texturePath);
 
-		return Resources.Load<Texture2D>(texturePath + ".png");
+		return Resources.Load<Texture2D>(texturePath);
 	}
 	
 	/// <summary>

@@ -58,6 +58,10 @@ public class MenuScreen_2 : MenuScreen
         ControlMainButton,
         GamePad,
         Gfx,
+        FullScreen,
+        Resolution,
+        KeepYes,
+        KeepNo,
     }
 
     bool noswipe;
@@ -152,6 +156,13 @@ public class MenuScreen_2 : MenuScreen
         musicSlider.OnDrag += OnSlider;
         sfxSlider.OnDrag += OnSlider;
         gfxSlider.OnDrag += OnGfxSlider;
+
+        button[(int)Buttons.FullScreen].OnClick += FullScreenClick;
+        button[(int)Buttons.Resolution].OnClick += Button_ResChange;
+        ((LinkedButton)button[(int)Buttons.Resolution]).leftButtonAction = Pad_ResChangeLeft;
+        ((LinkedButton)button[(int)Buttons.Resolution]).rightButtonAction = Pad_ResChangeRight;
+        button[(int)Buttons.KeepYes].OnClick += Button_KeepYes;
+        button[(int)Buttons.KeepNo].OnClick += Button_KeepNo;
     }
 
     /// <summary>
@@ -410,6 +421,11 @@ public class MenuScreen_2 : MenuScreen
         ApplyOptions();
         EnableApply(false);
         ViolettPlayerPrefs.EndCommitGroup();
+        if (resolutionChange)
+        {
+            ChangeResolution(resolutions[resolutionID], fullscreen, true);
+            ShowResolutionChangeDialog();
+        }
     }
 
     public override void GoBack()

@@ -111,7 +111,7 @@ public class MenuScreen_4 : MenuScreen
 
     void StartAnimation()
     {
-        for (int i = 0; i < fotki.Length; i++)
+        for (int i = 0; i < animNapisy.Length; i++)
         {
             if (i > 0)
                 animNapisy[i].gameObject.SetActive(false);

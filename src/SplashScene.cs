@@ -108,7 +108,7 @@ public class SplashScene : MonoBehaviour
 		}
 	}
 
-	public string nextSceneName = "Menu";
+	public string nextSceneName = "menu";
 
 	private SplashNode[] nodes;
 

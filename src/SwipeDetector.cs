@@ -403,8 +403,8 @@ public class SwipeDetector : MonoBehaviour
 	/// <summary>
 	/// Fires a swipe without input, using a null collider. In tap-only mode it repeats OnInput's
 	/// press choice and ignores swipeIndex; otherwise it fires swipeData[swipeIndex]. It returns -1
-	/// when swipeIndex is at or past the list end, and 0 after a multi-entry tap-only choice or an
-	/// in-range index.
+	/// when swipeIndex is at or past the list end, and 0 after a tap-only choice or an in-range
+	/// index.
 	/// </summary>
 	public int PlaySwipeSuccess(int swipeIndex)
 	{
@@ -479,6 +479,7 @@ public class SwipeDetector : MonoBehaviour
 			}
 			else
 			{
+				result = 0;
 				MoveObjectTo(Direction.Down, bcoll);
 			}
 			dragging = false;

@@ -295,7 +295,7 @@ namespace UnityEngine
             StartCrossFade(state, next.fadeLength, next.mode);
         }
 
-        /// <summary>Calls the event's method on this object's scripts, passing the event to a method that takes one.</summary>
+        /// <summary>Calls the event's method on this object's scripts, passing the event to a method that takes one, and its intParameter to a method taking an int.</summary>
         internal void SendEvent(AnimationEvent evt, AnimationClip clip)
         {
             bool received = false;
@@ -310,7 +310,8 @@ namespace UnityEngine
                 {
                     System.Reflection.ParameterInfo[] p = m.GetParameters();
                     bool takesEvent = p.Length == 1 && p[0].ParameterType == typeof(AnimationEvent);
-                    received |= Messages.Call(mb, evt.functionName, takesEvent ? evt : null);
+                    bool takesInt = p.Length == 1 && p[0].ParameterType == typeof(int);
+                    received |= Messages.Call(mb, evt.functionName, takesEvent ? evt : takesInt ? (object)evt.intParameter : null);
                 }
             }
             if (!received)

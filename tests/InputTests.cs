@@ -1,0 +1,283 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+/// <summary>J08 input modes and J09 pointer input to scene objects.</summary>
+public class InputTests : EngineTest
+{
+    public InputTests()
+    {
+        Platform.Initialize();
+        ViolettPlayerPrefs.NoSwipe = false;
+    }
+
+    /// <summary>A desktop button on its own collider, as the menu scenes hold them.</summary>
+    internal static Button MakeButton(string name, Vector3 position)
+    {
+        GameObject go = new GameObject(name);
+        go.transform.position = position;
+        go.AddComponent<BoxCollider>();
+        Button button = go.AddComponent<Button>();
+        button.broadCollider = go.AddComponent<BroadcastCollider>();
+        return button;
+    }
+
+    /// <summary>An orthographic camera of half-height 10 looking down +z from z -10.</summary>
+    internal static Camera MakeCamera(string name)
+    {
+        GameObject go = new GameObject(name);
+        go.transform.position = new Vector3(0f, 0f, -10f);
+        Camera camera = go.AddComponent<Camera>();
+        camera.orthographic = true;
+        camera.orthographicSize = 10f;
+        return camera;
+    }
+
+    /// <summary>The pointer, as the game UI holds it: a sprite on a renderer, drawn by cam.</summary>
+    internal static CursorScript MakeCursor(Camera cam)
+    {
+        GameObject go = new GameObject("Cursor");
+        go.SetActive(false);
+        go.AddComponent<MeshRenderer>();
+        go.AddComponent<Sprite>();
+        CursorScript cursor = go.AddComponent<CursorScript>();
+        cursor.cam = cam;
+        go.SetActive(true);
+        return cursor;
+    }
+
+    /// <summary>A pad stick pushed and let go: the input manager switches once it is released.</summary>
+    internal static void PushAndReleaseStick()
+    {
+        EngineLoop.SetAxis("Vertical_Win", -1f);
+        EngineLoop.Frame();
+        EngineLoop.SetAxis("Vertical_Win", 0f);
+        EngineLoop.Frame();
+    }
+
+    [Fact]
+    public void J08_PadInputTakesOverMovesMenuFocusAndTheMouseTakesItBack()
+    {
+        GamePadManager pad = new GameObject("GamePadManager").AddComponent<GamePadManager>();
+        Button newGame = MakeButton("NewGame", new Vector3(0f, 2f, 0f));
+        Button options = MakeButton("Options", Vector3.zero);
+        newGame.padDown = options;
+        options.padUp = newGame;
+        int accepted = 0;
+        options.OnClick += (phase, b) => accepted += phase == InputPhase.InputBegan ? 1 : 0;
+        List<InputMode> changes = new List<InputMode>();
+        Platform.InputManagerScript.InputChanged += changes.Add;
+        pad.AllowedButtons = new ButtonBase[] { newGame, options };
+        pad.Current = newGame;
+        EngineLoop.Frame();
+        Assert.False(newGame.hasFocus, "no pad focus is shown while the mouse is in use");
+
+        EngineLoop.SetAxis("Vertical_Win", -1f);
+        EngineLoop.Frame();
+        Assert.True(Platform.InputManagerScript.UseMouseAndKeyboard, "the pad takes over only once released");
+        Assert.Equal(0f, Platform.InputManagerScript.movement.y);
+        EngineLoop.SetAxis("Vertical_Win", 0f);
+        EngineLoop.Frame();
+        Assert.Equal(new[] { InputMode.GamePad }, changes);
+        Assert.True(newGame.hasFocus);
+
+        EngineLoop.SetAxis("Vertical_Win", -1f);
+        EngineLoop.Frames(3);
+        EngineLoop.SetAxis("Vertical_Win", 0f);
+        Assert.True(options.hasFocus);
+        Assert.False(newGame.hasFocus);
+
+        EngineLoop.SetButton("Submit_Win", true);
+        EngineLoop.Frames(2);
+        EngineLoop.SetButton("Submit_Win", false);
+        Assert.Equal(1, accepted);
+
+        EngineLoop.SetMousePosition(new Vector3(300f, 200f, 0f));
+        EngineLoop.Frames(2);
+        Assert.Equal(new[] { InputMode.GamePad, InputMode.MouseAndKeyboard }, changes);
+        Assert.False(options.hasFocus);
+    }
+
+    [Fact]
+    public void TheCursorStickMovesThePointerUntilTheMouseMoves()
+    {
+        Camera cam = MakeCamera("CameraUI");
+        CursorScript cursor = MakeCursor(cam);
+        EngineLoop.SetMousePosition(new Vector3(640f, 360f, 0f));
+        EngineLoop.Frame();
+        Assert.Equal(0f, cursor.transform.position.x, 3);
+        Assert.True(cursor.UseMouse);
+        PushAndReleaseStick();
+
+        EngineLoop.SetAxis("CursorHorizontal_Win", 1f);
+        EngineLoop.Frames(10);
+        EngineLoop.SetAxis("CursorHorizontal_Win", 0f);
+        Assert.False(cursor.UseMouse);
+        Assert.InRange(cursor.transform.position.x, 3f, 10f);
+        Assert.Equal(0f, cursor.transform.position.y, 3);
+
+        EngineLoop.SetMousePosition(new Vector3(960f, 540f, 0f));
+        EngineLoop.Frame();
+        Assert.True(cursor.UseMouse);
+        Assert.Equal(8.889f, cursor.transform.position.x, 2);
+        Assert.Equal(5f, cursor.transform.position.y, 2);
+    }
+
+    [Fact]
+    public void TheHardwareShieldCursorShowsTheShieldTexture()
+    {
+        CursorScript cursor = MakeCursor(MakeCamera("CameraUI"));
+        cursor.mode = CursorScript.CursorMode.Hardware;
+        CursorScript.Current = AdventureItemHintIcon.Shield;
+
+        EngineLoop.Frame();
+
+        Assert.NotNull(UnityEngine.Cursor.texture);
+        Assert.Equal("Shield", UnityEngine.Cursor.texture.name);
+    }
+
+    [Theory]
+    [InlineData("menu", CursorScript.CursorMode.Hidden)]
+    [InlineData("poczatek", CursorScript.CursorMode.Sprite)]
+    public void SwitchingToThePadShowsTheSpriteCursorOnlyOutsideTheMenus(string scene, CursorScript.CursorMode expected)
+    {
+        SceneManager.LoadScene(scene);
+        EngineLoop.Frame();
+        CursorScript cursor = MakeCursor(MakeCamera("CameraUI"));
+        cursor.mode = CursorScript.CursorMode.Hidden;
+        Assert.True(Platform.InputManagerScript.UseMouseAndKeyboard);
+
+        PushAndReleaseStick();
+
+        Assert.True(Platform.InputManagerScript.UseGamePad);
+        Assert.Equal(expected, cursor.mode);
+    }
+
+    [Fact]
+    public void PadFocusPassesOverADisabledButton()
+    {
+        GamePadManager pad = new GameObject("GamePadManager").AddComponent<GamePadManager>();
+        Button load = MakeButton("Load", new Vector3(0f, 4f, 0f));
+        Button cont = MakeButton("Continue", new Vector3(0f, 2f, 0f));
+        Button options = MakeButton("Options", Vector3.zero);
+        load.padDown = cont;
+        cont.padDown = options;
+        cont.SetEnable(false);
+        pad.AllowedButtons = new ButtonBase[] { load, cont, options };
+        Platform.InputManagerScript.SwitchToGamePad();
+        pad.Current = load;
+
+        EngineLoop.SetAxis("Vertical_Win", -1f);
+        EngineLoop.Frames(2);
+
+        Assert.True(options.hasFocus);
+        Assert.Same(options, pad.Current);
+    }
+
+    [Fact]
+    public void ALinkedButtonTakesLeftAndRightAndKeepsTheFocus()
+    {
+        GamePadManager pad = new GameObject("GamePadManager").AddComponent<GamePadManager>();
+        GameObject go = new GameObject("Music");
+        go.AddComponent<BoxCollider>();
+        LinkedButton music = go.AddComponent<LinkedButton>();
+        music.broadCollider = go.AddComponent<BroadcastCollider>();
+        Button sfx = MakeButton("Sfx", new Vector3(5f, 0f, 0f));
+        int steps = 0;
+        music.rightButtonAction = b => steps++;
+        pad.AllowedButtons = new ButtonBase[] { music, sfx };
+        Platform.InputManagerScript.SwitchToGamePad();
+        pad.Current = music;
+
+        EngineLoop.SetAxis("Horizontal_Win", 1f);
+        EngineLoop.Frames(2);
+
+        Assert.Equal(1, steps);
+        Assert.Same(music, pad.Current);
+        Assert.False(sfx.hasFocus);
+    }
+
+    [Fact]
+    public void J09_FocusPressDragAndReleaseOnAColliderBecomeButtonEvents()
+    {
+        Camera cam = MakeCamera("Camera");
+        Button slider = MakeButton("Slider", new Vector3(0f, 0f, 5f));
+        BroadcastCollider collider = slider.broadCollider;
+        collider.Drag = true;
+        collider.InsideDrag = false;
+        List<string> events = new List<string>();
+        slider.FocusOn += (phase, b) => events.Add("focus");
+        slider.OnTouchBegin += b => events.Add("touch");
+        slider.OnDrag += (position, b) => events.Add("drag " + position.x.ToString("0.0") + "," + position.y.ToString("0.0"));
+        slider.OnClick += (phase, b) => events.Add(phase.ToString());
+        EngineLoop.Frame();
+
+        // As TraceCollider delivers a mouse that hovers, presses, drags to the right and lets go.
+        collider.sourceCamera = cam;
+        Assert.True(collider.SetInputType(InputType.Mouse));
+        collider.AddInputPhase(InputPhase.FocusOn, true);
+        collider.AddInputPhase(InputPhase.InputBegan, true);
+        collider.OnDragInput(new Vector3(960f, 360f, 0f));
+        Assert.False(collider.SetInputType(InputType.Touch), "a mouse press keeps the collider");
+        collider.ClearObject(InputType.Mouse);
+        Assert.True(collider.FindInputPhase(InputPhase.InputBegan), "a held press survives a clear");
+        collider.AddInputPhase(InputPhase.InputEnded, true);
+        collider.ClearObject(InputType.Mouse);
+
+        Assert.Equal(new[] { "focus", "FocusOn", "touch", "InputBegan", "drag 8.9,0.0", "InputEnded" }, events);
+        Assert.False(collider.FindInputPhase(InputPhase.InputEnded));
+        Assert.Equal(InputType.None, collider.GetInputType());
+    }
+
+    static SwipeDetector.SwipeData Swipe(float startAngle, float endAngle, int value)
+    {
+        return new SwipeDetector.SwipeData { startAngle = startAngle, endAngle = endAngle, successVarName = "Var202", successVarValue = value };
+    }
+
+    [Theory]
+    [InlineData(1000f, 5)]
+    [InlineData(660f, 7)]
+    public void ASwipeAcrossAColliderSetsItsVariableAndAShortOneFails(float endX, int expected)
+    {
+        Camera cam = MakeCamera("Camera");
+        StoryScene.Start<SlimakiScene>(Location.Slimaki, new CutsceneFile(), s => MakeCursor(cam));
+        GameObject lever = new GameObject("Lever");
+        lever.AddComponent<BoxCollider>();
+        BroadcastCollider collider = lever.AddComponent<BroadcastCollider>();
+        collider.InsideDrag = false;
+        collider.sourceCamera = cam;
+        SwipeDetector swipe = lever.AddComponent<SwipeDetector>();
+        swipe.swipeData = new List<SwipeDetector.SwipeData> { Swipe(225f, 315f, 5) };
+        swipe.canFailSwipe = true;
+        swipe.failVarName = "Var202";
+        swipe.failVarValue = 7;
+        swipe.Attach(new[] { collider });
+
+        collider.AddInputPhase(InputPhase.InputBegan, true);
+        collider.OnDragInput(new Vector3(640f, 360f, 0f));
+        collider.OnDragInput(new Vector3(endX, 360f, 0f));
+        collider.AddInputPhase(InputPhase.InputEnded, true);
+
+        Assert.Equal(expected, AdventureManager.Instance.GetVariable("Var202"));
+        Assert.False(CursorScript.Instance.IsLocked);
+    }
+
+    [Theory]
+    [InlineData(1, 1)]
+    [InlineData(2, 2)]
+    public void ATapPlayedAsASwipeReportsItsSuccess(int entries, int expected)
+    {
+        ViolettPlayerPrefs.NoSwipe = true;
+        SwipeDetector swipe = new GameObject("Lever").AddComponent<SwipeDetector>();
+        swipe.swipeData = new List<SwipeDetector.SwipeData> { Swipe(135f, 225f, 1), Swipe(315f, 45f, 2) };
+        swipe.swipeData.RemoveRange(entries, 2 - entries);
+        int played = 0;
+        swipe.SwipeSuccessCallbackEventHandler += (data, bc) => played++;
+
+        Assert.Equal(0, swipe.PlaySwipeSuccess(0));
+
+        Assert.Equal(1, played);
+        Assert.Equal(expected, AdventureManager.Instance.GetVariable("Var202"));
+    }
+}
