@@ -237,7 +237,7 @@ public class AdventureCamera : MonoBehaviour
     private float zoomSpeed = 0;
     private float zoomTime = 0;
     /// <summary>
-    /// Cleared when a zoom blend reaches zoomTime 1. SetZoomIn sets it; SetZoomOut does not.
+    /// Cleared when a zoom blend reaches zoomTime 1. SetZoomIn and SetZoomOut set it.
     /// </summary>
     private bool isZooming = false;
 
@@ -753,10 +753,9 @@ public class AdventureCamera : MonoBehaviour
 
         if (this.GetComponent<Camera>().orthographic)
         {
-            // Always uses a 16/9 reference here, even when UseAspectsMod is set. Example:
-            // orthoXMin -10, orthoSizeMax 5 and zoom 3 on a 16/9 screen give xMin = -18.89 + 5.33
-            // = -13.56.
-            float aspect = (16f / 9f);
+            // The same reference width as UpdateOrtographicBounds. Example: orthoXMin -10,
+            // orthoSizeMax 5 and zoom 3 on a 16/9 screen give xMin = -18.89 + 5.33 = -13.56.
+            float aspect = UseAspectsMod ? GetAspectsMath() + AspectsMod : (16f / 9f);
             float originalMinXOrt = orthoConfig.orthoXMin - orthoConfig.orthoSizeMax * aspect;
             float originalMaxXOrt = orthoConfig.orthoXMax + orthoConfig.orthoSizeMax * aspect;
             xMin = ((float)(originalMinXOrt)) + zoom * this.GetComponent<Camera>().aspect;
@@ -828,7 +827,7 @@ public class AdventureCamera : MonoBehaviour
     // Zoom관련
     public bool IsZooming
     {
-        // Becomes true in SetZoomIn and false once either zoom blend reaches zoomTime 1.
+        // Becomes true in SetZoomIn or SetZoomOut and false once that blend reaches zoomTime 1.
         get { return isZooming; }
     }
 
@@ -858,6 +857,7 @@ public class AdventureCamera : MonoBehaviour
         followTarget = AdventureScene.Instance.CurrentHero.transform;
         zoomTime = 0;
         this.zoomSpeed = 0.5f * zoomSpeed;
+        isZooming = true;
     }
 
     /// <summary>

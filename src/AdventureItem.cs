@@ -574,7 +574,7 @@ public class AdventureItem : BaseAdventureItem
                 {
                     AdventureManager.Instance.SetVariable(angleData[swipeIndex].variable, angleData[swipeIndex].varValue);
                     swipeSucces = true;
-                    OnSwipeSuccess(angleData[swipeIndex].variable, null);
+                    swipeHandlerId = OnSwipeSuccess(angleData[swipeIndex].variable, null);
                 }
             }
 

@@ -1949,7 +1949,9 @@ public class AdventureScene : BaseAdventureItem
     }
 
     public void SetAreaActive(int areaId, bool state)
-    { }
+    {
+        areas[areaId].gameObject.SetActive(state);
+    }
 
     /// <summary>
     /// Stops scaled time and sound effects and gives TraceCollider the pause cameras. ResumeGame
@@ -1995,7 +1997,7 @@ public class AdventureScene : BaseAdventureItem
 
     /// <summary>
     /// Each call subscribes OnFadeFinished, which unsubscribes itself when it runs. Input stays off
-    /// until then, and is switched back on only when the finished fade is a FadeOut.
+    /// until then, and is switched back on when the finished fade is a FadeIn (the screen is clear).
     /// </summary>
     public void Fade(FadeType fadeType, float speed)
     {         
@@ -2057,7 +2059,7 @@ public class AdventureScene : BaseAdventureItem
     protected virtual void OnFadeFinished(FadeType fadeType)
     {        
         fade.FadeFinished -= OnFadeFinished;        
-        if (fadeType == FadeType.FadeOut)
+        if (fadeType == FadeType.FadeIn)
         {
             EnableInput();
             Platform.InputManagerScript.Enable();
@@ -2115,7 +2117,7 @@ public class AdventureScene : BaseAdventureItem
         {
             if ((CanPlayCutscene && !mogeBezDrabin) || (CanPlayCutsceneBezDrabin && mogeBezDrabin) )
             {
-                int cutId = CurrentHero.PlayCutscenesChecked(mode);
+                int cutId = CurrentHero.PlayCutscenesChecked(mode, false);
                 if (cutId >= 0)
                     cutsceneScript.PlayCutscene(cutId);
             }
@@ -2193,7 +2195,7 @@ public class AdventureScene : BaseAdventureItem
         if (DebuggerLog.AdventureScene) Debug.Log("Set inv item to: " + useWithId);
 
         managerScript.InventoryItem = useWithId;
-        int cutId = ai.OnUse();
+        int cutId = ai.OnUse(false);
         if (cutId >= 0)
         {
             RootCutscene r = PlayCutscene(cutId);
@@ -2239,7 +2241,7 @@ public class AdventureScene : BaseAdventureItem
         }
         
         managerScript.InventoryItem = useWithId;
-        int cutId = ai.OnUse();
+        int cutId = ai.OnUse(false);
         if (cutId >= 0)
             return true;         
         if (ai.allowViolettUseWithHmmCutscene)

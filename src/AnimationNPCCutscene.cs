@@ -24,7 +24,6 @@ public class AnimationNPCCutscene : Cutscene
 		{
 			Debug.LogWarning(string.Format("AnimationNPCCut: object with id {0} cannot be found", id));
 			IsPlaying = false;
-			return;
 		}
 
 		var numClips = reader.ReadInt32();

@@ -30,7 +30,6 @@ public class AnimationSceneObjectCutscene : Cutscene
 		{
 			Debug.LogWarning(string.Format("AnimationSceneObjectCut: object {0} cannot be found", name));
 			IsPlaying = false;
-			return;
 		}
 
 		var numClips = reader.ReadInt32();

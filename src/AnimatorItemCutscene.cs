@@ -27,7 +27,6 @@ public class AnimatorItemCutscene : Cutscene
 		{
 			Debug.LogWarning(string.Format("AnimatorItemCut: object with id {0} cannot be found", id));
 			IsPlaying = false;
-			return;
 		}
 
 		var numClips = reader.ReadInt32();

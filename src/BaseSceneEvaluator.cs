@@ -8,7 +8,7 @@ using UnityEngine;
 
 public class Evaluators {
     public static BaseSceneEvaluator CreateEvaluator(int location) {
-        return null;
+        return BaseSceneEvaluator.CreateEvaluator((Location)location);
     }
 }
 
@@ -35,7 +35,7 @@ public class BaseSceneEvaluator {
     }
 
     public int __callItem(int itemId, int evalType, int intParam = 0, string stringParam = null) {
-        BaseAdventureItem item = null;
+        BaseAdventureItem item = AdventureScene.Instance.GetAdventureItem(itemId);
         return item.CustomEvaluate(evalType, intParam, stringParam);
     }
 

@@ -198,6 +198,14 @@ public class Boat : AttachedToObject
 			{
 				UpdateIdleOrRowing();
 			}
+			else if (State == AttachedToState.GoesIn)
+			{
+				UpdateGoesIn();
+			}
+			else if (State == AttachedToState.GoesOut)
+			{
+				UpdateGoesOut();
+			}
 		}
 	}
 

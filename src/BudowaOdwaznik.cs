@@ -291,13 +291,13 @@ public class BudowaOdwaznik : AdventureItem
 					if (isAttached)
 					{
 						// A drop inside snap range seats the weight exactly and reports it, and
-						// lastId becomes one below the new socket, or 0.
+						// lastId becomes the new socket.
 						transform.position = main.kranSocket[socketId].position;
 						transform.rotation = main.kranSocket[socketId].rotation;
 						transform.localScale = main.kranSocket[socketId].localScale;
 						main.OdwaznikOnPlace(_id, socketId, main.ruryId[socketId]);
 						renderQeue.ChangeRenderQueue(600);
-						lastId = socketId > 0 ? socketId - 1 : 0;
+						lastId = socketId;
 						Debug.Log(socketId);
 						isMoving = false;
 					}

@@ -16,8 +16,10 @@ public class BudowaUchwyty : AdventureItem
 	public int[] ruryId;
 
 	public void Init(){
-		// Only weight 0's animation event is subscribed.
+		// Each weight's animation event hands its "down" clip over to "idle".
 		odwaznik[0].GetComponent<OnAnimationEvent>().onAnimationEvent += PlayIdle_0;
+		odwaznik[1].GetComponent<OnAnimationEvent>().onAnimationEvent += PlayIdle_1;
+		odwaznik[2].GetComponent<OnAnimationEvent>().onAnimationEvent += PlayIdle_2;
 		for (int i = 0; i < odwaznikState.Length; i++)
 		{
 			// Weight i's socket is stored in variable 2811+i; 99 or 66 hides the weight.

@@ -284,7 +284,7 @@ public class BudowaWaterCoroutine : MonoBehaviour {
                 {
                     isHiding = false;
                     CheckFinish();
-                    StopCoroutine("WaterHide");
+                    yield break;
                 }
 
                 water[activeWater[i]].GetComponent<Animation>().Play("water_hide");

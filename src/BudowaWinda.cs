@@ -304,8 +304,8 @@ public class BudowaWinda : AdventureItem {
     public override void Read(GameBinaryReader reader)
     {
         base.Read(reader);
-        // Reads the same two values so the stream stays aligned for later items.
-        reader.ReadInt32();
-        reader.ReadSingle();
+        // Restores the state and the clip time that Write saved.
+        windaState = (WindaState)reader.ReadInt32();
+        SamplePosition(reader.ReadSingle());
     }
 }

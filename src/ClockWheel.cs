@@ -425,7 +425,10 @@ public class ClockWheel : AdventureItem
 
 	private bool CheckHoursAngleBetween( float begin, float end )
 	{
-		return m_HoursAngle2 >= begin && m_HoursAngle2 <= end;
+		// A click sets the hour as a negative angle (7:00 gives -210, the pose of 150), so the
+		// angle is taken modulo 360 before the test.
+		float hoursAngle = Mathf.Repeat( m_HoursAngle2, 360.0f );
+		return hoursAngle >= begin && hoursAngle <= end;
 	}
 
 	public override int OnEnter (bool play)

@@ -22,8 +22,10 @@ public class Crab : MonoBehaviour
 	{
 		if (inputPhase == InputPhase.InputBegan)
 		{
-			// With the collider off, later touches no longer hit this object.
+			// With the collider off, later touches no longer hit this object; the touch sends it
+			// falling.
 			base.GetComponent<Collider>().enabled = false;
+			base.StartCoroutine(this.Falling());
 		}
 	}
 
@@ -35,7 +37,7 @@ public class Crab : MonoBehaviour
 			travelled += Time.deltaTime;
 			// travelled / fallingTime is the progress fraction: with fallingTime 0.2, 0.1 s in
 			// gives 0.5, halfway. The last frame can pass 1, which Lerp clamps.
-			base.transform.localPosition = Vector3.Lerp(this.sourcePosition.position, this.fallingTarget.position, travelled / this.fallingTime);
+			base.transform.localPosition = Vector3.Lerp(this.sourcePosition.localPosition, this.fallingTarget.localPosition, travelled / this.fallingTime);
 			base.transform.localRotation = Quaternion.Slerp(this.sourcePosition.localRotation, this.fallingTarget.localRotation, travelled / this.fallingTime);
 			base.transform.localScale = Vector3.Lerp(this.sourcePosition.localScale, this.fallingTarget.localScale, travelled / this.fallingTime);
 			yield return 0;

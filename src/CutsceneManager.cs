@@ -269,6 +269,8 @@ public class CutsceneManager : MonoBehaviour
 
             case CutsceneType.AnimationNPC:
                 return new AnimationNPCCutscene(reader);
+            case CutsceneType.AnimatorItem:
+                return new AnimatorItemCutscene(reader);
 
             case CutsceneType.AnimationSceneObject:
                 return new AnimationSceneObjectCutscene(reader);
@@ -816,8 +818,8 @@ public class CutsceneManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Stops every root that is still playing and removes it; roots that had already stopped stay
-    /// in the list for Update to finish. This path does not call FinalizeCutscene.
+    /// Stops every root that is still playing, finalizes and removes it; roots that had already
+    /// stopped stay in the list for Update to finish.
     /// </summary>
     public void StopCutscene()
     {
@@ -826,6 +828,7 @@ public class CutsceneManager : MonoBehaviour
             if (playingCutscenes[i].IsPlaying)
             {
                 playingCutscenes[i].Stop();
+                playingCutscenes[i].FinalizeCutscene();
                 playingCutscenes[i].OnFinished();
                 playingCutscenes.RemoveAt(i);
                 --i;
@@ -1138,13 +1141,13 @@ public class GroupCutscene : Cutscene
 
     /// <summary>
     /// Returns true when it stops at a blocker and false when every remaining child has been
-    /// handled. Example: A passes and ends in its first Update; ELSE child B is skipped because A
+    /// handled or the root has been stopped (an Abort step). Example: A passes and ends in its first Update; ELSE child B is skipped because A
     /// succeeded; C fails its requirements; D is a blocker still running after Update, so D is
     /// added and the method returns true with currentPosition on D.
     /// </summary>
     protected bool PlayNextCutscenes()
     {
-        while (currentPosition < cutscenes.Length)
+        while (currentPosition < cutscenes.Length && Root.IsPlaying)
         {
             
             // An ELSE skip also resets the flag, so a second ELSE in a row runs if its

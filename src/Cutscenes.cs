@@ -1478,8 +1478,8 @@ public class WalkCutscene : SynchronizedCutscene
     }
 
     /// <summary>
-    /// Of the rotation fields, only rotateToGameObject is passed to SetPath; without an NPC, a
-    /// controller or a path object the step ends at once.
+    /// The item's master object (ToObject) or rotateToGameObject is passed to SetPath; the Quaternion
+    /// rotation is not used. Without an NPC, a controller or a path object the step ends at once.
     /// </summary>
     public override void Start()
     {
@@ -1508,7 +1508,7 @@ public class WalkCutscene : SynchronizedCutscene
             }
             // Handlers are attached before SetPath so events raised during it are caught; a false
             // result goes through the same path-not-found handling as the event.
-            if (!this.npc.NPCController.SetPath(this.pathObject, this.rotateToGameObject, inPlaceRadius, targetRadius))
+            if (!this.npc.NPCController.SetPath(this.pathObject, this.rotateToItem != null ? this.rotateToItem.GetMasterGameObject() : this.rotateToGameObject, inPlaceRadius, targetRadius))
             {
                 NPCController_PathNotFound();
             }

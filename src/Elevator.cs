@@ -50,6 +50,18 @@ public class Elevator : AttachedToObject
 		base.Awake();
 	}
 
+	public override void Read(GameBinaryReader reader)
+	{
+		base.Read(reader);
+		this.state = (ElevatorState)reader.ReadInt32();
+	}
+
+	public override void Write(GameBinaryWriter writer)
+	{
+		base.Write(writer);
+		writer.Write((int)this.state);
+	}
+
 	public void OnBeforeEnter()
 	{
 		if (this.state == ElevatorState.Down)
@@ -198,6 +210,7 @@ public class Elevator : AttachedToObject
 	public void OnUpFinished()
 	{
 		this.state = ElevatorState.Up;
+		this.Controller.OnGoingOutFinished(this);
 	}
 
 	public void OnDownStarted()
@@ -207,7 +220,8 @@ public class Elevator : AttachedToObject
 
 	public void OnDownFinished()
 	{
-		// Only the downward finish notifies the controller.
+		// The downward finish hands the heroine on to the boat's jump bridge; the upward one, through
+		// OnGoingOutFinished, back to the walkmesh.
 		this.state = ElevatorState.Down;
 		this.Controller.OnElevatorDownFinished();
 	}

@@ -51,9 +51,9 @@ public class FlyingPage : MonoBehaviour
 			{
 				AdventureScene.Instance.gameUI.UnlockBusyCursor();
 
-				// Ids above 30 only get their texture. Ids up to 30 are also stored as available
-				// and can grant the all-pages achievement.
-				if(pageId > 30)
+				// Ids past the bestiary's pages only get their texture. The bestiary's own pages
+				// are also stored as available and can grant the all-pages achievement.
+				if(pageId >= ViolettPlayerPrefs.BestiaryPageCount)
 				{
 					mat.mainTexture = Localization.current.GetLocalizedBestiaryTexture(pageId);
 				}

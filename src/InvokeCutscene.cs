@@ -6,7 +6,7 @@ using UnityEngine;
 
 public class InvokeCutscene : Cutscene
 {
-	public InvokeCutscene(GameBinaryReader reader) {
+	public InvokeCutscene(GameBinaryReader reader) : base(reader) {
 		int id = reader.ReadInt32();
 		// A negative id leaves item null, which routes the command to the scene in Start.
 		if (id >= 0) {

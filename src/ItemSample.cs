@@ -14,7 +14,6 @@ public class ItemSample : Cutscene
 		if (item == null) {
 			Debug.LogWarning(string.Format("ItemSample: object with id {0} cannot be found", id));
 			IsPlaying = false;
-			return;
 		}
 		clipParameters = (ClipParameters)reader.ReadByte();
 		time = reader.ReadSingle();

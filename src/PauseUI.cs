@@ -1761,7 +1761,7 @@ public class PauseUI : MonoBehaviour
         state = PauseUIState.Main;
 
         GamePadManager.Instance.AllowedButtons = PauseUIMainButtons;
-        this.button[this.pauseMenuSelectedButtonIndex].SetSelectedState(true);
+        this.button[this.pauseMenuPadSelection].SetSelectedState(true);
     }
     
     /// <summary>
@@ -1928,8 +1928,8 @@ public class PauseUI : MonoBehaviour
     }
 
     /// <summary>
-    /// Brings the main buttons back with focus on the GamePad button; state stays Transition, and
-    /// nothing here sets Main.
+    /// Brings the main buttons back with focus on the GamePad button; state stays Transition until
+    /// ButtonShown sets Main once player[2] finishes.
     /// </summary>
     public void OnGamePadHidden()
     {
@@ -1939,6 +1939,7 @@ public class PauseUI : MonoBehaviour
         this.player[ 1 ].Play("button_show", -0.09f);
         this.player[ 2 ].Play("button_show", -0.12f);
         this.player[17].Play("button_show", -0.12f);
+        this.player[ 2 ].onAnimationEnded += ButtonShown;
 
         this.state = PauseUIState.Transition;
         GamePadManager.Instance.Current = this.button[17];

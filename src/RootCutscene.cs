@@ -76,6 +76,7 @@ public class RootCutscene : GroupCutscene
 	}
 
 	public void Abort() {
+		Stop();
 	}
 
 	public override void FinalizeCutscene() {

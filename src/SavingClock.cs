@@ -57,6 +57,7 @@ public class SavingClock : MonoBehaviour {
         if(SceneManager.GetActiveScene().name == "loading" || SceneManager.GetActiveScene().name == "loading_zegar")
         {
             gameObject.SetActive(false);
+            return;
         }
 
         // The children are found by the names "save_txt" and "save_shadow", and both get the

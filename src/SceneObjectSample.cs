@@ -15,7 +15,6 @@ public class SceneObjectSample : Cutscene
 		if (itemObject == null) {
 			Debug.LogWarning(string.Format("SceneObcjectSample: object {0} cannot be found", path));
 			IsPlaying = false;
-			return;
 		}
 		clipParameters = (ClipParameters)reader.ReadByte();
 		time = reader.ReadSingle();

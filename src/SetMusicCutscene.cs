@@ -1,5 +1,5 @@
 /*
- * Reads a music name from the script; Start marks the step finished at once.
+ * Reads a music name from the script; Start sets it as the looping music and finishes at once.
  */
 using UnityEngine;
 
@@ -13,7 +13,7 @@ public class SetMusicCutscene : Cutscene
 	public override void Start()
     {
 		IsPlaying = false;
-		Debug.LogWarning("SetMusicCutscene needs implementation");
+		SoundSystem.Instance.SetMusic(SoundSystem.SoundPlayFlags.Music | SoundSystem.SoundPlayFlags.Repeat, musicName);
 	}
 
 	public string musicName;

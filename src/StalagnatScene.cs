@@ -68,16 +68,16 @@ public class StalagnatScene : AdventureScene
 	
 	protected override void OnSurfaceUnderInput(InputPhase inputPhase, BroadcastCollider broadcastCollider)
 	{
-		// Only InputBegan is handled, and the base handler runs only when no cutscene was
-		// started. All other phases are dropped.
-		if (inputPhase == InputPhase.InputBegan)
+		// Only InputEnded, the phase the base handler acts on, is handled, and the base handler
+		// runs only when no cutscene was started. All other phases are dropped.
+		if (inputPhase == InputPhase.InputEnded)
 			if(!ViolettStopPlay())
 				base.OnSurfaceUnderInput(inputPhase, broadcastCollider);		
 	}
 	
 	protected override void OnSurfaceInput(InputPhase inputPhase, BroadcastCollider broadcastCollider)
 	{
-		if (inputPhase == InputPhase.InputBegan)
+		if (inputPhase == InputPhase.InputEnded)
 			if(!ViolettStopPlay())
 				base.OnSurfaceInput(inputPhase, broadcastCollider);		
 	}

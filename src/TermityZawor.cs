@@ -34,7 +34,7 @@ public class TermityZawor : AdventureItem
 	public override int OnBeforeEnter(bool play)
 	{
 		
-		base.OnInitialize();
+		base.OnBeforeEnter(play);
 		_state = base.State.value;
 		
 		Vector3 rot = transform.rotation.eulerAngles;

@@ -57,6 +57,9 @@ public class WieliczkaBug : MonoBehaviour
 	public void Initialize(WieliczkaRobaki robaki, int id)
 	{
 		myId = id;
+		// The flags set before the id was known went to bug 0's variables; store them under this id.
+		IsSpawned = _isSpawned;
+		IsVisible = _isVisible;
 		this.robaki = robaki;
 
 		idleStates = new AnimationState[3];

@@ -178,9 +178,10 @@ public class WiezaScene : AdventureScene
 
     protected override void OnSurfaceUnderInput(InputPhase inputPhase, BroadcastCollider broadcastCollider)
     {
-        // Only InputBegan is handled, and other phases are not passed to the base either; a refused
-        // click returns before ResumeViolett, so she stays attached.
-        if (inputPhase == InputPhase.InputBegan)
+        // Only InputEnded, the phase the base handler acts on, is handled, and other phases are not
+        // passed to the base either; a refused click returns before ResumeViolett, so she stays
+        // attached.
+        if (inputPhase == InputPhase.InputEnded)
         {
             if (!CanWalk(broadcastCollider.GetComponent<Collider>()))
             {
@@ -193,7 +194,7 @@ public class WiezaScene : AdventureScene
 
     protected override void OnSurfaceInput(InputPhase inputPhase, BroadcastCollider broadcastCollider)
     {
-        if (inputPhase == InputPhase.InputBegan)
+        if (inputPhase == InputPhase.InputEnded)
         {
             if (!CanWalk(broadcastCollider.GetComponent<Collider>()))
             {

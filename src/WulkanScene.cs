@@ -1,6 +1,6 @@
 /*
  * Controls the volcano scene. Start saves the world gravity and lowers it to -2 on Y, and
- * OnLeaveArea puts the saved value back. Clicks on items not in noItems, holding input on a
+ * LeaveLocation puts the saved value back. Clicks on items not in noItems, holding input on a
  * surface, and the heroine walking all route to ZoomOut. ZoomOut plays cutscene 20 only while
  * adventure variable 2237 equals 1. In developer builds, key 1 toggles fireControl.waterPower and
  * mirrors it into variable 30012 as 2 or 0.
@@ -37,7 +37,7 @@ public class WulkanScene : AdventureScene
 	public override void Start()
 	{
 		base.Start();
-		// Gravity is saved before it is overridden, because OnLeaveArea writes this saved value
+		// Gravity is saved before it is overridden, because LeaveLocation writes this saved value
 		// back.
 		this.OrginalGravity = Physics.gravity;
 		Physics.gravity = new Vector3(0f, -2f, 0f);
@@ -104,10 +104,10 @@ public class WulkanScene : AdventureScene
 		}
 	}
 
-	public override int OnLeaveArea(int areaIdx, bool play)
+	public override void LeaveLocation()
 	{
-		// Gravity is restored before the base call carries out the area change.
+		// Gravity is restored when the scene leaves the location.
 		Physics.gravity = this.OrginalGravity;
-		return base.OnLeaveArea(areaIdx, play);
+		base.LeaveLocation();
 	}
 }

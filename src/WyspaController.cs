@@ -356,8 +356,8 @@ public class WyspaController : MonoBehaviour
 	
 	public void OnGoingOutFinished(AttachedToObject obj) {
 		// Chains the next step. Leaving the grasshopper boat or the force bridge returns to the
-		// walkmesh, and leaving the small boat goes to the elevator. Leaving the elevator going
-		// down returns to the walkmesh only if the elevator is up. Any other type does nothing.
+		// walkmesh, and leaving the small boat goes to the elevator. The elevator reports when it
+		// arrives up, and returns her to the walkmesh. Any other type does nothing.
 		if(obj.GetAttachedToType() == AttachedToType.GrasshopperBoat) {
 			AttachToWalkmesh();
 		}

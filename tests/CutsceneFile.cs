@@ -170,4 +170,70 @@ public class CutsceneFile
     {
         return Step(CutsceneType.DebugLog, NoId, CutsceneFlags.Default, w => w.Write(message));
     }
+
+    public static Action<GameBinaryWriter> Queue(int cutsceneId)
+    {
+        return Step(CutsceneType.QueueCutscene, NoId, CutsceneFlags.Default, w => w.Write(cutsceneId));
+    }
+
+    public static Action<GameBinaryWriter> Stop(int cutsceneId)
+    {
+        return Step(CutsceneType.StopCutscene, NoId, CutsceneFlags.Default, w => w.Write(cutsceneId));
+    }
+
+    /// <summary>Ends the cutscene tree it stands in.</summary>
+    public static Action<GameBinaryWriter> Abort()
+    {
+        return Step(CutsceneType.AbortCutscene, NoId, CutsceneFlags.Default);
+    }
+
+    /// <summary>Sends a command to an item (a negative id: the scene).</summary>
+    public static Action<GameBinaryWriter> Invoke(int itemId, int command, int intParam, string stringParam)
+    {
+        return Step(CutsceneType.Invoke, NoId, CutsceneFlags.Default, w => { w.Write(itemId); w.Write(command); w.Write(intParam); w.Write(stringParam); });
+    }
+
+    /// <summary>Calls an item's public method (string, int) by name.</summary>
+    public static Action<GameBinaryWriter> InvokeMethod(int itemId, string methodName, string stringParam, int intParam)
+    {
+        return Step(CutsceneType.ItemInvokeMethod, NoId, CutsceneFlags.Default, w =>
+        {
+            w.Write(itemId);
+            w.Write("");
+            w.Write(methodName);
+            w.Write(stringParam);
+            w.Write(intParam);
+        });
+    }
+
+    public static Action<GameBinaryWriter> SetMusic(string musicName)
+    {
+        return Step(CutsceneType.SetMusic, NoId, CutsceneFlags.Default, w => w.Write(musicName));
+    }
+
+    public static Action<GameBinaryWriter> SetAreaActive(int areaId, bool state)
+    {
+        return Step(CutsceneType.SetAreaAcitve, NoId, CutsceneFlags.Default, w => { w.Write(areaId); w.Write(state); });
+    }
+
+    /// <summary>Stops the idle of NPCs; with autoExit the cutscene's end sends the NPC back to idle.</summary>
+    public static Action<GameBinaryWriter> StopNPCIdle(bool wait, int npcId, bool autoExit)
+    {
+        return Step(CutsceneType.StopNPCIdle, NoId, CutsceneFlags.Default, w =>
+        {
+            NoSync(w);
+            w.Write(wait);
+            w.Write(1);
+            w.Write(npcId);
+            w.Write(autoExit);
+            w.Write("");
+        });
+    }
+
+    /// <summary>An animation clip entry of an animation step: the clip name, no optional values.</summary>
+    public static void Clip(GameBinaryWriter w, string clipName)
+    {
+        w.Write(clipName);
+        w.Write((int)ClipParameters.None);
+    }
 }

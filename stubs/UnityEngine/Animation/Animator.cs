@@ -1,6 +1,7 @@
 // Engine stand-in: Unity's Animator (Mecanim). It keeps its parameters, by name or by hash, and the
-// state it was last told to Play; no controller is evaluated, so there is no transition and no root
-// motion (deltaPosition is zero, rootRotation is the object's rotation). Each frame it sends
+// state it was last told to Play; no controller is evaluated, so there is no transition, a state's
+// tag and the root motion are only what a test gives (deltaPosition is zero unless set, rootRotation
+// is the object's rotation). Each frame it sends
 // OnAnimatorMove to the scripts of its object, as Unity does after the animation update.
 using System;
 using System.Collections.Generic;
@@ -20,15 +21,29 @@ namespace UnityEngine
 
         private List<Parameter> m_Parameters = new List<Parameter>();
         private int m_StateHash;
+        private int m_StateTag;
         private float m_StateTime;
+
+        /// <summary>
+        /// Not Unity API: the tags of the controller's states, by state name, as the controller asset
+        /// holds them (a test gives them); a state without one has the empty tag.
+        /// </summary>
+        internal readonly Dictionary<string, string> stateTags = new Dictionary<string, string>();
 
         public Avatar avatar { get; set; }
 
         public bool stabilizeFeet { get; set; }
 
+        /// <summary>
+        /// Not Unity API: the velocity, along the object's own axes in units per second, with which
+        /// the playing animation moves its root (as a walk clip's root motion would); zero unless set.
+        /// </summary>
+        internal Vector3 rootVelocity;
+
+        /// <summary>The root's movement over the last frame, in world space.</summary>
         public Vector3 deltaPosition
         {
-            get { return Vector3.zero; }
+            get { return transform.rotation * (rootVelocity * Time.deltaTime); }
         }
 
         public Quaternion rootRotation
@@ -113,12 +128,14 @@ namespace UnityEngine
         public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity)
         {
             m_StateHash = StringToHash(stateName.IndexOf('.') < 0 ? "Base Layer." + stateName : stateName);
+            string tag;
+            m_StateTag = StringToHash(stateTags.TryGetValue(stateName, out tag) ? tag : "");
             m_StateTime = float.IsNegativeInfinity(normalizedTime) ? 0f : normalizedTime;
         }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
-            return new AnimatorStateInfo(m_StateHash, m_StateTime);
+            return new AnimatorStateInfo(m_StateHash, m_StateTag, m_StateTime);
         }
 
         public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex)

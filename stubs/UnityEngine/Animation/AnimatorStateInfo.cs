@@ -1,5 +1,5 @@
-// Engine stand-in: Unity's AnimatorStateInfo. The state an Animator was last told to Play, with no
-// tags (no controller asset is read): IsTag is true only for the empty tag.
+// Engine stand-in: Unity's AnimatorStateInfo. The state an Animator was last told to Play, with the tag
+// the Animator was given for it (no controller asset is read): otherwise the empty tag.
 namespace UnityEngine
 {
     public struct AnimatorStateInfo
@@ -8,10 +8,10 @@ namespace UnityEngine
         private int m_Tag;
         private float m_NormalizedTime;
 
-        internal AnimatorStateInfo(int fullPathHash, float normalizedTime)
+        internal AnimatorStateInfo(int fullPathHash, int tagHash, float normalizedTime)
         {
             m_FullPath = fullPathHash;
-            m_Tag = 0;
+            m_Tag = tagHash;
             m_NormalizedTime = normalizedTime;
         }
 

@@ -20,10 +20,20 @@ namespace UnityEngine
             set { localPos = value; hasChanged = true; }
         }
 
+        // As in Unity, a quaternion that is not a rotation (zero or NaN) is refused with an error.
         public Quaternion localRotation
         {
             get { return localRot; }
-            set { localRot = value; hasChanged = true; }
+            set
+            {
+                if (!(Mathf.Abs(Quaternion.Dot(value, value) - 1f) < 0.1f))
+                {
+                    Debug.LogError("transform.localRotation assign attempt for '" + name + "' is not valid. Input rotation is " + value + ".");
+                    return;
+                }
+                localRot = value;
+                hasChanged = true;
+            }
         }
 
         public Vector3 localScale
