@@ -34,6 +34,11 @@ public abstract class FreshRunTest : EngineTest, IDisposable
         {
             languageBefore.Load();
         }
+        else
+        {
+            // No language was picked before this test: the next use of Localization picks one again.
+            SetStatic(typeof(Localization), "instance", null);
+        }
         Dispose();
     }
 
