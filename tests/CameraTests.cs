@@ -4,24 +4,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>J20: the adventure camera follows, looks at, zooms and moves its parallax planes, driven by the camera cutscene steps.</summary>
-public class CameraTests : EngineTest, IDisposable
+public class CameraTests : EngineTest
 {
-    readonly string folderBefore = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH");
-    readonly string folder = Path.Combine(Path.GetTempPath(), "story-camera-" + Guid.NewGuid().ToString("N"));
-
-    public CameraTests()
-    {
-        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", folder);
-    }
-
-    void IDisposable.Dispose()
-    {
-        Dispose();
-        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", folderBefore);
-        if (Directory.Exists(folder))
-            Directory.Delete(folder, true);
-    }
-
     AdventureCamera camera;
     Transform violett;
     Transform plane;

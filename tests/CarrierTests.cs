@@ -8,7 +8,7 @@ using Xunit;
 /// the motor boat, the rowing boat and the lift; WyspaScene's own OnBeforeEnter hands on to
 /// WyspaController.OnBeforeEnter, which the tests call in its place.
 /// </summary>
-public class CarrierTests : LocationsCTest
+public class CarrierTests : EngineTest
 {
     AdventureScene scene;
     AdventureNPC hero;

@@ -4,31 +4,21 @@ using io;
 using UnityEngine;
 using Xunit;
 
-/// <summary>J30 hints and J31 tutorials, in a location with the HUD. Each test saves into its own folder.</summary>
-public class HintTutorialTests : EngineTest, IDisposable
+/// <summary>J30 hints and J31 tutorials, in a location with the HUD.</summary>
+public class HintTutorialTests : EngineTest
 {
     const int Mucha = 403;
     const int TutorialId = 9001;
     const int TutorialOnScreen = 30032, HintSystemOn = 30033, HintCharges = 30034, HintExperience = 30035, SlimakiHints = 31025;
 
-    readonly string folderBefore = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH");
-    readonly string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "hint-tutorial-" + Guid.NewGuid().ToString("N"));
 
     public HintTutorialTests()
     {
-        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", folder);
         Platform.Initialize();
         ViolettPlayerPrefs.AllowHelpHints = true;
         ViolettPlayerPrefs.NoSwipe = false;
     }
 
-    void IDisposable.Dispose()
-    {
-        Dispose();
-        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", folderBefore);
-        if (System.IO.Directory.Exists(folder))
-            System.IO.Directory.Delete(folder, true);
-    }
 
     /// <summary>A location with the HUD and the hint manager, run until its opening fade is over.</summary>
     static SlimakiScene Scene(Action<SlimakiScene> setup = null, CutsceneFile file = null)

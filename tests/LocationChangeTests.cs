@@ -7,21 +7,10 @@ using Xunit;
 /// <summary>J22: leaving a location through the loading scene for the next location's scene, or for a movie and back.</summary>
 public class LocationChangeTests : EngineTest, IDisposable
 {
-    readonly string folderBefore = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH");
-    readonly string folder = Path.Combine(Path.GetTempPath(), "story-location-" + Guid.NewGuid().ToString("N"));
-
-    public LocationChangeTests()
-    {
-        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", folder);
-    }
-
     void IDisposable.Dispose()
     {
         Dispose();
         ViolettMenuScene.IsTheEnd = false;
-        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", folderBefore);
-        if (Directory.Exists(folder))
-            Directory.Delete(folder, true);
     }
 
     static AdventureManager Manager

@@ -9,24 +9,13 @@ using static CutsceneFile;
 /// the puzzle needs, drives it through the player's input or the location's cutscene hooks, and
 /// reads the story variables that the location's evaluator then answers.
 /// </summary>
-public class LocationsATests : EngineTest, IDisposable
+public class LocationsATests : EngineTest
 {
-    readonly string folderBefore = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH");
-    readonly string folder = Path.Combine(Path.GetTempPath(), "locations-a-" + Guid.NewGuid().ToString("N"));
-
     public LocationsATests()
     {
-        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", folder);
         AdventureManager.DestroyManager();
     }
 
-    void IDisposable.Dispose()
-    {
-        Dispose();
-        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", folderBefore);
-        if (Directory.Exists(folder))
-            Directory.Delete(folder, true);
-    }
 
     static AdventureManager Manager
     {

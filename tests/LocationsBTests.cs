@@ -8,17 +8,14 @@ using Xunit;
 /// J44–J48: the locations Wulkan, Wyspa, Wieliczka, Budowa and Termity. Each job test builds, as the
 /// location's scene holds them, the objects one of its puzzles needs, drives the puzzle through the
 /// scene's input handlers and cutscene hooks, and reads the story variables the location's
-/// evaluator answers on. Every scene start writes save files, so each test saves into its own folder.
+/// evaluator answers on.
 /// </summary>
 public class LocationsBTests : EngineTest, IDisposable
 {
-    readonly string folderBefore = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH");
-    readonly string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "locations-b-" + Guid.NewGuid().ToString("N"));
     readonly Vector3 gravityBefore = Physics.gravity;
 
     public LocationsBTests()
     {
-        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", folder);
         ViolettPlayerPrefs.LastSaveGameSlot = 0;
     }
 
@@ -26,9 +23,6 @@ public class LocationsBTests : EngineTest, IDisposable
     {
         Dispose();
         Physics.gravity = gravityBefore;
-        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", folderBefore);
-        if (Directory.Exists(folder))
-            Directory.Delete(folder, true);
     }
 
     static AdventureManager Manager

@@ -7,7 +7,7 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>J49–J54 and J56: the locations Slimaki to Samolot, and the film sequence.</summary>
-public class LocationsCTests : LocationsCTest
+public class LocationsCTests : EngineTest
 {
     AdventureNPC hero;
 
@@ -594,26 +594,6 @@ public class LocationsCTests : LocationsCTest
 
         float perFrame = (weather.Thunderbolts[struck].transform.localScale.x - before) / 2f;
         Assert.Equal(peak[struck] / induction[struck] / 60f, perFrame, 3);
-    }
-}
-
-/// <summary>Each test of these locations saves into its own folder (every scene start writes save files).</summary>
-public abstract class LocationsCTest : EngineTest, IDisposable
-{
-    readonly string folderBefore = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH");
-    readonly string folder = Path.Combine(Path.GetTempPath(), "locations-c-" + Guid.NewGuid().ToString("N"));
-
-    protected LocationsCTest()
-    {
-        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", folder);
-    }
-
-    void IDisposable.Dispose()
-    {
-        Dispose();
-        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", folderBefore);
-        if (Directory.Exists(folder))
-            Directory.Delete(folder, true);
     }
 }
 

@@ -169,25 +169,9 @@ internal static class Hud
     }
 }
 
-/// <summary>J28 pause menu and J29 in-game HUD. Each test saves into its own folder.</summary>
-public class PauseHudTests : EngineTest, IDisposable
+/// <summary>J28 pause menu and J29 in-game HUD.</summary>
+public class PauseHudTests : EngineTest
 {
-    readonly string folderBefore = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH");
-    readonly string folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "pause-hud-" + Guid.NewGuid().ToString("N"));
-
-    public PauseHudTests()
-    {
-        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", folder);
-    }
-
-    void IDisposable.Dispose()
-    {
-        Dispose();
-        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", folderBefore);
-        if (System.IO.Directory.Exists(folder))
-            System.IO.Directory.Delete(folder, true);
-    }
-
     /// <summary>A location with the HUD, run until its opening fade is over and the player may act.</summary>
     static SlimakiScene Scene(Action<SlimakiScene> setup = null, CutsceneFile file = null)
     {

@@ -5,24 +5,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>J21: the power steps move the power balls in the inventory and the amulet's gems.</summary>
-public class PowerTests : EngineTest, IDisposable
+public class PowerTests : EngineTest
 {
-    readonly string folderBefore = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH");
-    readonly string folder = Path.Combine(Path.GetTempPath(), "story-power-" + Guid.NewGuid().ToString("N"));
-
-    public PowerTests()
-    {
-        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", folder);
-    }
-
-    void IDisposable.Dispose()
-    {
-        Dispose();
-        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", folderBefore);
-        if (Directory.Exists(folder))
-            Directory.Delete(folder, true);
-    }
-
     static AdventureManager Manager
     {
         get { return AdventureManager.Instance; }

@@ -5,26 +5,15 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>J32 bestiary and J33 small screens. Each test keeps its settings in its own folder.</summary>
-public class SmallScreenTests : EngineTest, IDisposable
+/// <summary>J32 bestiary and J33 small screens.</summary>
+public class SmallScreenTests : EngineTest
 {
-    readonly string folderBefore = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH");
-    readonly string folder = Path.Combine(Path.GetTempPath(), "small-screens-" + Guid.NewGuid().ToString("N"));
-
     public SmallScreenTests()
     {
-        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", folder);
         Platform.Initialize();
         Assert.NotNull(Localization.Instance);
     }
 
-    void IDisposable.Dispose()
-    {
-        Dispose();
-        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", folderBefore);
-        if (Directory.Exists(folder))
-            Directory.Delete(folder, true);
-    }
 
     static GameObject Child(string name, Transform parent)
     {

@@ -4,24 +4,14 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>J10–J12: the game state, saving it to a slot and loading it back. Each test saves into its own folder.</summary>
-public class StoryStateTests : EngineTest, IDisposable
+/// <summary>J10–J12: the game state, saving it to a slot and loading it back.</summary>
+public class StoryStateTests : EngineTest
 {
-    readonly string folderBefore = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH");
-    readonly string folder = Path.Combine(Path.GetTempPath(), "story-state-" + Guid.NewGuid().ToString("N"));
-
     public StoryStateTests()
     {
-        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", folder);
         ViolettPlayerPrefs.LastSaveGameSlot = 0;
     }
 
-    void IDisposable.Dispose()
-    {
-        Dispose();
-        Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", folderBefore);
-        Directory.Delete(folder, true);
-    }
 
     static AdventureManager Manager
     {
