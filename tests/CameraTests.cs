@@ -161,17 +161,6 @@ public class CameraTests : EngineTest
         Assert.Equal(xMax, X, 3);
     }
 
-    /// <summary>The hero (item 0) as the scene holds it: an NPC with its agent, animator and controller.</summary>
-    static AdventureNPC Hero()
-    {
-        GameObject go = StoryScene.Make("Hero");
-        StoryScene.Add<UnityEngine.AI.NavMeshAgent>(go);
-        StoryScene.Add<Animator>(go);
-        StoryScene.Add<NPCController>(go);
-        AdventureNPC hero = StoryScene.Add<AdventureNPC>(go);
-        hero.ItemId = 0;
-        return hero;
-    }
 
     [Fact]
     public void CameraZoomStepsHoldTheCutsceneUntilTheCameraHasZoomedInAndBackOut()
@@ -182,7 +171,7 @@ public class CameraTests : EngineTest
             Step(CutsceneType.CameraZoomOut, w => { w.Write(2f); w.Write(true); })), new Vector3(4, 0, 0), c =>
         {
             Perspective(c);
-            c.followTarget = Hero().transform;
+            c.followTarget = StoryHero.Add(Vector3.zero).transform;
         });
         float z() => camera.transform.localPosition.z;
 

@@ -22,7 +22,7 @@ public class CarrierTests : EngineTest
     {
         scene = StoryScene.Start<AdventureScene>(Location.Wyspa, new CutsceneFile(), s =>
         {
-            hero = LocationsCScene.Hero();
+            hero = StoryHero.Add(Vector3.zero);
             StoryScene.Add<CurvePathMover>(hero.gameObject);
             controller = StoryScene.Add<WyspaController>(hero.gameObject);
             controller.Scene = s;

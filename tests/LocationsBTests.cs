@@ -152,18 +152,6 @@ public class LocationsBTests : EngineTest, IDisposable
         return surfaces;
     }
 
-    /// <summary>The heroine as the scenes hold her: Animator with an avatar, navmesh agent, NPCController and AdventureNPC (item 0).</summary>
-    static AdventureNPC Hero()
-    {
-        GameObject go = StoryScene.Make("Violett");
-        go.tag = "Player";
-        StoryScene.Add<Animator>(go).avatar = new Avatar();
-        StoryScene.Add<UnityEngine.AI.NavMeshAgent>(go).stoppingDistance = 0.1f;
-        StoryScene.Add<NPCController>(go);
-        AdventureNPC hero = StoryScene.Add<AdventureNPC>(go);
-        hero.ItemId = 0;
-        return hero;
-    }
 
     // ---- J44 Wulkan ----
 
@@ -255,7 +243,7 @@ public class LocationsBTests : EngineTest, IDisposable
         return StoryScene.Start<WyspaScene>(Location.Wyspa, file, s =>
         {
             CameraAndPointer(s);
-            AdventureNPC hero = Hero();
+            AdventureNPC hero = StoryHero.Add(Vector3.zero);
             s.Violett = hero.GetComponent<NPCController>();
             WyspaController controller = s.MyController = StoryScene.Add<WyspaController>(hero.gameObject);
             controller.Scene = s;
@@ -368,7 +356,7 @@ public class LocationsBTests : EngineTest, IDisposable
         return StoryScene.Start<WieliczkaScene>(Location.Wieliczka, file, s =>
         {
             s.surfaces = Surfaces(6);
-            AdventureNPC hero = Hero();
+            AdventureNPC hero = StoryHero.Add(Vector3.zero);
             WieliczkaRobaki robaki = s.robaki = StoryScene.Add<WieliczkaRobaki>(StoryScene.Make("Robaki"));
             robaki.wieliczka = s;
             robaki.violett = hero.GetComponent<NPCController>();
@@ -487,7 +475,7 @@ public class LocationsBTests : EngineTest, IDisposable
         return StoryScene.Start<BudowaScene>(Location.Budowa, file, s =>
         {
             CameraAndPointer(s);
-            AdventureNPC hero = Hero();
+            AdventureNPC hero = StoryHero.Add(Vector3.zero);
             s.npcController = hero.GetComponent<NPCController>();
             NPCHeadController head = StoryScene.Add<NPCHeadController>(hero.gameObject);
 
@@ -752,7 +740,7 @@ public class LocationsBTests : EngineTest, IDisposable
         TermityScene scene = StoryScene.Start<TermityScene>(Location.Termity, file, s =>
         {
             CameraAndPointer(s);
-            AdventureNPC hero = Hero();
+            AdventureNPC hero = StoryHero.Add(Vector3.zero);
             TermityMinigraZawory game = s.zawory = StoryScene.Item<TermityMinigraZawory>(3013, "Minigra");
             game.advCamera = s.adventureCamera;
             game.violett = hero.gameObject;

@@ -112,7 +112,7 @@ public class LocationsCTests : EngineTest
     {
         return StoryScene.Start<StalagnatScene>(Location.Stalagnat, file.Preload(EnterHero()), s =>
         {
-            hero = LocationsCScene.Hero();
+            hero = StoryHero.Add(Vector3.zero);
             hero.transform.position = new Vector3(0, 0, 5);
             StoryScene.Add<CurvePathMover>(hero.gameObject);
             s.npcController = hero.GetComponent<NPCController>();
@@ -160,7 +160,7 @@ public class LocationsCTests : EngineTest
     {
         return StoryScene.Start<WiezaScene>(Location.Wieza, file.Preload(EnterHero()), s =>
         {
-            hero = LocationsCScene.Hero();
+            hero = StoryHero.Add(Vector3.zero);
             hero.transform.position = new Vector3(0, 0, 5);
             hero.layerVariableName = "ViolettLayer";
             s.violett = hero;
@@ -247,7 +247,7 @@ public class LocationsCTests : EngineTest
         ViolettNPCManager manager = null;
         StoryScene.Start<RuryScene>(Location.Rury, new CutsceneFile().Preload(EnterHero()), s =>
         {
-            hero = LocationsCScene.Hero();
+            hero = StoryHero.Add(Vector3.zero);
             hero.transform.position = new Vector3(4, 0, 0);
             ControllerRury rury = s.controller = StoryScene.Add<ControllerRury>(hero.gameObject);
             rury.activeLayers = new[] { new ControllerRury.ActiveLayers { moves = new int[0] } };
@@ -367,7 +367,7 @@ public class LocationsCTests : EngineTest
         AdventureItem bell = null;
         StoryScene.Start<SamolotScene>(Location.Samolot, file, s =>
         {
-            hero = LocationsCScene.Hero();
+            hero = StoryHero.Add(Vector3.zero);
             s.violett = hero.GetComponent<NPCController>();
             s.violettNPC = hero;
             bell = Touchable<AdventureItem>(dzwon, "Dzwon");
@@ -598,23 +598,11 @@ public class LocationsCTests : EngineTest
 }
 
 /// <summary>
-/// Scene pieces the locations Slimaki to Samolot and the island carriers share: the heroine as the
-/// scenes hold her, and small objects with legacy clips.
+/// Scene pieces the locations Slimaki to Samolot and the island carriers share: small objects with
+/// legacy clips, and points.
 /// </summary>
 public static class LocationsCScene
 {
-    /// <summary>The heroine: Animator with an avatar, navmesh agent, NPCController and AdventureNPC (item 0, "Violett").</summary>
-    public static AdventureNPC Hero()
-    {
-        GameObject go = StoryScene.Make("Violett");
-        go.tag = "Player";
-        StoryScene.Add<Animator>(go).avatar = new Avatar();
-        StoryScene.Add<NavMeshAgent>(go).stoppingDistance = 0.1f;
-        StoryScene.Add<NPCController>(go);
-        AdventureNPC hero = StoryScene.Add<AdventureNPC>(go);
-        hero.ItemId = 0;
-        return hero;
-    }
 
     /// <summary>An Animation holding blank clips of the given names, each the given seconds long.</summary>
     public static Animation Clips(GameObject go, float length, params string[] names)
