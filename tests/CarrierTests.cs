@@ -56,7 +56,7 @@ public class CarrierTests : EngineTest
         elevator.state = state;
         elevator.ViolettSocket = LocationsCScene.Points("ViolettSocket", go.transform, new Vector3(40, 0, 0))[0];
         GameObject clips = StoryScene.Make("WindaAnim", go.transform);
-        elevator.Anim = liftAnimation = LocationsCScene.Clips(clips, 2f, ElevatorAnimations.CLIP_WINDA_W_GORE, ElevatorAnimations.CLIP_WINDA_W_DOL);
+        elevator.Anim = liftAnimation = StoryScene.Clips(clips, 2f, ElevatorAnimations.CLIP_WINDA_W_GORE, ElevatorAnimations.CLIP_WINDA_W_DOL);
         ElevatorAnimations relay = StoryScene.Add<ElevatorAnimations>(clips);
         relay.HandledAnimation = liftAnimation;
         relay.Elevator = elevator;

@@ -292,9 +292,6 @@ public class CutsceneTests : EngineTest
 
     static void AddClip(Animation animation, string name, float length)
     {
-        AnimationClip clip = new AnimationClip();
-        clip.name = name;
-        clip.length = length;
-        animation.AddClip(clip, name);
+        animation.AddClip(StoryScene.Clip(name, length), name);
     }
 }

@@ -34,23 +34,6 @@ public class LocationsATests : EngineTest
         return StoryScene.Make(name, parent);
     }
 
-    /// <summary>A legacy Animation holding blank clips of the given names and length.</summary>
-    static Animation Clips(GameObject go, float length, params string[] names)
-    {
-        Animation animation = go.GetComponent<Animation>() ?? StoryScene.Add<Animation>(go);
-        foreach (string name in names)
-            animation.AddClip(Clip(name, length), name);
-        return animation;
-    }
-
-    static AnimationClip Clip(string name, float length = 0f)
-    {
-        AnimationClip clip = new AnimationClip();
-        clip.name = name;
-        clip.length = length;
-        return clip;
-    }
-
     /// <summary>A button on its own collider, as the scene's clickable pieces hold it.</summary>
     static ButtonBase Button(GameObject go)
     {
@@ -88,7 +71,7 @@ public class LocationsATests : EngineTest
     static GameObject HintTemplate<T>(string name, Transform parent) where T : io.GuiUseHint
     {
         GameObject go = Make(name, parent);
-        StoryScene.Add<Animation>(go).clip = Clip("show", 0.5f);
+        StoryScene.Add<Animation>(go).clip = StoryScene.Clip("show", 0.5f);
         StoryScene.Add<T>(go);
         return go;
     }
@@ -220,7 +203,7 @@ public class LocationsATests : EngineTest
                 drawer.szufladaId = id;
                 drawer.minigra = s.szuflady;
                 drawer.animationObj = drawer.gameObject;
-                Clips(drawer.gameObject, 0.5f, "open", "close");
+                StoryScene.Clips(drawer.gameObject, 0.5f, "open", "close");
             }
             s.pajaki = StoryScene.Add<PajakManager>(Make("Pajaki"));
             GameObject spider = new GameObject("Pajak");
@@ -230,7 +213,7 @@ public class LocationsATests : EngineTest
             s.pajaki.wentylator = StoryScene.Add<OnAnimationEvent>(Make("Wentylator"));
             s.violettNPC = StoryScene.Item<AdventureNPC>(0, "Violett");
             s.violettShadow = Make("Cien");
-            Clips(s.violettShadow, 1f, "violett_shadow");
+            StoryScene.Clips(s.violettShadow, 1f, "violett_shadow");
             StoryScene.Add<MaterialRenderQueue>(s.violettShadow);
         });
 
@@ -353,7 +336,7 @@ public class LocationsATests : EngineTest
             StoryScene.Add<BroadcastCollider>(frog.gameObject);
             GameObject body = Make("ZabaMesh", frog.transform);
             frog.mover = StoryScene.Add<CurvePathMover>(body);
-            Clips(body, 1f, "Swiming", "Swimingx2", "WyskokZWody", "Idle1");
+            StoryScene.Clips(body, 1f, "Swiming", "Swimingx2", "WyskokZWody", "Idle1");
             frog.blowParticle = StoryScene.Add<ParticleSystem>(Make("Plusk"));
             frog.curve = Curve("ZabaPath", Vector3.zero, new Vector3(1f, 0f, 0f), new Vector3(2f, 0f, 1f), new Vector3(3f, 0f, 1f));
         });
@@ -384,7 +367,7 @@ public class LocationsATests : EngineTest
             s.zapalkaPrefab = Make("Zapalka");
             StoryScene.Add<BoxCollider>(s.zapalkaPrefab);
             s.piesSystem = Make("Pies");
-            Clips(s.piesSystem, 30f, "Sznurek_pies_idle");
+            StoryScene.Clips(s.piesSystem, 30f, "Sznurek_pies_idle");
             s.kot = s.kotItem = Klamerka(1010, "kot", s, violett);
             s.mysz = s.myszItem = Klamerka(1011, "mysz", s, violett);
             s.scene = Make("Scena").transform;
@@ -420,14 +403,14 @@ public class LocationsATests : EngineTest
         LazienkaKlamerka klamerka = StoryScene.Item<LazienkaKlamerka>(itemId, "Klamerka_" + name);
         StoryScene.Add<BoxCollider>(klamerka.gameObject);
         StoryScene.Add<BroadcastCollider>(klamerka.gameObject);
-        Clips(klamerka.gameObject, 1f, "Klamerka_" + name + "_idle");
+        StoryScene.Clips(klamerka.gameObject, 1f, "Klamerka_" + name + "_idle");
         klamerka.lazienka = scene;
         klamerka.klamerka = Make(name + "Klamerka");
-        Clips(klamerka.klamerka, 1f, "Klamerka_" + name + "_idle", "Klamerka_" + name + "_prostuje_ogon");
+        StoryScene.Clips(klamerka.klamerka, 1f, "Klamerka_" + name + "_idle", "Klamerka_" + name + "_prostuje_ogon");
         klamerka.klamerkaSystem = Make(name + "System");
-        klamerka.systemClips = new[] { Clip(name + "Pull0", 0.3f), Clip(name + "Pull1", 0.3f) };
+        klamerka.systemClips = new[] { StoryScene.Clip(name + "Pull0", 0.3f), StoryScene.Clip(name + "Pull1", 0.3f) };
         foreach (AnimationClip clip in klamerka.systemClips)
-            Clips(klamerka.klamerkaSystem, clip.length, clip.name);
+            StoryScene.Clips(klamerka.klamerkaSystem, clip.length, clip.name);
         klamerka.ItemTransform = Make(name + "Item", klamerka.transform).transform;
         klamerka.addint = 1;
         klamerka.violett = violett;
@@ -486,7 +469,7 @@ public class LocationsATests : EngineTest
             mole.molSfx.audioSource = StoryScene.Add<AudioSource>(sfx);
             mole.particle = StoryScene.Add<ParticleSystem>(Make("Okruchy"));
             MolusikAgent agent = StoryScene.Add<MolusikAgent>(Make("MolusikAgent"));
-            agent.mol = Clips(agent.gameObject, 1f, "mol_run", "mol_dinner", "Wychylanie", "Hide", "JedzenieWLocie");
+            agent.mol = StoryScene.Clips(agent.gameObject, 1f, "mol_run", "mol_dinner", "Wychylanie", "Hide", "JedzenieWLocie");
             agent.npc = mole;
             manager.molAgent = new[] { agent };
             manager.molNPC = new[] { mole };
@@ -534,10 +517,10 @@ public class LocationsATests : EngineTest
             butla.fakeViolettAnimator = Make("FakeViolett");
             butla.spoonPlacement = Make("LychaMiejsce").transform;
             butla.maxSpoonDist = 1f;
-            butla.swingClip = Clip("Bujanie", 1f);
-            butla.violettClipSwing = Clip("ViolettBujanie", 1f);
-            Clips(butla.gameObject, 1f, butla.swingClip.name);
-            Clips(butla.fakeViolettAnimator, 1f, butla.violettClipSwing.name);
+            butla.swingClip = StoryScene.Clip("Bujanie", 1f);
+            butla.violettClipSwing = StoryScene.Clip("ViolettBujanie", 1f);
+            StoryScene.Clips(butla.gameObject, 1f, butla.swingClip.name);
+            StoryScene.Clips(butla.fakeViolettAnimator, 1f, butla.violettClipSwing.name);
             GameObject loop = Make("LoopSfx");
             butla.sfxLoop = StoryScene.Add<SoundPlayer>(loop);
             butla.sfxLoop.audioSource = StoryScene.Add<AudioSource>(loop);
@@ -550,10 +533,10 @@ public class LocationsATests : EngineTest
             zaparzacz = StoryScene.Item<CzajnikZaparzacz>(zaparzaczId, "Zaparzacz");
             zaparzacz.butelka = zaparzacz.czajnikButla = butla;
             zaparzacz.oko = oko;
-            zaparzacz.clipChompGrab = Clip("Grab", 1f);
-            zaparzacz.clipChompDrop = Clip("Drop", 1f);
-            zaparzacz.Idles = new[] { Clip("Idle", 1f) };
-            Clips(zaparzacz.gameObject, 1f, "Grab", "Drop", "Idle");
+            zaparzacz.clipChompGrab = StoryScene.Clip("Grab", 1f);
+            zaparzacz.clipChompDrop = StoryScene.Clip("Drop", 1f);
+            zaparzacz.Idles = new[] { StoryScene.Clip("Idle", 1f) };
+            StoryScene.Clips(zaparzacz.gameObject, 1f, "Grab", "Drop", "Idle");
             zaparzacz.matRenderQ = StoryScene.Add<MaterialRenderQueue>(zaparzacz.gameObject);
             zaparzacz.korek = Make("Korek");
             zaparzacz.szyjka = Make("Szyjka");
@@ -598,7 +581,7 @@ public class LocationsATests : EngineTest
             {
                 manager.zarowka[i] = Make("Zarowka" + i);
                 StoryScene.Add<MeshRenderer>(manager.zarowka[i]);
-                Clips(manager.zarowka[i], 1f, "gaszenie", "zapalanie", "mruganie");
+                StoryScene.Clips(manager.zarowka[i], 1f, "gaszenie", "zapalanie", "mruganie");
                 manager.zarowkaLight[i] = StoryScene.Add<Light>(manager.zarowka[i]);
             }
             manager.spinaczPosition = new Transform[6];
@@ -617,11 +600,11 @@ public class LocationsATests : EngineTest
 
             FairyCage fairy = manager.fairy = s.fairy = StoryScene.Item<FairyCage>(fairyId, "Wrozka");
             fairy.fairy = Make("WrozkaModel");
-            Clips(fairy.fairy, 1f, "WyciagnietaReka");
+            StoryScene.Clips(fairy.fairy, 1f, "WyciagnietaReka");
             ViolettCage cage = manager.violett = s.violett = StoryScene.Item<ViolettCage>(cageId, "Klatka");
-            Clips(cage.gameObject, 1f, "idle", "swipe");
+            StoryScene.Clips(cage.gameObject, 1f, "idle", "swipe");
             cage.violett = Make("ViolettModel");
-            Clips(cage.violett, 2f, "PlanszaPoczatek-Idle1", "PlanszaPoczatek-Idle2", "PlanszaPoczatek-Idle3",
+            StoryScene.Clips(cage.violett, 2f, "PlanszaPoczatek-Idle1", "PlanszaPoczatek-Idle2", "PlanszaPoczatek-Idle3",
                 "PlanszaPoczatek-BujanieLewo", "PlanszaPoczatek-BujaniePrawo", "PlanszaPoczatek-ForceMove");
             cage.blink = Make("Mrugniecie");
             cage.lookTarget = new[] { Make("LookSpinacz"), Make("LookDuch") };
@@ -632,13 +615,13 @@ public class LocationsATests : EngineTest
             AdventureItem clip = manager.spinaczItem = StoryScene.Item<AdventureItem>(clipId, "Spinacz");
             manager.spinacz = clip.gameObject;
             StoryScene.Add<BoxCollider>(clip.gameObject);
-            Clips(clip.gameObject, 1f, "pozycja_3_4", "pozycja_4_idle");
+            StoryScene.Clips(clip.gameObject, 1f, "pozycja_3_4", "pozycja_4_idle");
             drag = StoryScene.Add<SpinaczDrag>(Make("SpinaczDrag"));
             drag.broadcastCollider = StoryScene.Add<BroadcastCollider>(clip.gameObject);
             drag.spinacz = clip.gameObject;
             drag.manager = manager;
             drag.ghost = Make("Duch");
-            Clips(drag.ghost, 0.3f, "ghostShow", "ghostHide");
+            StoryScene.Clips(drag.ghost, 0.3f, "ghostShow", "ghostHide");
             drag.spinaczSocket = new Transform[4];
             for (int i = 0; i < 4; i++)
                 drag.spinaczSocket[i] = Make("Gniazdo" + (i + 1)).transform;
@@ -671,7 +654,7 @@ public class LocationsATests : EngineTest
         for (int i = 0; i < count; i++)
         {
             effects[i] = Make(name + i);
-            StoryScene.Add<Animation>(effects[i]).clip = Clip(name, 0.5f);
+            StoryScene.Add<Animation>(effects[i]).clip = StoryScene.Clip(name, 0.5f);
         }
         return effects;
     }
@@ -735,7 +718,7 @@ public class LocationsATests : EngineTest
             Cursor(s.gameUI);
             s.Violett = StoryHero.Add(new Vector3(0f, 0f, 5f));
             s.KeyHints = Make("KeyHints");
-            s.Footbridge = Clips(Make("Kladka"), 2f, FootbridgeAnimation.CLIP_RELEASE);
+            s.Footbridge = StoryScene.Clips(Make("Kladka"), 2f, FootbridgeAnimation.CLIP_RELEASE);
             StoryScene.Add<FootbridgeAnimation>(s.Footbridge.gameObject);
             s.LeftCone = Cone("SzyszkaLewa", ZegarScene.LEFT_CONE_RELEASE, ZegarScene.LEFT_CONE_MOVE);
             s.RightCone = Cone("SzyszkaPrawa", ZegarScene.RIGHT_CONE_RELEASE, ZegarScene.RIGHT_CONE_MOVE);
@@ -743,7 +726,7 @@ public class LocationsATests : EngineTest
             for (int i = 0; i < 3; i++)
             {
                 LockingAntNPC ant = s.LockingAnts[i] = StoryScene.Item<LockingAntNPC>(1631 + i, "Mrowka" + i);
-                Clips(ant.gameObject, 1f, "Lock", "Annoyed", "WalkToPass", "Pass", "WalkToLock");
+                StoryScene.Clips(ant.gameObject, 1f, "Lock", "Annoyed", "WalkToPass", "Pass", "WalkToLock");
                 ant.Scene = s;
             }
 
@@ -751,14 +734,14 @@ public class LocationsATests : EngineTest
             StoryScene.Add<Animator>(cuckoo.gameObject);
             cuckoo.CuckooAnimator = StoryScene.Add<CuckooAnimator>(cuckoo.gameObject);
             cuckoo.CuckooAnimation = StoryScene.Add<CuckooAnimation>(cuckoo.gameObject);
-            cuckoo.CuckooAnimation.HandledAnimation = Clips(cuckoo.gameObject, 1f, "ClockToBranch");
+            cuckoo.CuckooAnimation.HandledAnimation = StoryScene.Clips(cuckoo.gameObject, 1f, "ClockToBranch");
             cuckoo.WormAtBeak = Make("RobakWDziobie");
             cuckoo.Parent = s;
 
             Clock clock = s.Zegar = StoryScene.Add<Clock>(Make("Zegar"));
             clock.Scene = s;
             clock.Door = StoryScene.Add<DoorAnimations>(Make("Drzwiczki"));
-            Clips(clock.Door.gameObject, 1f, "OtwieranieDzwi");
+            StoryScene.Clips(clock.Door.gameObject, 1f, "OtwieranieDzwi");
             clock.HourSound = Sound("Godzina");
             wheel = clock.Wheel = StoryScene.Item<ClockWheel>(wheelId, "Tarcza");
             wheel.transform.position = new Vector3(0f, 0f, 10f);
@@ -776,7 +759,7 @@ public class LocationsATests : EngineTest
     static ConeAnimations Cone(string name, string releaseClip, string moveClip)
     {
         GameObject go = Make(name);
-        Clips(go, 1f, releaseClip, moveClip);
+        StoryScene.Clips(go, 1f, releaseClip, moveClip);
         return StoryScene.Add<ConeAnimations>(go);
     }
 

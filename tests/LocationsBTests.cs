@@ -57,25 +57,6 @@ public class LocationsBTests : EngineTest, IDisposable
         return CutsceneFile.Root(id, "Cut" + id, -1, AdventureCutsceneMode.Utility, CutsceneFile.Evaluate(variableId, expressionId));
     }
 
-    /// <summary>An Animation holding blank clips of the given names and length.</summary>
-    static Animation Clips(GameObject go, float length, params string[] names)
-    {
-        Animation animation = go.GetComponent<Animation>() ?? StoryScene.Add<Animation>(go);
-        foreach (string name in names)
-            animation.AddClip(Clip(name, length), name);
-        return animation;
-    }
-
-    static AnimationClip Clip(string name, float length, params AnimationEvent[] events)
-    {
-        AnimationClip clip = new AnimationClip();
-        clip.name = name;
-        clip.length = length;
-        foreach (AnimationEvent e in events)
-            clip.AddEvent(e);
-        return clip;
-    }
-
     /// <summary>The event an OnAnimationEvent relays: PlayEvent(id) at the given time of the clip.</summary>
     static AnimationEvent PlayEvent(float time, int id)
     {
@@ -184,7 +165,7 @@ public class LocationsBTests : EngineTest, IDisposable
             GameObject shooterObject = StoryScene.Make("Wulkan");
             WulkanLavaShooter shooter = StoryScene.Add<WulkanLavaShooter>(shooterObject);
             GameObject bomb = StoryScene.Make("Bomba", shooterObject.transform);
-            StoryScene.Add<Animation>(bomb).clip = Clip("wybuch", 1f);
+            StoryScene.Add<Animation>(bomb).clip = StoryScene.Clip("wybuch", 1f);
             shooter.bombs = new[] { bomb };
             shooter.goodBomb = bomb;
             shooter.moverOrginal = StoryScene.Add<CurvePathMover>(StoryScene.Make("Kula"));
@@ -250,7 +231,7 @@ public class LocationsBTests : EngineTest, IDisposable
             controller.grasshopperBoat = Boat("Statek", BoatType.Grasshopper);
             controller.smallBoat = Boat("Lodka", BoatType.Small);
             controller.elevator = StoryScene.Add<Elevator>(StoryScene.Make("Winda"));
-            controller.elevator.Anim = Clips(StoryScene.Make("WindaAnim", controller.elevator.transform), 2f, "Winda_w_gore", "Winda_w_dol");
+            controller.elevator.Anim = StoryScene.Clips(StoryScene.Make("WindaAnim", controller.elevator.transform), 2f, "Winda_w_gore", "Winda_w_dol");
 
             WeatherChanger weather = s.Weather = StoryScene.Add<WeatherChanger>(StoryScene.Make("Pogoda"));
             weather.Scene = s;
@@ -267,12 +248,12 @@ public class LocationsBTests : EngineTest, IDisposable
             weather.pogoda = new GameObject[5];
             for (int i = 0; i < 5; i++)
             {
-                weather.pogoda[i] = Clips(StoryScene.Make("Pogoda" + i, weather.transform), 1f, "pogoda_show", "pogoda_hide").gameObject;
+                weather.pogoda[i] = StoryScene.Clips(StoryScene.Make("Pogoda" + i, weather.transform), 1f, "pogoda_show", "pogoda_hide").gameObject;
                 StoryScene.Add<MaterialRenderQueue>(weather.pogoda[i]);
             }
-            weather.Altar = Clips(StoryScene.Make("Oltarz"), 2f, "Kamienie_rozbicie").gameObject;
+            weather.Altar = StoryScene.Clips(StoryScene.Make("Oltarz"), 2f, "Kamienie_rozbicie").gameObject;
             weather.wiatrakAnimation = StoryScene.Add<Animation>(StoryScene.Make("Wiatrak"));
-            weather.wiatrakAnimation.clip = Clip("kreci", 1f);
+            weather.wiatrakAnimation.clip = StoryScene.Clip("kreci", 1f);
 
             s.muchyItem = StoryScene.Item<AdventureItem>(Muchy, "MUCHY");
             Tappable(s.muchyItem.gameObject);
@@ -312,7 +293,7 @@ public class LocationsBTests : EngineTest, IDisposable
     {
         GameObject go = StoryScene.Make(name, fly.transform);
         FlyPositionAnimations animations = StoryScene.Add<FlyPositionAnimations>(go);
-        animations.HandledAnimation = Clips(go, 1f, "Wlatuje", "Pozycja 1", "Pozycja 2", "Pozycja 3", "Pozycja 4");
+        animations.HandledAnimation = StoryScene.Clips(go, 1f, "Wlatuje", "Pozycja 1", "Pozycja 2", "Pozycja 3", "Pozycja 4");
         animations.Fly = fly;
         return animations;
     }
@@ -366,7 +347,7 @@ public class LocationsBTests : EngineTest, IDisposable
             {
                 WieliczkaBug bug = robaki.robak[i] = StoryScene.Add<WieliczkaBug>(StoryScene.Make("Robak" + i, robaki.transform));
                 bug.bCollider = Tappable(bug.gameObject);
-                bug.bugAnimation = Clips(StoryScene.Make("RobakMesh" + i, bug.transform), 1.25f, "Idle1", "Idle2", "Idle3", "Show", "Hide", "Attack");
+                bug.bugAnimation = StoryScene.Clips(StoryScene.Make("RobakMesh" + i, bug.transform), 1.25f, "Idle1", "Idle2", "Idle3", "Show", "Hide", "Attack");
             }
 
             WieliczkaOrgany organy = s.organy = StoryScene.Add<WieliczkaOrgany>(StoryScene.Make("Organy"));
@@ -386,7 +367,7 @@ public class LocationsBTests : EngineTest, IDisposable
     {
         WieliczkaOrganyTanks tank = StoryScene.Add<WieliczkaOrganyTanks>(StoryScene.Make("Zbiornik" + id, parent));
         tank.waterPluskParticle = StoryScene.Add<ParticleSystem>(StoryScene.Make("Plusk", tank.transform));
-        tank.catchUpAnimation = Clips(StoryScene.Make("Lapie", tank.transform), 0.5f, "Catch", "Idle");
+        tank.catchUpAnimation = StoryScene.Clips(StoryScene.Make("Lapie", tank.transform), 0.5f, "Catch", "Idle");
         tank.tankObj = new GameObject[5];
         for (int i = 0; i < 5; i++)
         {
@@ -398,13 +379,13 @@ public class LocationsBTests : EngineTest, IDisposable
         GameObject drop = tank.kroplaOrigin = new GameObject("Kropla");
         drop.SetActive(false);
         drop.transform.parent = tank.transform;
-        StoryScene.Add<Animation>(drop).clip = Clip("kropla_rosnie", 0.5f, new AnimationEvent { functionName = "Ready", time = 0.5f });
+        StoryScene.Add<Animation>(drop).clip = StoryScene.Clip("kropla_rosnie", 0.5f, new AnimationEvent { functionName = "Ready", time = 0.5f });
         WieliczkaKropla kropla = StoryScene.Add<WieliczkaKropla>(drop);
         GameObject fall = new GameObject("Spadanie");
         fall.transform.parent = drop.transform;
         kropla.dropAnimation = StoryScene.Add<Animation>(fall);
         kropla.dropAnimation.playAutomatically = false;
-        kropla.dropAnimation.clip = Clip("kropla_spada", 1f, PlayEvent(0.5f, 1), PlayEvent(1f, 2));
+        kropla.dropAnimation.clip = StoryScene.Clip("kropla_spada", 1f, PlayEvent(0.5f, 1), PlayEvent(1f, 2));
         kropla.dropEvent = StoryScene.Add<OnAnimationEvent>(fall);
         return tank;
     }
@@ -413,7 +394,7 @@ public class LocationsBTests : EngineTest, IDisposable
     {
         WieliczkaOrganyMouth mouth = StoryScene.Add<WieliczkaOrganyMouth>(StoryScene.Make("Paszcza" + id, parent));
         mouth.mouthAnimation = StoryScene.Add<Animation>(mouth.gameObject);
-        mouth.mouthAnimation.clip = Clip("spiewa", 0.4f);
+        mouth.mouthAnimation.clip = StoryScene.Clip("spiewa", 0.4f);
         mouth.particles = StoryScene.Add<ParticleSystem>(StoryScene.Make("Babelki", mouth.transform));
         mouth.numberObject = StoryScene.Make("Numer", mouth.transform);
         mouth.numberAnimator = StoryScene.Add<Animator>(mouth.numberObject);
@@ -500,7 +481,7 @@ public class LocationsBTests : EngineTest, IDisposable
             uchwyty.ruryId = new[] { 0, 1, 2, 3, 4, 5, 6, 7, 8, 9 };
             uchwyty.kran = new GameObject[10];
             for (int i = 0; i < 10; i++)
-                uchwyty.kran[i] = Clips(StoryScene.Make("Kran" + i, uchwyty.transform), 0.5f, "down", "up").gameObject;
+                uchwyty.kran[i] = StoryScene.Clips(StoryScene.Make("Kran" + i, uchwyty.transform), 0.5f, "down", "up").gameObject;
             uchwyty.odwaznik = new GameObject[3];
             uchwyty.odwaznikScr = new BudowaOdwaznik[3];
             for (int i = 0; i < 3; i++)
@@ -510,7 +491,7 @@ public class LocationsBTests : EngineTest, IDisposable
                 weight.allowUseHint = false;
                 Tappable(weight.gameObject);
                 StoryScene.Add<OnAnimationEvent>(weight.gameObject);
-                Clips(weight.gameObject, 0.5f, "idle", "show", "idle_dragg").AddClip(Clip("down", 0.5f, PlayEvent(0.5f, 0)), "down");
+                StoryScene.Clips(weight.gameObject, 0.5f, "idle", "show", "idle_dragg").AddClip(StoryScene.Clip("down", 0.5f, PlayEvent(0.5f, 0)), "down");
                 weight.GetComponent<Animation>()["idle"].wrapMode = WrapMode.Loop;
                 weight.main = uchwyty;
                 weight._id = i;
@@ -527,8 +508,8 @@ public class LocationsBTests : EngineTest, IDisposable
                 s.water[i] = Water("Woda" + i);
             s.waterRynna = new[] { Water("WodaRynna0"), Water("WodaRynna1") };
             s.waterWyplyw = Water("Wyplyw");
-            s.waterRura15 = Clips(StoryScene.Make("Rura15"), 1f, "Take 001").gameObject;
-            s.kolowrotek = Clips(StoryScene.Make("Kolowrotek"), 1f, "Take 001").gameObject;
+            s.waterRura15 = StoryScene.Clips(StoryScene.Make("Rura15"), 1f, "Take 001").gameObject;
+            s.kolowrotek = StoryScene.Clips(StoryScene.Make("Kolowrotek"), 1f, "Take 001").gameObject;
             s.rynna = StoryScene.Make("Rynna").transform;
             s.rynna_child = StoryScene.Make("RynnaChild");
             s.kurtynaOrigin = StoryScene.Make("Kurtyna");
@@ -556,8 +537,8 @@ public class LocationsBTests : EngineTest, IDisposable
             winda.winda = StoryScene.Make("WindaKosz", winda.transform);
             StoryScene.Add<OnAnimationEvent>(winda.winda);
             Animation lift = StoryScene.Add<Animation>(winda.winda);
-            lift.AddClip(Clip("windaUp", 4f, PlayEvent(4f, 0)), "windaUp");
-            lift.AddClip(Clip("windaDown", 4f, PlayEvent(4f, 1)), "windaDown");
+            lift.AddClip(StoryScene.Clip("windaUp", 4f, PlayEvent(4f, 0)), "windaUp");
+            lift.AddClip(StoryScene.Clip("windaDown", 4f, PlayEvent(4f, 1)), "windaDown");
         });
     }
 
@@ -579,7 +560,7 @@ public class LocationsBTests : EngineTest, IDisposable
         GameObject go = StoryScene.Make(name);
         StoryScene.Add<MeshRenderer>(go);
         StoryScene.Add<BudowaWaterDeactivator>(go);
-        Clips(go, 0.5f, "water_fall").AddClip(Clip("water_hide", 0.5f, new AnimationEvent { functionName = "WaterHide", time = 0.5f }), "water_hide");
+        StoryScene.Clips(go, 0.5f, "water_fall").AddClip(StoryScene.Clip("water_hide", 0.5f, new AnimationEvent { functionName = "WaterHide", time = 0.5f }), "water_hide");
         return go;
     }
 
@@ -775,7 +756,7 @@ public class LocationsBTests : EngineTest, IDisposable
             StoryScene.Add<MeshRenderer>(spout.water);
             StoryScene.Add<MaterialRenderQueue>(spout.water);
             StoryScene.Add<OnAnimationEvent>(spout.water);
-            Clips(spout.water, 1f, "strumien_start", "strumien_idle", "strumien_stop");
+            StoryScene.Clips(spout.water, 1f, "strumien_start", "strumien_idle", "strumien_stop");
             spout.particle = new ParticleSystem[2];
             for (int i = 0; i < 2; i++)
             {

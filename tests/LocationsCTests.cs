@@ -137,7 +137,7 @@ public class LocationsCTests : EngineTest
             ladder.npcController = hero.GetComponent<NPCController>();
             ladder.szczebel = new GameObject[5];
             for (int i = 0; i < 5; i++)
-                LocationsCScene.Clips(ladder.szczebel[i] = StoryScene.Make("Szczebel" + i, ladder.transform), 0.3f, "szczebel_hole_show");
+                StoryScene.Clips(ladder.szczebel[i] = StoryScene.Make("Szczebel" + i, ladder.transform), 0.3f, "szczebel_hole_show");
         });
         EngineLoop.Frames(60);
         Assert.False(ladder.szczebel[0].activeSelf);
@@ -194,7 +194,7 @@ public class LocationsCTests : EngineTest
         lift.wariant = StoryScene.Add<WiezaWarianty>(StoryScene.Make("Warianty", lift.transform));
         lift.wajcha = new GameObject[7];
         for (int i = 0; i < 7; i++)
-            LocationsCScene.Clips(lift.wajcha[i] = StoryScene.Make("Wajcha" + i, lift.transform), 0.5f, "wajcha_on", "wajcha_off");
+            StoryScene.Clips(lift.wajcha[i] = StoryScene.Make("Wajcha" + i, lift.transform), 0.5f, "wajcha_on", "wajcha_off");
         lift.engine = new[] { Looping("Maszyna0", "winda_maszyna"), Looping("Maszyna1", "winda_maszyna") };
         lift.wheel = new[] { Looping("Kolo0", "winda_kolo"), Looping("Kolo1", "winda_kolo") };
         GameObject sound = StoryScene.Make("WindaDzwiek", lift.transform);
@@ -209,7 +209,7 @@ public class LocationsCTests : EngineTest
     static GameObject Looping(string name, string clip)
     {
         GameObject go = StoryScene.Make(name);
-        Animation animation = LocationsCScene.Clips(go, 1f, clip);
+        Animation animation = StoryScene.Clips(go, 1f, clip);
         animation.clip = animation.GetClip(clip);
         return go;
     }
@@ -260,10 +260,10 @@ public class LocationsCTests : EngineTest
             manager.broadcastCollider = manager.GetComponent<BroadcastCollider>();
             manager.lookAt = StoryScene.Add<NPCHeadController>(hero.gameObject);
             manager.ladder = StoryScene.Make("Drabina");
-            LocationsCScene.Clips(manager.ladder, 0.5f, "drabina_0_1", "drabina_1_0");
+            StoryScene.Clips(manager.ladder, 0.5f, "drabina_0_1", "drabina_1_0");
             manager.ghost = StoryScene.Make("Duch");
             StoryScene.Add<MeshRenderer>(manager.ghost);
-            LocationsCScene.Clips(manager.ghost, 0.2f, "ghostShow", "ghostHide");
+            StoryScene.Clips(manager.ghost, 0.2f, "ghostShow", "ghostHide");
             manager.ladderSocket = Array.ConvertAll(LocationsCScene.Points("Gniazdo", null, Vector3.zero, new Vector3(4, 0, 0), new Vector3(8, 0, 0)),
                 t => new ViolettNPCManager.LadderSocket { socket = t });
             manager.posible = new[] { new ViolettNPCManager.PosibleMoves { moves = new List<int> { 1 } } };
@@ -289,14 +289,14 @@ public class LocationsCTests : EngineTest
         FinalBattleCutscene battle = null;
         StoryScene.Start<AdventureScene>(Location.Final, new CutsceneFile(), s =>
         {
-            Animation cameraFlight = LocationsCScene.Clips(s.mainCamera.gameObject, 1f, "kamera");
+            Animation cameraFlight = StoryScene.Clips(s.mainCamera.gameObject, 1f, "kamera");
             cameraFlight.clip = cameraFlight.GetClip("kamera");
             battle = StoryScene.Add<FinalBattleCutscene>(StoryScene.Make("FinalBattle"));
             battle.Violett = StoryScene.Make("Violett");
-            LocationsCScene.Clips(battle.Violett, 1f, FinalBattleCutscene.WALK_IN, FinalBattleCutscene.WALK_OUT, FinalBattleCutscene.WALK,
+            StoryScene.Clips(battle.Violett, 1f, FinalBattleCutscene.WALK_IN, FinalBattleCutscene.WALK_OUT, FinalBattleCutscene.WALK,
                 FinalBattleCutscene.GROWTH, FinalBattleCutscene.HIT, FinalBattleCutscene.IDLE1, FinalBattleCutscene.IDLE2, FinalBattleCutscene.STRONG_CAST);
             battle.Pajeczyca = StoryScene.Make("Pajeczyca");
-            LocationsCScene.Clips(battle.Pajeczyca, 0.5f, "Taunt", "Idle2", "Down", "Dazzed");
+            StoryScene.Clips(battle.Pajeczyca, 0.5f, "Taunt", "Idle2", "Down", "Dazzed");
             battle.Punkty = LocationsCScene.Points("Punkt", null, new Vector3(-2, 0, 0), new Vector3(-1, 0, 0));
             battle.WalkPoints = LocationsCScene.Points("Sciezka", null, new Vector3(-1, 0, 0), new Vector3(-0.55f, 0, 0.1f));
             battle.CamFollow = StoryScene.Make("CamFollow").transform;
@@ -304,7 +304,7 @@ public class LocationsCTests : EngineTest
             battle.ViolettFireballHit = StoryScene.Make("Trafienie");
             battle.ViolettFireballPrefab = new GameObject("KulaOgnia");
             battle.ViolettFireballPrefab.SetActive(false);
-            Animation flight = LocationsCScene.Clips(battle.ViolettFireballPrefab, 0.5f, "lot");
+            Animation flight = StoryScene.Clips(battle.ViolettFireballPrefab, 0.5f, "lot");
             flight.clip = flight.GetClip("lot");
             new GameObject("Czolo").transform.parent = battle.ViolettFireballPrefab.transform;
             battle.audioSrc = StoryScene.Add<AudioSource>(battle.gameObject);
@@ -335,7 +335,7 @@ public class LocationsCTests : EngineTest
     {
         SamolotMewa gull = StoryScene.Item<SamolotMewa>(itemId, "Mewa" + itemId, parent);
         gull.color = color;
-        LocationsCScene.Clips(gull.gameObject, 0.5f, "start", "fly", "dziobie", "Idle2");
+        StoryScene.Clips(gull.gameObject, 0.5f, "start", "fly", "dziobie", "Idle2");
         StoryScene.Add<NPCIdleController>(gull.gameObject);
         gull.pathMover = StoryScene.Add<CurvePathMover>(gull.gameObject);
         gull.pathMover.looker = StoryScene.Add<CurveLook>(gull.gameObject);
@@ -414,7 +414,7 @@ public class LocationsCTests : EngineTest
             controller.takes[i] = new Take
             {
                 root = root,
-                animtionObject = LocationsCScene.Clips(root, 1f + i, "ujecie" + i),
+                animtionObject = StoryScene.Clips(root, 1f + i, "ujecie" + i),
                 animationName = "ujecie" + i,
                 cam = root.AddComponent<Camera>(),
                 materials = new[] { new Material() },
@@ -507,7 +507,7 @@ public class LocationsCTests : EngineTest
             page = Touchable<AdventureItem>(kartka, "Kartka");
             FlyingPage flying = s.gameUI.pageScript = StoryScene.Add<FlyingPage>(StoryScene.Make("Strona"));
             flying.Page = StoryScene.Make("Papier", flying.transform);
-            LocationsCScene.Clips(flying.Page, 0.5f, "ShowPage", "HidePage");
+            StoryScene.Clips(flying.Page, 0.5f, "ShowPage", "HidePage");
             StoryScene.Add<AnimationPlayer>(flying.Page);
             flying.mat = new Material();
             StoryScene.Add<BoxCollider>(StoryScene.Make("Blokada", flying.transform));
@@ -557,7 +557,7 @@ public class LocationsCTests : EngineTest
         go.SetActive(false);
         WeatherChanger weather = go.AddComponent<WeatherChanger>();
         weather.Scene = wyspa;
-        weather.wiatrakAnimation = LocationsCScene.Clips(new GameObject("Wiatrak"), 1f, "wiatrak");
+        weather.wiatrakAnimation = StoryScene.Clips(new GameObject("Wiatrak"), 1f, "wiatrak");
         weather.wiatrakAnimation.clip = weather.wiatrakAnimation.GetClip("wiatrak");
         weather.Thunderbolts = new Piorun[4];
         for (int i = 0; i < 4; i++)
@@ -568,13 +568,13 @@ public class LocationsCTests : EngineTest
         }
         weather.pogoda = new GameObject[5];
         for (int i = 0; i < 5; i++)
-            LocationsCScene.Clips(weather.pogoda[i] = new GameObject("Pogoda" + i), 1f, "pogoda_show", "pogoda_hide");
+            StoryScene.Clips(weather.pogoda[i] = new GameObject("Pogoda" + i), 1f, "pogoda_show", "pogoda_hide");
         weather.AmbientMaterial = new Material();
         weather.materialSources = new Renderer[0];
         weather.Lights = new Light[0];
         weather.ViolettLight = new GameObject("SwiatloViolett").AddComponent<Light>();
         weather.piorun = new GameObject[0];
-        LocationsCScene.Clips(weather.Altar = new GameObject("Oltarz"), 1f, "Kamienie_rozbicie");
+        StoryScene.Clips(weather.Altar = new GameObject("Oltarz"), 1f, "Kamienie_rozbicie");
         weather.RainParticleEmitterDeszczowa = new GameObject("Deszcz").AddComponent<ParticleEmitter>();
         weather.RainParticleEmitterBurzowa = new GameObject("Burza").AddComponent<ParticleEmitter>();
         go.SetActive(true);
@@ -603,20 +603,6 @@ public class LocationsCTests : EngineTest
 /// </summary>
 public static class LocationsCScene
 {
-
-    /// <summary>An Animation holding blank clips of the given names, each the given seconds long.</summary>
-    public static Animation Clips(GameObject go, float length, params string[] names)
-    {
-        Animation animation = go.GetComponent<Animation>() ?? StoryScene.Add<Animation>(go);
-        foreach (string name in names)
-        {
-            AnimationClip clip = new AnimationClip();
-            clip.name = name;
-            clip.length = length;
-            animation.AddClip(clip, name);
-        }
-        return animation;
-    }
 
     /// <summary>Inactive scene transforms at the given positions, under the parent.</summary>
     public static Transform[] Points(string name, Transform parent, params Vector3[] positions)

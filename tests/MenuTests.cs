@@ -122,12 +122,9 @@ public class MenuScene
 
     internal static AnimationClip Clip(string name, float length, string endEvent = null, int parameter = 0)
     {
-        AnimationClip clip = new AnimationClip();
-        clip.name = name;
-        clip.length = length;
-        if (endEvent != null)
-            clip.AddEvent(new AnimationEvent { functionName = endEvent, time = length, intParameter = parameter });
-        return clip;
+        if (endEvent == null)
+            return StoryScene.Clip(name, length);
+        return StoryScene.Clip(name, length, new AnimationEvent { functionName = endEvent, time = length, intParameter = parameter });
     }
 
     internal static Animation Clips(GameObject go, params AnimationClip[] clips)

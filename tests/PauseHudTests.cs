@@ -161,9 +161,7 @@ internal static class Hud
 
     public static AnimationClip Clip(Animation animation, string name, float length)
     {
-        AnimationClip clip = new AnimationClip();
-        clip.name = name;
-        clip.length = length;
+        AnimationClip clip = StoryScene.Clip(name, length);
         animation.AddClip(clip, name);
         return clip;
     }

@@ -242,10 +242,26 @@ public static class StoryScene
     /// <summary>A one-second fade clip whose end calls Fade.OnFinished, as the fade's animation does.</summary>
     static void FadeClip(Animation animation, string name, int fadeType)
     {
+        animation.AddClip(Clip(name, 1f, new AnimationEvent { functionName = "OnFinished", time = 1f, intParameter = fadeType }), name);
+    }
+
+    /// <summary>A blank clip of the given name and length, with the events its asset holds.</summary>
+    public static AnimationClip Clip(string name, float length, params AnimationEvent[] events)
+    {
         AnimationClip clip = new AnimationClip();
         clip.name = name;
-        clip.length = 1f;
-        clip.AddEvent(new AnimationEvent { functionName = "OnFinished", time = 1f, intParameter = fadeType });
-        animation.AddClip(clip, name);
+        clip.length = length;
+        foreach (AnimationEvent e in events)
+            clip.AddEvent(e);
+        return clip;
+    }
+
+    /// <summary>A legacy Animation on the object holding blank clips of the given names and length.</summary>
+    public static Animation Clips(GameObject go, float length, params string[] names)
+    {
+        Animation animation = go.GetComponent<Animation>() ?? Add<Animation>(go);
+        foreach (string name in names)
+            animation.AddClip(Clip(name, length), name);
+        return animation;
     }
 }

@@ -185,9 +185,7 @@ public class WalkTalkTests : EngineTest
 
     static AnimationClip Clip(Animation animation, string name, float length)
     {
-        AnimationClip clip = new AnimationClip();
-        clip.name = name;
-        clip.length = length;
+        AnimationClip clip = StoryScene.Clip(name, length);
         animation.AddClip(clip, name);
         return clip;
     }
