@@ -120,11 +120,6 @@ namespace UnityEngine
             Get(id).boolValue = value;
         }
 
-        public bool GetBool(int id)
-        {
-            return Get(id).boolValue;
-        }
-
         public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity)
         {
             m_StateHash = StringToHash(stateName.IndexOf('.') < 0 ? "Base Layer." + stateName : stateName);

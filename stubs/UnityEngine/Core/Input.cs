@@ -18,8 +18,6 @@ namespace UnityEngine
 
         public static bool simulateMouseWithTouches { get; set; } = true;
 
-        public static bool multiTouchEnabled { get; set; } = true;
-
         public static Vector3 mousePosition { get; private set; }
 
         public static Touch[] touches
@@ -113,11 +111,6 @@ namespace UnityEngine
         {
             float value;
             return axes.TryGetValue(axisName, out value) ? value : 0f;
-        }
-
-        public static float GetAxisRaw(string axisName)
-        {
-            return GetAxis(axisName);
         }
 
         public static string[] GetJoystickNames()

@@ -26,15 +26,6 @@ namespace UnityEngine
             return mask;
         }
 
-        public static string LayerToName(int layer)
-        {
-            if (layer < 0 || layer >= layerNames.Length)
-            {
-                return "";
-            }
-            return layerNames[layer];
-        }
-
         // -1 when no layer has that name.
         public static int NameToLayer(string layerName)
         {
@@ -50,24 +41,6 @@ namespace UnityEngine
                 }
             }
             return -1;
-        }
-
-        public static int GetMask(params string[] layerNames)
-        {
-            if (layerNames == null)
-            {
-                return 0;
-            }
-            int mask = 0;
-            foreach (string name in layerNames)
-            {
-                int layer = NameToLayer(name);
-                if (layer != -1)
-                {
-                    mask |= 1 << layer;
-                }
-            }
-            return mask;
         }
 
         // Built-in layers plus the game's own, at the indices GlobalLayers gives them.

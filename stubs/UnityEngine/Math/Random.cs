@@ -21,26 +21,6 @@ namespace UnityEngine
             }
         }
 
-        public static Vector3 onUnitSphere
-        {
-            get
-            {
-                float z = value * 2f - 1f;
-                float angle = value * Mathf.PI * 2f;
-                float r = Mathf.Sqrt(1f - z * z);
-                return new Vector3(Mathf.Cos(angle) * r, Mathf.Sin(angle) * r, z);
-            }
-        }
-
-        public static Vector3 insideUnitSphere
-        {
-            get
-            {
-                float radius = Mathf.Pow(value, 1f / 3f);
-                return onUnitSphere * radius;
-            }
-        }
-
         // Both ends inclusive.
         public static float Range(float minInclusive, float maxInclusive)
         {

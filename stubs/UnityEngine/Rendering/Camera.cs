@@ -62,12 +62,6 @@ namespace UnityEngine
             set { orthoSize = value; }
         }
 
-        public float fieldOfView
-        {
-            get { return fov; }
-            set { fov = value; }
-        }
-
         public float nearClipPlane
         {
             get { return near; }

@@ -10,16 +10,10 @@ namespace UnityEngine.SceneManagement
     {
         internal int handle;
         internal string sceneName;
-        internal int index;
 
         public string name
         {
             get { return sceneName; }
-        }
-
-        public int buildIndex
-        {
-            get { return index; }
         }
 
         public string path
@@ -27,32 +21,9 @@ namespace UnityEngine.SceneManagement
             get { return "Assets/Scenes/" + sceneName + ".unity"; }
         }
 
-        public bool isLoaded
-        {
-            get { return SceneManager.IsLoaded(this); }
-        }
-
         public bool IsValid()
         {
             return handle != 0;
-        }
-
-        public int rootCount
-        {
-            get { return GetRootGameObjects().Length; }
-        }
-
-        public GameObject[] GetRootGameObjects()
-        {
-            List<GameObject> roots = new List<GameObject>();
-            foreach (GameObject go in EngineLoop.SceneObjects())
-            {
-                if (go.transform.parent == null && go.scene == this)
-                {
-                    roots.Add(go);
-                }
-            }
-            return roots.ToArray();
         }
 
         public static bool operator ==(Scene a, Scene b)
@@ -96,7 +67,7 @@ namespace UnityEngine.SceneManagement
 
         public static event UnityAction<Scene> sceneUnloaded;
 
-        internal static Scene DontDestroyOnLoadScene = new Scene { handle = -1, sceneName = "DontDestroyOnLoad", index = -1 };
+        internal static Scene DontDestroyOnLoadScene = new Scene { handle = -1, sceneName = "DontDestroyOnLoad" };
 
         public static int sceneCount
         {
@@ -118,45 +89,17 @@ namespace UnityEngine.SceneManagement
 
         private static Scene Make(string name)
         {
-            int index = buildScenes.FindIndex(n => string.Equals(n, name, StringComparison.OrdinalIgnoreCase));
-            if (index < 0)
+            if (!buildScenes.Exists(n => string.Equals(n, name, StringComparison.OrdinalIgnoreCase)))
             {
                 buildScenes.Add(name);
-                index = buildScenes.Count - 1;
             }
-            return new Scene { handle = nextHandle++, sceneName = name, index = index };
-        }
-
-        internal static bool IsLoaded(Scene scene)
-        {
-            return scenes.Contains(scene);
+            return new Scene { handle = nextHandle++, sceneName = name };
         }
 
         public static Scene GetActiveScene()
         {
             EnsureFirstScene();
             return active;
-        }
-
-        public static bool SetActiveScene(Scene scene)
-        {
-            if (!scenes.Contains(scene))
-            {
-                return false;
-            }
-            active = scene;
-            return true;
-        }
-
-        public static Scene GetSceneAt(int index)
-        {
-            EnsureFirstScene();
-            return scenes[index];
-        }
-
-        public static Scene GetSceneByName(string name)
-        {
-            return scenes.Find(s => s.name == name);
         }
 
         private static string NameOf(int sceneBuildIndex)
