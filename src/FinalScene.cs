@@ -118,8 +118,8 @@ public class FinalScene : AdventureScene {
   }
 
   public void PlayRandomSfx(FinalSceneSFX start, FinalSceneSFX end) {
-    // The integer Random.Range excludes its upper bound, hence the +1. ShieldIdleStart (2) to
-    // ShieldIdleEnd (3) calls Range(2, 4) and yields 2 or 3.
+    // The integer Random.Range excludes its upper bound, hence the +1. Values 2 to 3 call
+    // Range(2, 4) and yield 2 or 3.
     int idx = UnityEngine.Random.Range((int)start, (int)end + 1);
     PlaySfx((FinalSceneSFX)idx);
   }
