@@ -33,11 +33,6 @@ namespace UnityEngine
             get { return m_Keys.Length; }
         }
 
-        public Keyframe this[int index]
-        {
-            get { return m_Keys[index]; }
-        }
-
         // Outside the keys the curve holds the first or last value (clamp wrapping).
         public float Evaluate(float time)
         {
