@@ -42,9 +42,7 @@ public static class Equations
 
     public static float EaseOutInQuad(float t, float b, float c, float d)
     {
-        if (t < d / 2)
-            return EaseOutQuad(t * 2, b, c / 2, d);
-        return EaseInQuad(t * 2 - d, b + c / 2, c / 2, d);
+        return OutIn(EaseOutQuad, EaseInQuad, t, b, c, d);
     }
 
     public static float EaseInCubic(float t, float b, float c, float d)
@@ -70,9 +68,7 @@ public static class Equations
 
     public static float EaseOutInCubic(float t, float b, float c, float d)
     {
-        if (t < d / 2)
-            return EaseOutCubic(t * 2, b, c / 2, d);
-        return EaseInCubic(t * 2 - d, b + c / 2, c / 2, d);
+        return OutIn(EaseOutCubic, EaseInCubic, t, b, c, d);
     }
 
     public static float EaseInQuart(float t, float b, float c, float d)
@@ -98,9 +94,7 @@ public static class Equations
 
     public static float EaseOutInQuart(float t, float b, float c, float d)
     {
-        if (t < d / 2)
-            return EaseOutQuart(t * 2, b, c / 2, d);
-        return EaseInQuart(t * 2 - d, b + c / 2, c / 2, d);
+        return OutIn(EaseOutQuart, EaseInQuart, t, b, c, d);
     }
 
     public static float EaseInQuint(float t, float b, float c, float d)
@@ -126,9 +120,7 @@ public static class Equations
 
     public static float EaseOutInQuint(float t, float b, float c, float d)
     {
-        if (t < d / 2)
-            return EaseOutQuint(t * 2, b, c / 2, d);
-        return EaseInQuint(t * 2 - d, b + c / 2, c / 2, d);
+        return OutIn(EaseOutQuint, EaseInQuint, t, b, c, d);
     }
 
     public static float EaseInSine(float t, float b, float c, float d)
@@ -148,9 +140,7 @@ public static class Equations
 
     public static float EaseOutInSine(float t, float b, float c, float d)
     {
-        if (t < d / 2)
-            return EaseOutSine(t * 2, b, c / 2, d);
-        return EaseInSine(t * 2 - d, b + c / 2, c / 2, d);
+        return OutIn(EaseOutSine, EaseInSine, t, b, c, d);
     }
 
     public static float EaseInExpo(float t, float b, float c, float d)
@@ -182,9 +172,7 @@ public static class Equations
 
     public static float EaseOutInExpo(float t, float b, float c, float d)
     {
-        if (t < d / 2)
-            return EaseOutExpo(t * 2, b, c / 2, d);
-        return EaseInExpo(t * 2 - d, b + c / 2, c / 2, d);
+        return OutIn(EaseOutExpo, EaseInExpo, t, b, c, d);
     }
 
     public static float EaseInCirc(float t, float b, float c, float d)
@@ -210,9 +198,7 @@ public static class Equations
 
     public static float EaseOutInCirc(float t, float b, float c, float d)
     {
-        if (t < d / 2)
-            return EaseOutCirc(t * 2, b, c / 2, d);
-        return EaseInCirc(t * 2 - d, b + c / 2, c / 2, d);
+        return OutIn(EaseOutCirc, EaseInCirc, t, b, c, d);
     }
 
     public static float EaseInElastic(float t, float b, float c, float d)
@@ -257,9 +243,7 @@ public static class Equations
 
     public static float EaseOutInElastic(float t, float b, float c, float d)
     {
-        if (t < d / 2)
-            return EaseOutElastic(t * 2, b, c / 2, d);
-        return EaseInElastic(t * 2 - d, b + c / 2, c / 2, d);
+        return OutIn(EaseOutElastic, EaseInElastic, t, b, c, d);
     }
 
     public static float EaseInBack(float t, float b, float c, float d)
@@ -288,9 +272,7 @@ public static class Equations
 
     public static float EaseOutInBack(float t, float b, float c, float d)
     {
-        if (t < d / 2)
-            return EaseOutBack(t * 2, b, c / 2, d);
-        return EaseInBack(t * 2 - d, b + c / 2, c / 2, d);
+        return OutIn(EaseOutBack, EaseInBack, t, b, c, d);
     }
 
     public static float EaseInBounce(float t, float b, float c, float d)
@@ -326,8 +308,16 @@ public static class Equations
 
     public static float EaseOutInBounce(float t, float b, float c, float d)
     {
+        return OutIn(EaseOutBounce, EaseInBounce, t, b, c, d);
+    }
+
+    /// <summary>
+    /// The first half eases out to the midpoint, the second half eases in from it to the end.
+    /// </summary>
+    private static float OutIn(EaseFloat easeOut, EaseFloat easeIn, float t, float b, float c, float d)
+    {
         if (t < d / 2)
-            return EaseOutBounce(t * 2, b, c / 2, d);
-        return EaseInBounce(t * 2 - d, b + c / 2, c / 2, d);
+            return easeOut(t * 2, b, c / 2, d);
+        return easeIn(t * 2 - d, b + c / 2, c / 2, d);
     }
 }
