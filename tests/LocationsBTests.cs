@@ -210,11 +210,12 @@ public class LocationsBTests : EngineTest, IDisposable
 
     // ---- J45 Wyspa ----
 
-    const int Muchy = 2418, AllFlies = 2419, Fly1 = 2420;
+    const int Muchy = 2418, AllFlies = 2419, Fly1 = 2420, MotorBoat = 2417;
 
     /// <summary>
-    /// The island as far as its scene's entry and the fly game need it: the heroine with her
-    /// WyspaController on the motor boat, the rowing boat and the lift; the weather (sunny) with
+    /// The island as far as its scene's entry, the fly game and the motor boat need it: the heroine
+    /// with her WyspaController, the motor boat (with its arrival, idle and departure clips), the
+    /// rowing boat and the lift; the weather (sunny) with
     /// its four thunderbolts, five weather objects, altar, windmill and the flies' buzz; the grouped
     /// flies item, the three flies (each with its flight and second-level animations and the place
     /// it falls to) and the flies' collider item.
@@ -229,6 +230,13 @@ public class LocationsBTests : EngineTest, IDisposable
             WyspaController controller = s.MyController = StoryScene.Add<WyspaController>(hero.gameObject);
             controller.Scene = s;
             controller.grasshopperBoat = Boat("Statek", BoatType.Grasshopper);
+            GrasshopperBoatAnimations motor = StoryScene.Add<GrasshopperBoatAnimations>(controller.grasshopperBoat.gameObject);
+            motor.HandledAnimation = StoryScene.Clips(motor.gameObject, 2f, GrasshopperBoatAnimations.CLIP_PRZYPLYWA, GrasshopperBoatAnimations.CLIP_IDLE, GrasshopperBoatAnimations.CLIP_ODPLYWA);
+            motor.Controller = controller;
+            motor.MotorekSound = Sound(motor.gameObject);
+            motor.KliwaterParticles = motor.gameObject;
+            StoryScene.Add<ParticleEmitter>(motor.gameObject);
+            StoryScene.Add<AdventureItem>(motor.gameObject).ItemId = MotorBoat;
             controller.smallBoat = Boat("Lodka", BoatType.Small);
             controller.elevator = StoryScene.Add<Elevator>(StoryScene.Make("Winda"));
             controller.elevator.Anim = StoryScene.Clips(StoryScene.Make("WindaAnim", controller.elevator.transform), 2f, "Winda_w_gore", "Winda_w_dol");
@@ -323,6 +331,19 @@ public class LocationsBTests : EngineTest, IDisposable
         Assert.False(scene.AllFlies.IsColliderActive);
         Assert.False(scene.muchyItem.IsColliderActive);
         Assert.Equal(1, scene.sceneEvaluator.EvaluateExpression(228));
+    }
+
+    [Fact]
+    public void J45_TheMotorBoatLeavesWithTheHeroineForTheGarden()
+    {
+        WyspaScene scene = Wyspa(new CutsceneFile());
+        StoryScene.Run(() => Assert.True(scene.SaveGameNow(true), "a save on the island"));
+
+        StoryScene.Run(() => scene.OnGrashopperBoatCall("", 0), 60 * 3);
+        StoryScene.Run(() => scene.GoIntoGrasshopperBoat("", 0), 60 * 8);
+
+        Assert.Equal(Location.Ogrod, Manager.currentLocation);
+        Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == "loading", 120));
     }
 
     // ---- J46 Wieliczka ----

@@ -336,9 +336,10 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>An active object by name, or by path when the name holds a '/'.</summary>
+        /// <summary>An active object by name, or by path when the name holds a '/'; a leading '/' names a root object.</summary>
         public static GameObject Find(string name)
         {
+            bool fromRoot = name.StartsWith("/");
             string path = name.TrimStart('/');
             int slash = path.IndexOf('/');
             string first = slash < 0 ? path : path.Substring(0, slash);
@@ -350,7 +351,7 @@ namespace UnityEngine
                 }
                 if (slash < 0)
                 {
-                    if (go.name == name)
+                    if (go.name == path && (!fromRoot || go.transform.parent == null))
                     {
                         return go;
                     }
