@@ -198,36 +198,39 @@ public class InputTests : EngineTest
         Assert.False(sfx.hasFocus);
     }
 
+    /// <summary>A mouse press and release at the screen point, a frame each.</summary>
+    static void Click(float x, float y)
+    {
+        EngineLoop.SetMousePosition(new Vector3(x, y, 0f));
+        EngineLoop.SetMouseButton(0, true);
+        EngineLoop.Frame();
+        EngineLoop.SetMouseButton(0, false);
+        EngineLoop.Frame();
+    }
+
     [Fact]
-    public void J09_FocusPressDragAndReleaseOnAColliderBecomeButtonEvents()
+    public void J09_APressAndATapOnASceneObjectReachItsBroadcastCollider()
     {
         Camera cam = MakeCamera("Camera");
-        Button slider = MakeButton("Slider", new Vector3(0f, 0f, 5f));
-        BroadcastCollider collider = slider.broadCollider;
-        collider.Drag = true;
-        collider.InsideDrag = false;
-        List<string> events = new List<string>();
-        slider.FocusOn += (phase, b) => events.Add("focus");
-        slider.OnTouchBegin += b => events.Add("touch");
-        slider.OnDrag += (position, b) => events.Add("drag " + position.x.ToString("0.0") + "," + position.y.ToString("0.0"));
-        slider.OnClick += (phase, b) => events.Add(phase.ToString());
+        new GameObject("TraceCollider").AddComponent<TraceCollider>().cameras =
+            new[] { new CameraData { camera = cam, layerData = new[] { new LayerData { layerMask = 1 } } } };
+        GameObject box = new GameObject("Box");
+        box.transform.position = new Vector3(0f, 0f, 5f);
+        box.AddComponent<BoxCollider>().size = new Vector3(4f, 4f, 1f);
+        List<string> phases = new List<string>();
+        box.AddComponent<BroadcastCollider>().Input += (phase, c) => phases.Add(c.GetInputType() + " " + phase);
         EngineLoop.Frame();
 
-        // As TraceCollider delivers a mouse that hovers, presses, drags to the right and lets go.
-        collider.sourceCamera = cam;
-        Assert.True(collider.SetInputType(InputType.Mouse));
-        collider.AddInputPhase(InputPhase.FocusOn, true);
-        collider.AddInputPhase(InputPhase.InputBegan, true);
-        collider.OnDragInput(new Vector3(960f, 360f, 0f));
-        Assert.False(collider.SetInputType(InputType.Touch), "a mouse press keeps the collider");
-        collider.ClearObject(InputType.Mouse);
-        Assert.True(collider.FindInputPhase(InputPhase.InputBegan), "a held press survives a clear");
-        collider.AddInputPhase(InputPhase.InputEnded, true);
-        collider.ClearObject(InputType.Mouse);
+        Click(960f, 360f);
+        Assert.Empty(phases);
 
-        Assert.Equal(new[] { "focus", "FocusOn", "touch", "InputBegan", "drag 8.9,0.0", "InputEnded" }, events);
-        Assert.False(collider.FindInputPhase(InputPhase.InputEnded));
-        Assert.Equal(InputType.None, collider.GetInputType());
+        Click(640f, 360f);
+        EngineLoop.SetTouches(new Touch { position = new Vector2(640f, 360f), phase = TouchPhase.Began });
+        EngineLoop.Frame();
+        EngineLoop.SetTouches(new Touch { position = new Vector2(640f, 360f), phase = TouchPhase.Ended });
+        EngineLoop.Frame();
+
+        Assert.Equal(new[] { "Mouse InputBegan", "Mouse InputEnded", "Touch InputBegan", "Touch InputEnded" }, phases);
     }
 
     static SwipeDetector.SwipeData Swipe(float startAngle, float endAngle, int value)

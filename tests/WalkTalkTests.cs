@@ -61,8 +61,8 @@ public class WalkTalkTests : EngineTest
         Assert.Same(hero, scene.CurrentHero);
         Assert.True(floor.IsEnabled());
 
-        // The stand-in's raycast hits nothing, so the point TraceCollider reports for the click is
-        // the origin.
+        // The phases are handed to the floor with no raycast, so the point TraceCollider reports
+        // for the click is the origin.
         floor.SetInputType(InputType.Mouse);
         floor.AddInputPhase(InputPhase.InputBegan, true);
         floor.AddInputPhase(InputPhase.InputEnded, true);

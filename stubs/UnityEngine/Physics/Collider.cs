@@ -1,4 +1,4 @@
-// Engine stand-in: Unity's Collider, the base of the collider components; keeps its values, nothing collides.
+// Engine stand-in: Unity's Collider, the base of the collider components; keeps its values; raycasts hit the box, sphere and capsule ones (Physics), nothing collides.
 namespace UnityEngine
 {
     public class Collider : Component
