@@ -36,7 +36,8 @@ namespace UnityEngine
             get { return Path.Combine(dataPath, "StreamingAssets"); }
         }
 
-        public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
+        // The device language; only the tests set it.
+        public static SystemLanguage systemLanguage { get; internal set; } = SystemLanguage.English;
 
         public static string loadedLevelName
         {

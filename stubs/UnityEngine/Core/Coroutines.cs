@@ -35,74 +35,6 @@ namespace UnityEngine
     {
     }
 
-    public sealed class WaitForFixedUpdate : YieldInstruction
-    {
-    }
-
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-
-        public object Current
-        {
-            get { return null; }
-        }
-
-        public bool MoveNext()
-        {
-            return keepWaiting;
-        }
-
-        public virtual void Reset()
-        {
-        }
-    }
-
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        private readonly float until;
-
-        public WaitForSecondsRealtime(float time)
-        {
-            until = Time.realtimeSinceStartup + time;
-        }
-
-        public override bool keepWaiting
-        {
-            get { return Time.realtimeSinceStartup < until; }
-        }
-    }
-
-    public class WaitUntil : CustomYieldInstruction
-    {
-        private readonly Func<bool> predicate;
-
-        public WaitUntil(Func<bool> predicate)
-        {
-            this.predicate = predicate;
-        }
-
-        public override bool keepWaiting
-        {
-            get { return !predicate(); }
-        }
-    }
-
-    public class WaitWhile : CustomYieldInstruction
-    {
-        private readonly Func<bool> predicate;
-
-        public WaitWhile(Func<bool> predicate)
-        {
-            this.predicate = predicate;
-        }
-
-        public override bool keepWaiting
-        {
-            get { return predicate(); }
-        }
-    }
-
     /// <summary>Runs the coroutines of all scripts; EngineLoop resumes them at their point of the frame.</summary>
     internal static class Coroutines
     {
@@ -189,18 +121,14 @@ namespace UnityEngine
             running.Remove(c);
         }
 
-        private static bool Ready(Coroutine c, bool endOfFrame, bool fixedStep)
+        private static bool Ready(Coroutine c, bool endOfFrame)
         {
             object w = c.waitingOn;
             if (w is WaitForEndOfFrame)
             {
                 return endOfFrame;
             }
-            if (w is WaitForFixedUpdate)
-            {
-                return fixedStep;
-            }
-            if (endOfFrame || fixedStep)
+            if (endOfFrame)
             {
                 return false;
             }
@@ -220,7 +148,7 @@ namespace UnityEngine
         }
 
         /// <summary>Resumes every coroutine whose wait is over at this point of the frame.</summary>
-        public static void Resume(bool endOfFrame, bool fixedStep)
+        public static void Resume(bool endOfFrame)
         {
             foreach (Coroutine c in running.ToArray())
             {
@@ -233,7 +161,7 @@ namespace UnityEngine
                     Finish(c);
                     continue;
                 }
-                if (Ready(c, endOfFrame, fixedStep))
+                if (Ready(c, endOfFrame))
                 {
                     c.waitingOn = null;
                     Step(c);
@@ -280,7 +208,7 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Calls the methods scheduled by Invoke and InvokeRepeating when their time comes.</summary>
+    /// <summary>Calls the methods scheduled by Invoke when their time comes.</summary>
     internal static class Invokes
     {
         private class Entry
@@ -288,24 +216,18 @@ namespace UnityEngine
             public MonoBehaviour target;
             public string method;
             public float due;
-            public float repeat;
         }
 
         private static readonly List<Entry> entries = new List<Entry>();
 
-        public static void Add(MonoBehaviour target, string method, float delay, float repeat)
+        public static void Add(MonoBehaviour target, string method, float delay)
         {
-            entries.Add(new Entry { target = target, method = method, due = Time.time + delay, repeat = repeat });
+            entries.Add(new Entry { target = target, method = method, due = Time.time + delay });
         }
 
-        public static void Cancel(MonoBehaviour target, string method)
+        public static void Cancel(MonoBehaviour target)
         {
-            entries.RemoveAll(e => e.target == target && (method == null || e.method == method));
-        }
-
-        public static bool IsInvoking(MonoBehaviour target, string method)
-        {
-            return entries.Exists(e => e.target == target && (method == null || e.method == method));
+            entries.RemoveAll(e => e.target == target);
         }
 
         public static void Run()
@@ -321,14 +243,7 @@ namespace UnityEngine
                 {
                     continue;
                 }
-                if (e.repeat > 0f)
-                {
-                    e.due += e.repeat;
-                }
-                else
-                {
-                    entries.Remove(e);
-                }
+                entries.Remove(e);
                 if (Messages.Find(e.target.GetType(), e.method, false) == null)
                 {
                     Debug.LogError("Trying to Invoke method: " + e.target.GetType().Name + "." + e.method + " couldn't be called.");

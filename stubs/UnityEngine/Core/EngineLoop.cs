@@ -62,14 +62,13 @@ namespace UnityEngine
                 {
                     Time.fixedTime += Time.fixedDeltaTime;
                     Broadcast("FixedUpdate");
-                    Coroutines.Resume(false, true);
                 }
                 Broadcast("Update");
                 TickComponents();
-                Coroutines.Resume(false, false);
+                Coroutines.Resume(false);
                 Invokes.Run();
                 Broadcast("LateUpdate");
-                Coroutines.Resume(true, false);
+                Coroutines.Resume(true);
                 RunDestroys();
             }
             finally
@@ -371,7 +370,7 @@ namespace UnityEngine
                 if (mb != null)
                 {
                     Coroutines.StopAll(mb);
-                    Invokes.Cancel(mb, null);
+                    Invokes.Cancel(mb);
                     if (mb.awoken)
                     {
                         Messages.Send(mb, "OnDestroy");
@@ -396,7 +395,7 @@ namespace UnityEngine
                 if (mb != null)
                 {
                     Coroutines.StopAll(mb);
-                    Invokes.Cancel(mb, null);
+                    Invokes.Cancel(mb);
                     if (mb.awoken)
                     {
                         Messages.Send(mb, "OnDestroy");

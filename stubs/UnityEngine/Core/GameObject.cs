@@ -324,18 +324,6 @@ namespace UnityEngine
             }
         }
 
-        public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            SendMessage(methodName, parameter, SendMessageOptions.DontRequireReceiver);
-            foreach (Transform child in ownTransform)
-            {
-                if (child.gameObject.activeInHierarchy)
-                {
-                    child.gameObject.BroadcastMessage(methodName, parameter, options);
-                }
-            }
-        }
-
         /// <summary>An active object by name, or by path when the name holds a '/'; a leading '/' names a root object.</summary>
         public static GameObject Find(string name)
         {
@@ -366,11 +354,6 @@ namespace UnityEngine
                 }
             }
             return null;
-        }
-
-        public static GameObject FindWithTag(string tag)
-        {
-            return FindGameObjectWithTag(tag);
         }
 
         public static GameObject FindGameObjectWithTag(string tag)

@@ -12,12 +12,10 @@ namespace UnityEngine
         private Quaternion localRot = Quaternion.identity;
         private Vector3 localScl = Vector3.one;
 
-        public bool hasChanged { get; set; }
-
         public Vector3 localPosition
         {
             get { return localPos; }
-            set { localPos = value; hasChanged = true; }
+            set { localPos = value; }
         }
 
         // As in Unity, a quaternion that is not a rotation (zero or NaN) is refused with an error.
@@ -32,14 +30,13 @@ namespace UnityEngine
                     return;
                 }
                 localRot = value;
-                hasChanged = true;
             }
         }
 
         public Vector3 localScale
         {
             get { return localScl; }
-            set { localScl = value; hasChanged = true; }
+            set { localScl = value; }
         }
 
         public Vector3 localEulerAngles

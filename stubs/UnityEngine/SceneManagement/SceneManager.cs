@@ -1,8 +1,7 @@
 // Engine stand-in: Unity's scenes. Engine scenes are not written, so a loaded scene holds no objects;
-// a single-mode load destroys what DontDestroyOnLoad does not keep, and raises sceneLoaded.
+// a single-mode load destroys what DontDestroyOnLoad does not keep.
 using System;
 using System.Collections.Generic;
-using UnityEngine.Events;
 
 namespace UnityEngine.SceneManagement
 {
@@ -57,15 +56,10 @@ namespace UnityEngine.SceneManagement
     {
         private const string FirstSceneName = "Boot";
         private static readonly List<Scene> scenes = new List<Scene>();
-        private static readonly List<string> buildScenes = new List<string>();
         private static readonly List<KeyValuePair<Scene, LoadSceneMode>> pendingLoads = new List<KeyValuePair<Scene, LoadSceneMode>>();
         private static readonly List<AsyncOperation> operations = new List<AsyncOperation>();
         private static int nextHandle = 1;
         private static Scene active;
-
-        public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
-
-        public static event UnityAction<Scene> sceneUnloaded;
 
         internal static Scene DontDestroyOnLoadScene = new Scene { handle = -1, sceneName = "DontDestroyOnLoad" };
 
@@ -89,10 +83,6 @@ namespace UnityEngine.SceneManagement
 
         private static Scene Make(string name)
         {
-            if (!buildScenes.Exists(n => string.Equals(n, name, StringComparison.OrdinalIgnoreCase)))
-            {
-                buildScenes.Add(name);
-            }
             return new Scene { handle = nextHandle++, sceneName = name };
         }
 
@@ -100,12 +90,6 @@ namespace UnityEngine.SceneManagement
         {
             EnsureFirstScene();
             return active;
-        }
-
-        private static string NameOf(int sceneBuildIndex)
-        {
-            EnsureFirstScene();
-            return sceneBuildIndex < buildScenes.Count ? buildScenes[sceneBuildIndex] : "Scene" + sceneBuildIndex;
         }
 
         public static void LoadScene(string sceneName)
@@ -118,16 +102,6 @@ namespace UnityEngine.SceneManagement
         {
             EnsureFirstScene();
             pendingLoads.Add(new KeyValuePair<Scene, LoadSceneMode>(Make(sceneName), mode));
-        }
-
-        public static void LoadScene(int sceneBuildIndex)
-        {
-            LoadScene(NameOf(sceneBuildIndex), LoadSceneMode.Single);
-        }
-
-        public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode)
-        {
-            LoadScene(NameOf(sceneBuildIndex), mode);
         }
 
         public static AsyncOperation LoadSceneAsync(string sceneName)
@@ -143,16 +117,6 @@ namespace UnityEngine.SceneManagement
             return new AsyncOperation(() => Load(scene, mode));
         }
 
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex)
-        {
-            return LoadSceneAsync(NameOf(sceneBuildIndex), LoadSceneMode.Single);
-        }
-
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode)
-        {
-            return LoadSceneAsync(NameOf(sceneBuildIndex), mode);
-        }
-
         private static void Load(Scene scene, LoadSceneMode mode)
         {
             if (mode == LoadSceneMode.Single)
@@ -164,24 +128,12 @@ namespace UnityEngine.SceneManagement
                         EngineLoop.DestroyNow(go);
                     }
                 }
-                Scene[] old = scenes.ToArray();
                 scenes.Clear();
-                foreach (Scene s in old)
-                {
-                    if (sceneUnloaded != null)
-                    {
-                        sceneUnloaded(s);
-                    }
-                }
                 active = scene;
                 Time.levelLoadTime = Time.time;
             }
             scenes.Add(scene);
             Debug.Log("Scene loaded: " + scene.name);
-            if (sceneLoaded != null)
-            {
-                sceneLoaded(scene, mode);
-            }
         }
 
         internal static void Register(AsyncOperation operation)
@@ -213,8 +165,6 @@ namespace UnityEngine.SceneManagement
             scenes.Clear();
             pendingLoads.Clear();
             operations.Clear();
-            sceneLoaded = null;
-            sceneUnloaded = null;
         }
     }
 }
@@ -242,8 +192,6 @@ namespace UnityEngine
 
         public bool allowSceneActivation { get; set; }
 
-        public event Action<AsyncOperation> completed;
-
         internal void Complete()
         {
             if (action != null)
@@ -252,10 +200,6 @@ namespace UnityEngine
             }
             progress = 1f;
             isDone = true;
-            if (completed != null)
-            {
-                completed(this);
-            }
         }
     }
 }

@@ -1,9 +1,7 @@
-// Plugin stand-in: Google Play Games' CommonStatusCodes; the type src/GooglePlayGames/IClientImpl.cs names, with the plugin's values for success and signed out.
+// Plugin stand-in: Google Play Games' CommonStatusCodes; the type src/GooglePlayGames/IClientImpl.cs names, none of its values.
 namespace GooglePlayGames.BasicApi
 {
     public enum CommonStatusCodes
     {
-        Success = 0,
-        SignInRequired = 4
     }
 }
