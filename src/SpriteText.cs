@@ -1,7 +1,7 @@
 /*
  * Text drawn with the game's bitmap font. Text and text are one value. A text with a localizedId
  * takes its string from the current language in UpdateLocalizedString, which Localization calls
- * on every SpriteText when the language changes.
+ * on every SpriteText when the language changes, and which Start calls once a language is picked.
  */
 using UnityEngine;
 
@@ -19,6 +19,14 @@ public class SpriteText : MonoBehaviour
 		set
 		{
 			text = value;
+		}
+	}
+
+	private void Start()
+	{
+		if(Localization.current != null)
+		{
+			UpdateLocalizedString();
 		}
 	}
 

@@ -35,6 +35,11 @@ public class LanguageTests : FreshRunTest
         Assert.Equal("Charger une partie", hidden.Text);
         Assert.Equal("12:00", date.Text);
         Assert.Equal(Localization.LanguageID.French, ViolettPlayerPrefs.LanguageID);
+
+        // A text made after the pick (a menu's, a location's) takes its string when it starts.
+        SpriteText late = Text("EMPTY");
+        EngineLoop.Frame();
+        Assert.Equal("Vide", late.Text);
     }
 
     [Theory]
