@@ -197,9 +197,9 @@ StartCoroutine(ShowControllerInfoDelayed());
         //Show cursor
         if (CursorScript.Instance != null)
         {
-      // The sprite cursor is shown only outside the menu, bestiariusz, movie and Splash scenes; in
+      // The sprite cursor is shown only outside the menu, bestiariusz, movie and splash scenes; in
       // those scenes only the mode and the event change.
-      if(!(SceneManager.GetActiveScene().name == "menu" || SceneManager.GetActiveScene().name == "bestiariusz" || SceneManager.GetActiveScene().name == "movie"  || SceneManager.GetActiveScene().name == "Splash"))
+      if(!(SceneManager.GetActiveScene().name == "menu" || SceneManager.GetActiveScene().name == "bestiariusz" || SceneManager.GetActiveScene().name == "movie"  || SceneManager.GetActiveScene().name == "splash"))
         {
             CursorScript.Instance.mode = CursorScript.CursorMode.Sprite;
             CursorScript.Instance.SetVisible(AdventureItemHintIcon.Arrow, true);
@@ -347,7 +347,7 @@ StartCoroutine(ShowControllerInfoDelayed());
         if (Input.GetAxis("CursorHorizontal_Linux") > 0 || Input.GetAxis("CursorVertical_Linux") > 0)
         {
 
-            if (!(SceneManager.GetActiveScene().name == "menu" || SceneManager.GetActiveScene().name == "bestiariusz" || SceneManager.GetActiveScene().name == "movie"  || SceneManager.GetActiveScene().name == "Splash"))
+            if (!(SceneManager.GetActiveScene().name == "menu" || SceneManager.GetActiveScene().name == "bestiariusz" || SceneManager.GetActiveScene().name == "movie"  || SceneManager.GetActiveScene().name == "splash"))
             {
                 CursorScript.Instance.mode = CursorScript.CursorMode.Sprite;
                 CursorScript.Instance.SetVisible(AdventureItemHintIcon.Arrow, true);
