@@ -192,8 +192,8 @@ public class CutsceneController : MonoBehaviour
                 }
             }else
             {
-                // The outgoing clip has stopped. If the next take wrapped to 0, music and
-                // globalTime restart; otherwise globalTime advances by the old take's length minus
+                // The outgoing clip has stopped. If the next take wrapped to 0, music, globalTime
+                // and totalTime restart; otherwise globalTime advances by the old take's length minus
                 // the margin.
                 if(nextTake==0)
                 {
@@ -204,6 +204,7 @@ public class CutsceneController : MonoBehaviour
                     }
 
                     globalTime = 0;
+                    totalTime = nextState.time;
                 }
                 else
                 {

@@ -438,6 +438,11 @@ public class LocationsCTests : EngineTest
         Assert.True(controller.takes[0].root.activeSelf);
         Assert.False(controller.takes[2].root.activeSelf);
         Assert.Equal(0f, controller.globalTime);
+
+        // The take after the wrap starts from its beginning and is shown.
+        Assert.True(EngineLoop.RunUntil(() => controller.currentTake == 1, 600));
+        EngineLoop.Frame();
+        Assert.True(controller.takes[1].root.activeSelf);
     }
 
     // ---- slips ----
