@@ -703,9 +703,27 @@ public class LocationsATests : EngineTest
         Assert.Equal(1, Manager.GetVariable(30255));
     }
 
+    [Fact]
+    public void TheWorkingAntsTurnWalksALockingAntToItsPassAndBack()
+    {
+        ClockWheel wheel;
+        ZegarScene zegar = Zegar(out wheel);
+
+        StoryScene.Run(() => zegar.WorkingAnt.GetComponent<Animation>().Play("Obrot"), 30);
+        Assert.Equal(LockingAntState.WALK_TO_PASS, zegar.LockingAnts[1].AntState);
+        StoryScene.Run(() => { }, 60);
+        Assert.Equal(LockingAntState.PASS, zegar.LockingAnts[1].AntState);
+        Assert.True(zegar.IsPassOpen(1));
+        StoryScene.Run(() => { }, 60);
+        Assert.Equal(LockingAntState.WALK_TO_LOCK, zegar.LockingAnts[1].AntState);
+        StoryScene.Run(() => { }, 60);
+        Assert.Equal(LockingAntState.LOCK, zegar.LockingAnts[1].AntState);
+        Assert.Equal(LockingAntState.LOCK, zegar.LockingAnts[0].AntState);
+    }
+
     /// <summary>
-    /// The clock tree with its clock (wheel, cones, door), the cuckoo, the three locking ants, the
-    /// footbridge and the hero, who is made the hero on entry.
+    /// The clock tree with its clock (wheel, cones, door), the cuckoo, the working ant, the three
+    /// locking ants, the footbridge and the hero, who is made the hero on entry.
     /// </summary>
     static ZegarScene Zegar(out ClockWheel clockWheel)
     {
@@ -729,6 +747,12 @@ public class LocationsATests : EngineTest
                 StoryScene.Clips(ant.gameObject, 1f, "Lock", "Annoyed", "WalkToPass", "Pass", "WalkToLock");
                 ant.Scene = s;
             }
+            // The working ant's turn (clip "Obrot") sends the locking ant 1 to its pass and back.
+            s.WorkingAnt = StoryScene.Item<WorkingAntNPC>(1634, "MrowkaRobotnica");
+            s.WorkingAnt.Scene = s;
+            StoryScene.Add<Animation>(s.WorkingAnt.gameObject).AddClip(StoryScene.Clip("Obrot", 3f,
+                new AnimationEvent { functionName = "OnRotationStarted", time = 0.25f, intParameter = 1 },
+                new AnimationEvent { functionName = "OnRotationFinished", time = 2f, intParameter = 1 }), "Obrot");
 
             CuckooNPC cuckoo = s.Cuckoo = StoryScene.Item<CuckooNPC>(cuckooId, "Kukulka");
             StoryScene.Add<Animator>(cuckoo.gameObject);
