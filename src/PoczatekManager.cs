@@ -270,7 +270,8 @@ public class PoczatekManager : AdventureItem
 
 	public void IntroWatched(string s, int etap)
 	{
-		// Only stage 0 acts; the swipe finger is skipped when the NoSwipe preference is set.
+		// Stage 0 starts the swipe finger, skipped when the NoSwipe preference is set, and the card's
+		// click finger; stage 1 starts the button's. StopClickFinger stops the click fingers by name.
 		if (etap == 0)
 		{
 			fairy.Intro();
@@ -280,6 +281,11 @@ public class PoczatekManager : AdventureItem
 			{
 				tutorial.StartCoroutine("ShowSwipeFinger");
 			}
+			tutorial.StartCoroutine("ShowKartkaClickFinger");
+		}
+		if (etap == 1)
+		{
+			tutorial.StartCoroutine("ShowGuzikClickFinger");
 		}
 	}
 
