@@ -1,8 +1,9 @@
 /*
- * Moves a float from StartValue to EndValue over a period of scaled frame time. It runs from the
- * moment it is made; Restart runs it again from StartValue. Update, called once a frame, advances
- * it by Time.deltaTime and returns true while it moves, including the frame it reaches EndValue,
- * and false once it has arrived. Value is the linear blend for the time reached.
+ * Moves a float from StartValue to EndValue over a period of scaled frame time. It runs from its
+ * first Update; Restart runs it again from StartValue. Update reaches the time since the start or
+ * restart from Time.time, so a second call in one frame changes nothing, and returns true while it
+ * moves, including the frame it reaches EndValue, and false once it has arrived. Value is the
+ * linear blend for the time reached.
  */
 using UnityEngine;
 
@@ -10,6 +11,10 @@ public class FloatInterpolator
 {
 	private float period;
 	private float time;
+	/// <summary>
+	/// Time.time when it started (its first Update) or restarted; -1 until then.
+	/// </summary>
+	private float startTime = -1f;
 
 	public FloatInterpolator(float startValue, float endValue, float period)
 	{
@@ -34,21 +39,23 @@ public class FloatInterpolator
 
 	public bool Update()
 	{
-		if (time >= period)
+		if (startTime < 0f)
+		{
+			startTime = Time.time;
+		}
+		// Arrived on an earlier frame once the previous frame's time was past the period.
+		if (Time.time - Time.deltaTime - startTime >= period)
 		{
 			return false;
 		}
-		time += Time.deltaTime;
-		if (time > period)
-		{
-			time = period;
-		}
+		time = Mathf.Min(Time.time - startTime, period);
 		return true;
 	}
 
 	public void Restart()
 	{
 		time = 0f;
+		startTime = Time.time;
 	}
 
 	public void SetPeriod(float period)

@@ -1,8 +1,9 @@
 /*
  * Moves a Vector3 from StartValue to EndValue over a period of scaled frame time, set with
- * SetPeriod. It runs from the moment it is made. Update, called once a frame, advances it by
- * Time.deltaTime and returns true while it moves, including the frame it reaches EndValue, and
- * false once it has arrived. Value is the linear blend for the time reached.
+ * SetPeriod. It runs from its first Update. Update reaches the time since the start from Time.time,
+ * so a second call in one frame changes nothing, and returns true while it moves, including the
+ * frame it reaches EndValue, and false once it has arrived. Value is the linear blend for the time
+ * reached.
  */
 using UnityEngine;
 
@@ -10,6 +11,10 @@ public class VectorInterpolator
 {
 	private float period;
 	private float time;
+	/// <summary>
+	/// Time.time when it started (its first Update); -1 until then.
+	/// </summary>
+	private float startTime = -1f;
 
 	public VectorInterpolator()
 	{
@@ -31,15 +36,16 @@ public class VectorInterpolator
 
 	public bool Update()
 	{
-		if (time >= period)
+		if (startTime < 0f)
+		{
+			startTime = Time.time;
+		}
+		// Arrived on an earlier frame once the previous frame's time was past the period.
+		if (Time.time - Time.deltaTime - startTime >= period)
 		{
 			return false;
 		}
-		time += Time.deltaTime;
-		if (time > period)
-		{
-			time = period;
-		}
+		time = Mathf.Min(Time.time - startTime, period);
 		return true;
 	}
 

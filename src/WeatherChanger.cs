@@ -523,6 +523,9 @@ public class WeatherChanger : MonoBehaviour
                 RestartThunderboltTrigger();
             }
 
+            for (int i = 0; i < _THUNDERBOLTS_NO; i++)
+                Thunderbolts[i].Update();
+
             // Runs after the interpolator writes above, so during a pulse its ambient and violet
             // values win.
             if (m_bPulsationEnabled)
