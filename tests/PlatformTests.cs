@@ -104,12 +104,15 @@ public class PlatformTests : FreshRunTest
         bool? answer = null;
 
         Platform.Current.Authenticate(null);
+        Assert.False(Platform.Current.AuthenticationInProgress);
         Platform.Current.Authenticate(ok => answer = ok);
 
         Assert.False(answer);
         Assert.False(Platform.Current.AuthenticationInProgress);
         Assert.False(((AndroidPlatform)Platform.Current).Authenticated);
         Platform.Current.SignOut();
+        Assert.False(Platform.Current.AuthenticationInProgress);
+        Assert.False(((AndroidPlatform)Platform.Current).Authenticated);
     }
 
     private static SlimakiScene Scene()
