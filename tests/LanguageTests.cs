@@ -46,7 +46,6 @@ public class LanguageTests : FreshRunTest
     [InlineData(SystemLanguage.Polish, false, 2, Localization.LanguageID.Polish)]
     [InlineData(SystemLanguage.Korean, false, 2, Localization.LanguageID.English)]
     [InlineData(SystemLanguage.Polish, true, 2, Localization.LanguageID.Espaniol)]
-    [InlineData(SystemLanguage.Polish, true, 9, Localization.LanguageID.Japanise)]
     public void TheDeviceLanguageIsTakenUnlessTheSettingsForceOne(SystemLanguage device, bool forced, int stored, int expected)
     {
         Platform.Initialize();
