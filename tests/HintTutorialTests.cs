@@ -221,7 +221,7 @@ public class HintTutorialTests : EngineTest
         hints.hintButtons = new Button[count];
         for (int i = 0; i < count; i++)
         {
-            hints.hintButtons[i] = Hud.Button<Button>("HintButton" + i, hints.transform);
+            hints.hintButtons[i] = StoryScene.Button<Button>(StoryScene.Make("HintButton" + i, hints.transform));
             Tutorial<HintPopup>(9100 + i, "Hint" + i);
         }
         hints.hintUseBar = new GameObject[10];
@@ -242,7 +242,7 @@ public class HintTutorialTests : EngineTest
         hints.hintButtons[0].SetEnable(true);
         HintPopup second = GameObject.Find("Hint1").GetComponent<HintPopup>();
 
-        StoryScene.Run(() => Hud.Press(hints.askButton), 5);
+        StoryScene.Run(() => MenuScene.Press(hints.askButton), 5);
 
         Assert.True(hints.hintButtons[1].IsButtonEnabled);
         Assert.False(hints.hintButtons[2].IsButtonEnabled);

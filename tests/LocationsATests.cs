@@ -34,15 +34,6 @@ public class LocationsATests : EngineTest
         return StoryScene.Make(name, parent);
     }
 
-    /// <summary>A button on its own collider, as the scene's clickable pieces hold it.</summary>
-    static ButtonBase Button(GameObject go)
-    {
-        StoryScene.Add<BoxCollider>(go);
-        ButtonBase button = StoryScene.Add<ButtonBase>(go);
-        button.broadCollider = StoryScene.Add<BroadcastCollider>(go);
-        return button;
-    }
-
     /// <summary>
     /// The HUD's hint manager, which items ask for use and input hints when they are pressed, with
     /// its placeholders and the use and help hint templates.
@@ -152,7 +143,7 @@ public class LocationsATests : EngineTest
                 }
                 GameObject go = Make("Ladunek" + game.ladunki.Count);
                 MiniLadunek ladunek = StoryScene.Add<MiniLadunek>(go);
-                ladunek.button = Button(go);
+                ladunek.button = StoryScene.Button<ButtonBase>(go);
                 ladunek.ladunek = charge == '+' ? MiniLadunek.Ladunek.Dodatni : charge == '-' ? MiniLadunek.Ladunek.Ujemny : MiniLadunek.Ladunek.Neutralny;
                 ladunek.minig = game;
                 if (game.ladunki.Count == 1)
@@ -376,7 +367,7 @@ public class LocationsATests : EngineTest
             builder.violett = violett;
             builder.placement = Make("Placement").transform;
             builder.scena = s;
-            builder.button = Button(Make("Lasso"));
+            builder.button = StoryScene.Button<ButtonBase>(Make("Lasso"));
             builder.slots.Add(Make("Slot").transform);
             builder.tratwa = Make("Tratwa");
             StoryScene.Add<BoxCollider>(builder.tratwa).enabled = false;
@@ -512,7 +503,7 @@ public class LocationsATests : EngineTest
             StoryScene.Add<BoxCollider>(butla.gameObject);
             StoryScene.Add<BroadcastCollider>(butla.gameObject);
             butla.czajnik = s;
-            butla.button = Button(Make("Lycha"));
+            butla.button = StoryScene.Button<ButtonBase>(Make("Lycha"));
             butla.violett = violett.gameObject;
             butla.fakeViolettAnimator = Make("FakeViolett");
             butla.spoonPlacement = Make("LychaMiejsce").transform;

@@ -24,26 +24,11 @@ internal static class Hud
         hints.gui = gui;
         hints.Show = StoryScene.Make("HintsShow", gui.transform).transform;
         hints.Hide = StoryScene.Make("HintsHide", gui.transform).transform;
-        hints.askButton = Button<Button>("Ask", hints.transform);
+        hints.askButton = StoryScene.Button<Button>(StoryScene.Make("Ask", hints.transform));
         hints.levelBar = StoryScene.Make("LevelBar", hints.transform).transform;
         hints.levelBarGameobj = hints.levelBar.gameObject;
         hints.parent = hints.transform;
         return hints;
-    }
-
-    public static T Button<T>(string name, Transform parent) where T : ButtonBase
-    {
-        GameObject go = StoryScene.Make(name, parent);
-        StoryScene.Add<BoxCollider>(go);
-        T button = go.AddComponent<T>();
-        button.broadCollider = StoryScene.Add<BroadcastCollider>(go);
-        return button;
-    }
-
-    /// <summary>A press on the button's collider, as TraceCollider delivers a click or tap.</summary>
-    public static void Press(ButtonBase button)
-    {
-        button.broadCollider.AddInputPhase(InputPhase.InputBegan, true);
     }
 
     static SpriteText Text(string name, Transform parent)
@@ -100,7 +85,8 @@ internal static class Hud
         {
             Transform parent = Array.IndexOf(main, i) >= 0 ? pause.rightButtons.transform : i == 3 || i == 14 ? root : pause.optionsButtons.transform;
             string name = ((PauseUI.ButtonType)i).ToString();
-            Button button = Array.IndexOf(linked, i) >= 0 ? Button<LinkedButton>(name, parent) : Button<Button>(name, parent);
+            GameObject go = StoryScene.Make(name, parent);
+            Button button = Array.IndexOf(linked, i) >= 0 ? StoryScene.Button<LinkedButton>(go) : StoryScene.Button<Button>(go);
             button.text = Text("Text", button.transform);
             GameObject background = StoryScene.Make("Background", button.transform);
             button.background = StoryScene.Add<MeshRenderer>(background);
@@ -118,9 +104,9 @@ internal static class Hud
             pause.buttonClick[i].endTime = -1f;
             pause.button.Add(button);
         }
-        pause.musicSlider = Button<ButtonBase>("MusicSlider", pause.optionsButtons.transform);
-        pause.sfxSlider = Button<ButtonBase>("SfxSlider", pause.optionsButtons.transform);
-        pause.gfxSlider = Button<ButtonBase>("GfxSlider", pause.optionsButtons.transform);
+        pause.musicSlider = StoryScene.Button<ButtonBase>(StoryScene.Make("MusicSlider", pause.optionsButtons.transform));
+        pause.sfxSlider = StoryScene.Button<ButtonBase>(StoryScene.Make("SfxSlider", pause.optionsButtons.transform));
+        pause.gfxSlider = StoryScene.Button<ButtonBase>(StoryScene.Make("GfxSlider", pause.optionsButtons.transform));
         pause.kulki = Balls("Music", 10, pause.optionsButtons.transform);
         pause.kulkiSfx = Balls("Sfx", 10, pause.optionsButtons.transform);
         pause.kulkiQuality = Balls("Quality", 3, pause.optionsButtons.transform);
@@ -151,7 +137,7 @@ internal static class Hud
         help.pauseUI = pause;
         help.button = new ButtonBase[4];
         foreach (PauseUIGamePad.Buttons b in Enum.GetValues(typeof(PauseUIGamePad.Buttons)))
-            help.button[(int)b] = Button<Button>(b.ToString(), go.transform);
+            help.button[(int)b] = StoryScene.Button<Button>(StoryScene.Make(b.ToString(), go.transform));
         help.AllowedButtons = help.button;
         help.buttonText = new SpriteText[11];
         for (int i = 0; i < help.buttonText.Length; i++)
@@ -212,14 +198,14 @@ public class PauseHudTests : EngineTest
         string slot = Platform.Current.GetSaveGameFilePath(5, false);
         System.IO.File.Delete(slot);
 
-        StoryScene.Run(() => Hud.Press(pause.button[(int)PauseUI.ButtonType.Pause]));
+        StoryScene.Run(() => MenuScene.Press(pause.button[(int)PauseUI.ButtonType.Pause]));
         RunUntilState(pause, PauseUI.PauseUIState.Main);
         Assert.True(pause.IsPaused);
         Assert.Equal(0f, Time.timeScale);
         Assert.True(pause.halfFade.activeSelf);
         Assert.Equal(1, pause.pauseSprite.frameIdx);
 
-        StoryScene.Run(() => Hud.Press(pause.button[(int)PauseUI.ButtonType.Save]));
+        StoryScene.Run(() => MenuScene.Press(pause.button[(int)PauseUI.ButtonType.Save]));
         Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == "loading", 300));
         StoryScene.WaitForSaves();
 
@@ -237,7 +223,7 @@ public class PauseHudTests : EngineTest
         StoryScene.Run(() => pause.TogglePause());
         RunUntilState(pause, PauseUI.PauseUIState.Main);
 
-        StoryScene.Run(() => Hud.Press(pause.button[(int)PauseUI.ButtonType.Continue]));
+        StoryScene.Run(() => MenuScene.Press(pause.button[(int)PauseUI.ButtonType.Continue]));
         Assert.True(EngineLoop.RunUntil(() => !pause.IsPaused, 120));
 
         Assert.Equal(1f, Time.timeScale);

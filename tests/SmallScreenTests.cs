@@ -22,15 +22,6 @@ public class SmallScreenTests : EngineTest
         return go;
     }
 
-    static T MakeButton<T>(string name, Transform parent) where T : ButtonBase
-    {
-        GameObject go = Child(name, parent);
-        go.AddComponent<BoxCollider>();
-        T button = go.AddComponent<T>();
-        button.broadCollider = go.AddComponent<BroadcastCollider>();
-        return button;
-    }
-
     /// <summary>A one-second fade clip whose end calls Fade.OnFinished, as the fade's animation does.</summary>
     static Fade MakeFade(Transform parent)
     {
@@ -76,8 +67,8 @@ public class SmallScreenTests : EngineTest
         scene.zaslepyLeft = new[] { Child("ZaslepaLewa", scene.ksiega.transform) };
         scene.zaslepyRight = new[] { Child("ZaslepaPrawa", scene.ksiega.transform) };
 
-        scene.back = MakeButton<Button>("Back", root.transform);
-        scene.pad = MakeButton<ButtonBase>("Pad", root.transform);
+        scene.back = StoryScene.Button<Button>(Child("Back", root.transform));
+        scene.pad = StoryScene.Button<ButtonBase>(Child("Pad", root.transform));
         scene.AllowedButtons = new ButtonBase[] { scene.back };
         root.SetActive(true);
         return scene;
@@ -164,8 +155,8 @@ public class SmallScreenTests : EngineTest
         GameObject root = new GameObject("DemoExit");
         root.SetActive(false);
         DemoExit demo = root.AddComponent<DemoExit>();
-        demo.exitBtn = MakeButton<Button>("Exit", root.transform);
-        demo.buyButton = MakeButton<Button>("Buy", root.transform);
+        demo.exitBtn = StoryScene.Button<Button>(Child("Exit", root.transform));
+        demo.buyButton = StoryScene.Button<Button>(Child("Buy", root.transform));
         root.SetActive(true);
         EngineLoop.Frame();
         string before = SceneManager.GetActiveScene().name;

@@ -159,11 +159,11 @@ public static class StoryScene
         gui.pause = Add<PauseUI>(pause);
         gui.pauseShow = Panel<GuiState>(gui, "PauseShow");
         gui.backPack = Panel<GuiBackpack>(gui, "Backpack");
-        gui.backPack.button = Button(gui.backPack.transform);
+        gui.backPack.button = Button<ButtonBase>(Make("Button", gui.backPack.transform));
 
         GuiInventory inventory = gui.inventory = Panel<GuiInventory>(gui, "Inventory");
         inventory.tasks = Add<GuiTaskQueue>(inventory.gameObject);
-        inventory.button = Button(inventory.transform);
+        inventory.button = Button<ButtonBase>(Make("Button", inventory.transform));
         inventory.mover = Add<GuiMover>(Make("Mover", inventory.transform));
         inventory.mover.gui = gui;
         inventory.mover.Target = Make("Target", inventory.transform).transform;
@@ -176,7 +176,7 @@ public static class StoryScene
         for (int i = 0; i < 8; i++)
         {
             GuiItem item = Slot<GuiItem>(gui, "Item" + i, inventory.SlotsNode);
-            item.button = Button(item.transform);
+            item.button = Button<ButtonBase>(Make("Button", item.transform));
             inventory.slots.Add(item);
             inventory.mover.nodes[i] = Make("Node" + i, inventory.mover.transform).transform;
         }
@@ -198,11 +198,11 @@ public static class StoryScene
         return panel;
     }
 
-    static ButtonBase Button(Transform parent)
+    /// <summary>A clickable button on the object's own collider.</summary>
+    public static T Button<T>(GameObject go) where T : ButtonBase
     {
-        GameObject go = Make("Button", parent);
         Add<BoxCollider>(go);
-        ButtonBase button = Add<ButtonBase>(go);
+        T button = go.AddComponent<T>();
         button.broadCollider = Add<BroadcastCollider>(go);
         return button;
     }
