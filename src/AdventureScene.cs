@@ -322,6 +322,13 @@ public class AdventureScene : BaseAdventureItem
     {
         if (!AdventureManager.IsDeveloper)
             return;        
+        DebugConsole.RegisterCommand("achiev", Console_Achiev);
+        DebugConsole.RegisterCommand("pathvisible", Console_PathVisible);
+        DebugConsole.RegisterCommand("getvar", Console_GetVar);
+        DebugConsole.RegisterCommand("setlocation", Console_SetLocation);
+        DebugConsole.RegisterCommand("load", Console_Load);
+        DebugConsole.RegisterCommand("save", Console_Save);
+        DebugConsole.RegisterCommand("listsavegames", Console_ListSaveGames);
     }
 
     /// <summary>
