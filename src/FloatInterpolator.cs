@@ -1,26 +1,17 @@
 /*
- * Moves a float from StartValue to EndValue over a period of scaled frame time. It runs from its
- * first Update; Restart runs it again from StartValue. Update reaches the time since the start or
- * restart from Time.time, so a second call in one frame changes nothing, and returns true while it
- * moves, including the frame it reaches EndValue, and false once it has arrived. Value is the
- * linear blend for the time reached.
+ * Moves a float from StartValue to EndValue over a period of scaled frame time, with the timing of
+ * BaseInterpolator; Restart runs it again from StartValue. Value is the linear blend for the time
+ * reached.
  */
 using UnityEngine;
 
-public class FloatInterpolator
+public class FloatInterpolator : BaseInterpolator
 {
-	private float period;
-	private float time;
-	/// <summary>
-	/// Time.time when it started (its first Update) or restarted; -1 until then.
-	/// </summary>
-	private float startTime = -1f;
-
 	public FloatInterpolator(float startValue, float endValue, float period)
 	{
 		StartValue = startValue;
 		EndValue = endValue;
-		this.period = period;
+		SetPeriod(period);
 	}
 
 	public float StartValue { get; set; }
@@ -29,37 +20,12 @@ public class FloatInterpolator
 
 	public float Value
 	{
-		get
-		{
-			// A zero period counts as already arrived.
-			float l_Param = period > 0f ? time / period : 1f;
-			return Mathf.Lerp(StartValue, EndValue, l_Param);
-		}
-	}
-
-	public bool Update()
-	{
-		if (startTime < 0f)
-		{
-			startTime = Time.time;
-		}
-		// Arrived on an earlier frame once the previous frame's time was past the period.
-		if (Time.time - Time.deltaTime - startTime >= period)
-		{
-			return false;
-		}
-		time = Mathf.Min(Time.time - startTime, period);
-		return true;
+		get { return Mathf.Lerp(StartValue, EndValue, Param); }
 	}
 
 	public void Restart()
 	{
 		time = 0f;
 		startTime = Time.time;
-	}
-
-	public void SetPeriod(float period)
-	{
-		this.period = period;
 	}
 }
