@@ -570,7 +570,7 @@ public class AdventureCamera : MonoBehaviour
             // The check compares against targetOrthoSize alone, while the Lerp aims at
             // targetOrthoSize + cameraDisplacement.z. With a nonzero z displacement this branch
             // keeps running and the bounds are rebuilt every frame.
-            if (!Mathf.Approximately(this.GetComponent<Camera>().orthographicSize, targetOrthoSize))
+            if (!float.IsNegativeInfinity(targetOrthoSize) && !Mathf.Approximately(this.GetComponent<Camera>().orthographicSize, targetOrthoSize))
             {
                 // Current orthographic size doesn't match target orthographic 
                 if (followType == FollowType.Lerp)
