@@ -233,9 +233,15 @@ public class Animate : MonoBehaviour {
                     return;
                 }
 
-                animations[i].Stop();
-                OnFinished(animations[i].GetId());
-                animations.RemoveAt (i);
+                IAnimateKeyFrame finished = animations[i];
+                finished.Stop();
+                OnFinished(finished.GetId());
+                if (signalStopAll)
+                {
+                    signalStopAll = false;
+                    return;
+                }
+                animations.Remove(finished);
             }
             else
             {
