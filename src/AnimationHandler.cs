@@ -165,6 +165,7 @@ public class AnimationHandler : MonoBehaviour
     public virtual void PlayClip(string ClipName, float direction)
     {
         m_CurrentClipName = ClipName;
+        m_IsPaused = false;
 
         Animation AnimationComp = GetComponent<Animation>();
 
@@ -351,11 +352,11 @@ public class AnimationHandler : MonoBehaviour
         Animation AnimationComp = GetComponent<Animation>();
 
         // Needs a current clip recorded in Awake; the dictionary indexer throws otherwise. The new
-        // speed is stored direction × -multiplier × |current speed|, e.g. direction 1, multiplier
-        // 1, speed 1.5 gives direction -1 and speed -1.5.
+        // speed is the flipped stored direction × |current speed|, e.g. direction 1, speed 1.5
+        // gives direction -1 and speed -1.5.
         float originalSpeed = Mathf.Abs(AnimationComp[m_CurrentClipName].speed);
         float currentDirection = m_CurrentClipsDirections[m_CurrentClipName];
-        currentDirection *= -ClipsSpeedMultiplier;
+        currentDirection *= -1.0f;
         m_CurrentClipsDirections[m_CurrentClipName] = currentDirection;
         AnimationComp[m_CurrentClipName].speed = currentDirection * originalSpeed;
     }
