@@ -146,7 +146,7 @@ public class AnimationSequencer : MonoBehaviour
         }
         if (clip.HasNormalizedStart)
         {
-            animationState.normalizedTime = clip.start * animationState.length;
+            animationState.normalizedTime = clip.start;
         }
         animationState.time += delta;
         if (clip.HasLength)
