@@ -52,10 +52,11 @@ public class AvatarAnimationCutscene : SynchronizedCutscene
 			// animator; in either case the step finishes without waiting.
 			if (it.animator)
 			{
-				it.animator.SetInteger("CustomAnimation", animationId);
+				var customId = variable != null ? variable.value : animationId;
+				it.animator.SetInteger("CustomAnimation", customId);
 				if (DebuggerLog.Cutscenes)
 				{
-					Debug.Log("AvatarAnimationCutscnen: Item Custom Animation: " + animationId);
+					Debug.Log("AvatarAnimationCutscnen: Item Custom Animation: " + customId);
 				}
 			}
 
