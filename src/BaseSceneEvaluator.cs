@@ -30,8 +30,8 @@ public class BaseSceneEvaluator {
     }
 
     public int __invItemCount(int itemId) {
-        // Returns 1 whenever the manager's count is zero or more, and 0 only for a negative count.
-        return this.managerScript.GetUIItemCount(itemId) >= 0 ? 1 : 0;
+        // Returns the manager's count of the item, 0 when it is not held (the manager gives -1).
+        return Mathf.Max(0, this.managerScript.GetUIItemCount(itemId));
     }
 
     public int __callItem(int itemId, int evalType, int intParam = 0, string stringParam = null) {
