@@ -314,8 +314,8 @@ public class BestiariuszScene : MonoBehaviour
 
     if(inputPhase == InputPhase.InputBegan)
     {
-      // Pointer position comes from the first touch only.
-      float pos = Input.touches[0].position.x;
+      // Pointer position comes from the first touch, or from the mouse when there is no touch.
+      float pos = Input.touchCount > 0 ? Input.touches[0].position.x : Input.mousePosition.x;
       FirstPos = pos;
       LastPos = pos;
       // Pressing on a page already turning counts as a drag at once, skipping the 25-pixel
@@ -380,7 +380,7 @@ public class BestiariuszScene : MonoBehaviour
     if(isClosing)
       return;
 
-    float pos = Input.touches[0].position.x;
+    float pos = Input.touchCount > 0 ? Input.touches[0].position.x : Input.mousePosition.x;
 
     //ignorowanie kliku trwającego krocej niz wymagamy
     if(StartDrag == false)
