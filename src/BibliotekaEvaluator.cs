@@ -241,9 +241,9 @@ public class BibliotekaEvaluator : BaseSceneEvaluator
             case 94:
                 return Convert.ToInt32(8);
             case 95:
-                // Yields 1 when 30212 holds 2 or 9 and 0 otherwise, so a stored 0 gives 0 here but
-                // 1 in id 85.
-                return Convert.ToInt32(__getVar(30212) == 2 || __getVar(30212) == 2 || __getVar(30212) == 9);
+                // Yields 1 when 30212 holds 3, 2 or 9 and 0 otherwise, so a stored 0 gives 0 here
+                // but 1 in id 85.
+                return Convert.ToInt32(__getVar(30212) == 3 || __getVar(30212) == 2 || __getVar(30212) == 9);
             case 96:
                 // Yields 1 for every value of 30212 except 0, including values such as 4 that no
                 // other id tests.
