@@ -183,7 +183,7 @@ public class BudowaKorek : AdventureItem
 			id = 0;
 		}
 		// If the other plug reports the same socketId, Move steps again.
-		if(main.korek[id].GetComponent<BudowaKorek>().GetSocketID() == socketId){
+		if(main.korekState[id] == lastId){
 			Move();
 		}else{
 			SetOnPath();
@@ -282,7 +282,7 @@ public class BudowaKorek : AdventureItem
 			if(main.scene.IsViolettOnBike == true){
 				if(_dragging){
 					// A release before the frame threshold counts as a click and runs Move.
-					if(!isDrag){
+					if(!isDrag && !isMoving){
 						Move();
 					}
 					dragStart = false;
