@@ -232,7 +232,7 @@ public class BudowaScene : AdventureScene
 		{
 			if(waterPoz[i] != -1){
 				water[waterPoz[i]].SetActive(true);
-				water[activeWater[i]].GetComponent<Animation>()["water_fall"].clip.SampleAnimation(water[waterPoz[i]], water[activeWater[i]].GetComponent<Animation>()["water_fall"].length);
+				water[waterPoz[i]].GetComponent<Animation>()["water_fall"].clip.SampleAnimation(water[waterPoz[i]], water[waterPoz[i]].GetComponent<Animation>()["water_fall"].length);
 				SampleWaterParticles(waterPoz[i]);
 				// Water reaching gutter 15 goes to waterRynna[0] and starts the winch when
 				// variable 2816 is 21. Otherwise it goes to waterRynna[1] and the winch stays off.
