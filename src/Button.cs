@@ -311,6 +311,7 @@ public class Button : ButtonBase
 				selectedPosition = startPosition;
 				selectedPosition.x += selectedHorizontalWidth;
 			}
+			selected = state;
 		}
 	}
 	public override bool GetSelectedState()
