@@ -183,7 +183,7 @@ public class ButtonBase : MonoBehaviour
 	{
 		// Picks the dominant axis: for (0.3, 0.9) y is positive and larger, so up. With equal
 		// components, such as (1, 1), no branch matches and the default lookup decides.
-		if (dir.y > 0f && dir.y > dir.x)
+		if (dir.y > 0f && Mathf.Abs(dir.y) > Mathf.Abs(dir.x))
 		{
 			if (padUp != null)
 			{
@@ -200,7 +200,7 @@ public class ButtonBase : MonoBehaviour
 				return null;
 			}
 		}
-		else if (dir.y < 0f && dir.y < dir.x)
+		else if (dir.y < 0f && Mathf.Abs(dir.y) > Mathf.Abs(dir.x))
 		{
 			if (padDown != null)
 			{
@@ -215,7 +215,7 @@ public class ButtonBase : MonoBehaviour
 				return null;
 			}
 		}
-		else if (dir.x < 0f && dir.x < dir.y)
+		else if (dir.x < 0f && Mathf.Abs(dir.x) > Mathf.Abs(dir.y))
 		{
 			if (padLeft != null)
 			{
@@ -230,7 +230,7 @@ public class ButtonBase : MonoBehaviour
 				return null;
 			}
 		}
-		else if (dir.x > 0f && dir.x > dir.y)
+		else if (dir.x > 0f && Mathf.Abs(dir.x) > Mathf.Abs(dir.y))
 		{
 			if (padRight != null)
 			{
