@@ -130,9 +130,9 @@ public class ClockWheel : AdventureItem
 
 	public override void OnTouchUp(BroadcastCollider broadcastCollider)
 	{
-		// A release before dragging was enabled counts as a click; with the hour index at 2 and
-		// the minute index at 0, the next click calls SetTime(-7, -15).
-		if( !canDrag )
+		// A release before dragging was enabled counts as a click while the hands are not fixed;
+		// with the hour index at 2 and the minute index at 0, the next click calls SetTime(-7, -15).
+		if( !canDrag && AdventureManager.Instance.GetVariable(AdventureVariables.ID.WSKAZOWKA_FIKSACJA) != 1 )
 		{
 			clickMCounter++;
 
