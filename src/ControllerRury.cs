@@ -252,7 +252,6 @@ public class ControllerRury : MonoBehaviour {
 		currAnimationId = 1;
 		UpdateAnimation();
 		SetActiveWalkMesh(currPosition);
-		EnableController();
 	}
 
 	private void OnPointReached(int i) {
@@ -453,6 +452,8 @@ public class ControllerRury : MonoBehaviour {
 			UpdateLadder();
 		} else if (IsFlying) {
 			UpdateRope();
+		} else if (currAnimationId == 1) {
+			UpdateAnimation();
 		}
 	}
 
