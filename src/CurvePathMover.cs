@@ -25,6 +25,7 @@ public class CurvePathMover : MonoBehaviour
     }
 	public bool manualUpdate;
 	public float speedMult = 1;
+	private bool startOperationsDone;
     void Update()
     {
         if (!manualUpdate)
@@ -42,7 +43,7 @@ public class CurvePathMover : MonoBehaviour
 			float pathDist=Vector3.Distance (curvePath.PositionOnCurve (procent, index), curvePath.PositionOnCurve (procent + 0.01f, index));
             if (looker != null)
                 looker.MakeLookAtVector(this);
-            if (index == 0 & procent == 0)
+            if (index == 0 & procent == 0 & !startOperationsDone)
             {
                 // Both overloads run, so an operation may override the plain one, the one taking
                 // the mover, or both.
@@ -50,6 +51,7 @@ public class CurvePathMover : MonoBehaviour
                 curvePath.waypoints[0].ExecuteOperations(this);
             }
 
+            startOperationsDone = false;
 			procent += speed * speedMult / pathDist * Time.deltaTime;
             if (procent < 1)
             {
@@ -75,6 +77,7 @@ public class CurvePathMover : MonoBehaviour
                         curvePath.waypoints[0].ExecuteOperations();
                         curvePath.waypoints[0].ExecuteOperations(this);
                         curvePaths.RemoveAt(0);
+                        startOperationsDone = true;
                     }
                     else
                     {
