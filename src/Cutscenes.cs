@@ -425,6 +425,7 @@ public class SoundCutscene : SynchronizedCutscene
         base.Start();
         // base.Start runs first, so sync and release targets may already have ended this step
         // through OnSync before the sound is requested.
+        if (wait && !this.IsPlaying) return;
         player = SoundSystem.Instance.PlayAudioClip(soundFlags, soundName);
         if (wait)
         {
@@ -461,6 +462,7 @@ public class SoundCutscene : SynchronizedCutscene
         Boolean wasPlaying = IsPlaying;
         base.OnSync(preSync);
         // Stop cutscene
+        if (player == null) return;
         player.SoundPlayerFinished -= new SoundPlayerFinishedEventHandler(player_SoundPlayerFinished);
         if (wasPlaying)
         {
@@ -476,6 +478,7 @@ public class SoundCutscene : SynchronizedCutscene
         Boolean wasPlaying = IsPlaying;
         base.Stop();
         // Stop cutscene
+        if (player == null) return;
         player.SoundPlayerFinished -= new SoundPlayerFinishedEventHandler(player_SoundPlayerFinished);
         if (wasPlaying)
         {
@@ -489,6 +492,7 @@ public class SoundCutscene : SynchronizedCutscene
     public override void FinalizeCutscene()
     {
         base.FinalizeCutscene();
+        if (this.player == null) return;
         this.player.SoundPlayerFinished -= new SoundPlayerFinishedEventHandler(player_SoundPlayerFinished);
     }
 }
@@ -588,9 +592,9 @@ public class StartNPCIdleCutscene : SynchronizedCutscene
         base.Start();
         ResolveNPCs();
         StartNPCsIdle();
-        // With wait false, IsPlaying is cleared right away; with wait true the result comes from
-        // AreAllNPCsIdle in Update.
-        this.IsPlaying = wait;
+        // With wait false or a sync already met, IsPlaying is cleared right away; otherwise the
+        // result comes from AreAllNPCsIdle in Update.
+        this.IsPlaying = this.IsPlaying && wait;
     }
     /// <summary>
     /// True only when every entry is valid and its npc reports TransitionToIdle; one invalid entry
@@ -747,7 +751,7 @@ public class StopNPCIdleCutscene : SynchronizedCutscene
         base.Start();
         ResolveNPCs();
         StopIdle();
-        this.IsPlaying = wait;
+        this.IsPlaying = this.IsPlaying && wait;
 
     }
     /// <summary>
@@ -921,13 +925,14 @@ public class SynchronizedCutscene : Cutscene
         base.Start();
         FindSyncReleaseCutscenes();
         AttachSyncCutscene();
-        AttachRlsCutscene();
         // Attaching may already call OnSync or OnRelease when the target has finished; IsBlocker
-        // is set only if the step is still playing afterwards and a release mode exists.
+        // is set only if the step is still playing after the sync is attached and a release mode
+        // exists, before the release is attached.
         if (this.IsPlaying && RlsMode != CutsceneSynchronizationMode.None)
         {
             this.IsBlocker = true;
         }
+        AttachRlsCutscene();
     }
     /// <summary>
     /// Targets are found through Root by id only while the cached reference is null, so a step that
@@ -1485,7 +1490,7 @@ public class WalkCutscene : SynchronizedCutscene
     {
         base.Start();
         this.shouldRestoreLayer = false;
-        if (this.npc != null && this.npc.NPCController != null && this.pathObject != null)
+        if (this.IsPlaying && this.npc != null && this.npc.NPCController != null && this.pathObject != null)
         {
             IsPlaying = true;
             this.npc.NPCController.PointReached += new NPCController.PointReachedEventHandler(OnPointReached);
