@@ -99,7 +99,7 @@ public class CzajnikSchody : AdventureItem
 	public void SteamStreamOn()
 	{
 
-		for(int i = 0; i < particle.Length - 1; i++) {
+		for(int i = 0; i < particle.Length; i++) {
 			ParticleSystem.EmissionModule em = particle[i].emission;
 			em.enabled = true;
 		}
@@ -139,7 +139,7 @@ public class CzajnikSchody : AdventureItem
 	void SteamStreamOff()
 	{
 
-		for(int i = 0; i < particle.Length - 1; i++) {
+		for(int i = 0; i < particle.Length; i++) {
 			ParticleSystem.EmissionModule em = particle[i].emission;
 			em.enabled = false;
 		}
