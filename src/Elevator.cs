@@ -26,7 +26,7 @@ public class Elevator : AttachedToObject
 
 	/// <summary>
 	/// upScale, downScale, upNormal and downNormal are filled by CalcZoomAndScaleForUpAndDown;
-	/// AttachViolett calls it only while the lift is Up.
+	/// AttachViolett calls it while the lift is Up or Down.
 	/// </summary>
 	private float upScale;
 
@@ -99,7 +99,7 @@ public class Elevator : AttachedToObject
 		// The duration is taken from the clip the next move will use, before any scaling is
 		// needed.
 		this.CalcTimes();
-		if (this.state == ElevatorState.Up)
+		if (this.state == ElevatorState.Up || this.state == ElevatorState.Down)
 		{
 			this.CalcZoomAndScaleForUpAndDown(false);
 		}
@@ -133,7 +133,7 @@ public class Elevator : AttachedToObject
 			// Progress is the clip's own playback time over its length. Example: with a 4 s clip
 			// at 1 s going down, progress is 0.25 and the scale is Lerp(1.9125, 0.85, 0.25) =
 			// 1.646875.
-			num = this.Anim[name].time / this.durationTime;
+			num = this.Anim[name].time / this.Anim[name].length;
 			if (this.state == ElevatorState.GoingDown)
 			{
 				float num2 = Mathf.Lerp(this.upScale, this.downScale, num);
