@@ -389,9 +389,9 @@ public class FinalScene : AdventureScene {
     // 0.5) does nothing. No walking happens during a charge.
     if (mov.x != 0f || mov.y != 0f) {
       if (!charging) {
-        if (mov.y > 0f && mov.y > mov.x)
+        if (mov.y > 0f && Mathf.Abs(mov.y) > Mathf.Abs(mov.x))
           SendCommand(ViolettInputCommand.WalkUp);
-        else if (mov.y < 0f && mov.y < mov.x)
+        else if (mov.y < 0f && Mathf.Abs(mov.y) > Mathf.Abs(mov.x))
           SendCommand(ViolettInputCommand.WalkDown);
       }
     }
@@ -701,7 +701,7 @@ public class FinalScene : AdventureScene {
       ((Component)violettCtrl).GetComponent<Animation>().Rewind(FinalViolettController.WALK_OUT);
       ((Component)violettCtrl).GetComponent<Animation>().CrossFade(FinalViolettController.WALK_OUT, 0f, PlayMode.StopAll);
       ((Component)violettCtrl).GetComponent<Animation>().CrossFadeQueued(FinalViolettController.IDLE1);
-      while (((Component)violettCtrl).GetComponent<Animation>()[FinalViolettController.WALK_IN].enabled) {
+      while (((Component)violettCtrl).GetComponent<Animation>()[FinalViolettController.WALK_OUT].enabled) {
         yield return null;
       }
     }
