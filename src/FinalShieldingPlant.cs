@@ -237,6 +237,7 @@ public class FinalShieldingPlant : MonoBehaviour {
       targetNormalizedTime = GetLowerLevelAnimationTime(targetNormalizedTime);
     }
     else {
+      normalizedTime = Mathf.Clamp01(animationTime / animationLength);
       targetNormalizedTime = GetLowerLevelAnimationTime(normalizedTime);
       state = State.Withering;
     }
