@@ -156,6 +156,10 @@ public class FinalSpidernessController : MonoBehaviour
                 // shield goes up before control returns to Idle.
                 if (this.spiderAnim[FinalSpidernessController.DOWN].normalizedTime >= 1f)
                 {
+                    if (this.hitCmd == FinalSpidernessController.SpidernessCommand.GoUp)
+                    {
+                        this.currentLevel = this.nextLevel;
+                    }
                     this.hitCmd = FinalSpidernessController.SpidernessCommand.None;
                     this.SetShieldActive(true);
                     this.OnHitFinished();
@@ -421,8 +425,8 @@ public class FinalSpidernessController : MonoBehaviour
     }
 
     /// <summary>
-    /// currentLevel changes only here, after the climb clip has finished, so a climb cut short by a
-    /// hit leaves the level where it was.
+    /// currentLevel changes here, after the climb clip has finished. A climb cut short by a hit
+    /// updates it instead when the hit clip ends in Update.
     /// </summary>
     private void OnGoUpFinished()
     {
