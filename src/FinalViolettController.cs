@@ -562,6 +562,7 @@ public class FinalViolettController : MonoBehaviour
 				Vector3 position = Camera.main.WorldToScreenPoint(fireball.transform.position);
 				position.z = base.transform.position.z - Camera.main.transform.position.z;
 				Vector3 position2 = Camera.main.ScreenToWorldPoint(position);
+				CastEnd();
 				OnViolettHit(null, position2, 1.5f);
 				BallExplode();
 			}
@@ -765,6 +766,7 @@ public class FinalViolettController : MonoBehaviour
 			castState.wrapMode = WrapMode.ClampForever;
 			castLength = castState.length;
 			castTime = 0f;
+			additionalAmount = -1f;
 			currentCastTime = 0f;
 			violettAnim.Rewind(GROWTH);
 			violettAnim.Blend(GROWTH);
