@@ -81,6 +81,7 @@ public class FinalViolettFireball : MonoBehaviour
 		if (state == State.Idle)
 		{
 			StopCoroutine("ObjectFinished");
+			CancelInvoke("ObjectFinished");
 			SetFireballEmit(state: true);
 			state = State.Growing;
 			base.gameObject.SetActive(value: true);

@@ -225,9 +225,9 @@ namespace UnityEngine
             entries.Add(new Entry { target = target, method = method, due = Time.time + delay });
         }
 
-        public static void Cancel(MonoBehaviour target)
+        public static void Cancel(MonoBehaviour target, string method = null)
         {
-            entries.RemoveAll(e => e.target == target);
+            entries.RemoveAll(e => e.target == target && (method == null || e.method == method));
         }
 
         public static void Run()

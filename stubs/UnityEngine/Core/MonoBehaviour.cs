@@ -59,5 +59,10 @@ namespace UnityEngine
         {
             Invokes.Add(this, methodName, time);
         }
+
+        public void CancelInvoke(string methodName)
+        {
+            Invokes.Cancel(this, methodName);
+        }
     }
 }
