@@ -16,15 +16,15 @@ public class FollowCameraZ : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 		target = Camera.main.transform;
-		delta = Mathf.Abs(target.position.z - this.transform.position.z);
+		delta = target.position.z - this.transform.position.z;
 	}
 	
 	// Update is called once per frame
 	void Update () {
 		if (target != null) {
 			Vector3 position = this.transform.position;
-			// Delta is an absolute distance, so the object always sits at a lower z than the
-			// camera, even if it started at a higher one.
+			// Delta keeps its sign, so the object stays on the same side of the camera
+			// that it started on.
 			position.z = target.position.z - delta;
 			this.transform.position = position;
 		}
