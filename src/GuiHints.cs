@@ -250,10 +250,10 @@ public class GuiHints : GuiState
             {
                 // -1, when the 1 element is BEFORE the 2nd.
                 // 0, when these elements are EQUAL to each other.
-                // 1, when the 1 element is AFTER the 2nd.
+                // Positive, when the 1 element is AFTER the 2nd.
                 int _compareRes = String.Compare(_arr[i].name, _arr[i + 1].name);	
                 
-                if (_compareRes == 1)
+                if (_compareRes > 0)
                 {
                     HintPopup _temp = _arr[i + 1];
                     _arr[i + 1] = _arr[i];
