@@ -955,7 +955,7 @@ public class GuiHintsMobile : GuiState
 		}
 		if (vector.x != 0f || vector.y != 0f)
 		{
-			if (vector.y > 0f && vector.y > vector.x)
+			if (vector.y > 0f && Mathf.Abs(vector.y) > Mathf.Abs(vector.x))
 			{
 				if (selectedGamePadButton == 1)
 				{
@@ -966,7 +966,7 @@ public class GuiHintsMobile : GuiState
 					SelectGamePadButton(3);
 				}
 			}
-			else if (vector.y < 0f && vector.y < vector.x)
+			else if (vector.y < 0f && Mathf.Abs(vector.y) > Mathf.Abs(vector.x))
 			{
 				if (selectedGamePadButton == 0)
 				{
@@ -977,7 +977,7 @@ public class GuiHintsMobile : GuiState
 					SelectGamePadButton(2);
 				}
 			}
-			else if (vector.x < 0f && vector.x < vector.y)
+			else if (vector.x < 0f && Mathf.Abs(vector.x) > Mathf.Abs(vector.y))
 			{
 				if (selectedGamePadButton == 0)
 				{
@@ -988,7 +988,7 @@ public class GuiHintsMobile : GuiState
 					SelectGamePadButton(2);
 				}
 			}
-			else if (vector.x > 0f && vector.x > vector.y)
+			else if (vector.x > 0f && Mathf.Abs(vector.x) > Mathf.Abs(vector.y))
 			{
 				if (selectedGamePadButton == 3)
 				{
@@ -1170,6 +1170,11 @@ public class GuiHintsMobile : GuiState
 	protected override void Update()
 	{
 		base.Update();
+		if (AdventureScene.Instance.location == Location.Final)
+		{
+			EnableDisableHints(ViolettPlayerPrefs.AllowHelpHints);
+			return;
+		}
 		if (Platform.InputManagerScript.UseGamePad)
 		{
 			UpdateGamePad();
