@@ -128,10 +128,10 @@ public class GuiInputHint : MonoBehaviour
 
                 if (animState.time > animState.length - fadeTime)
                 {
-                    // Alpha jumps down to the remaining animation time, capped at fadeTime; e.g.
-                    // with length 2, time 1.8 and speed 3, alpha becomes 0.2 and Hiding continues
+                    // Alpha becomes the remaining animation time as a fraction of fadeTime; e.g.
+                    // with length 2, time 1.8 and speed 3, alpha becomes 0.6 and Hiding continues
                     // from there.
-                    alpha = Mathf.Clamp(animState.length - animState.time, 0, fadeTime);
+                    alpha = Mathf.Clamp01((animState.length - animState.time) / fadeTime);
                     state = InputHintState.Hiding;
                     SetAlpha(alpha);
                 }
@@ -172,11 +172,12 @@ public class GuiInputHint : MonoBehaviour
 
     public void Hide(Action finishedHandler)
     {
-        // Repeated hides are ignored, so the first callback is kept.
+        // Hides once hiding or hidden are ignored, so the callback of the hide that began it is kept.
         if (state == InputHintState.Hiding || state == InputHintState.Hidden) return;
         if (state == InputHintState.Showing)
         {
             hideRequest = true;
+            onFinished = finishedHandler;
             return;
         }
 
