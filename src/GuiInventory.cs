@@ -308,7 +308,7 @@ public class GuiInventory : GuiStateTimer
 				movedCount = 0;
 			}
 			
-			if(Platform.InputManagerScript.submit && SelectedItem == null)
+			if(Platform.InputManagerScript.submit && SelectedItem == null && selectedPadItem < items.Count)
 			{
 				if(!_cursorLocked)
 				{
@@ -551,13 +551,14 @@ public class GuiInventory : GuiStateTimer
 				violettCollider.enabled = false;
 
             mover.holding = false;
+            SelectedItem = null;
         }
     }
 	
 	/// <summary>
-	/// Releases the lock and follow and returns early when no cutscene may start. The raycast at
-	/// the last touch position excludes the held item's own collider. A refused use shows the item
-	/// again and puts it back. An accepted pad use keeps `itemHeld` set for `UseItem` or the
+	/// Releases the lock and follow, and puts the item back and returns early when no cutscene may
+	/// start. The raycast at the last touch position excludes the held item's own collider. A
+	/// refused use shows the item again and puts it back. An accepted pad use keeps `itemHeld` set for `UseItem` or the
 	/// deferred drop in `Update`, and hides the bar.
 	/// </summary>
 	void OnItemDrop(int id)
@@ -571,7 +572,11 @@ public class GuiInventory : GuiStateTimer
 		itemHeld.SetCursorFollow(false);
 
 		if(!AdventureScene.Instance.CanPlayCutscene) 
+		{
+			itemHeld.SetVisible(true);
+			DropItem();
 			return;
+		}
 
 		BroadcastCollider hit = TraceCollider.Instance.Raycast(TraceCollider.Instance.lastTouchPos, new Collider[] { itemHeld.GetComponent<Collider>() });
 		
