@@ -228,6 +228,7 @@ public class GuiLoadGame : MonoBehaviour
                 slotToLoad = slot;
                 AdventureScene.Instance.ResumeGame();
                 pauseUI.DisableTC();
+                InputManager.AllowGamePad = false;
                 AdventureScene.Instance.fade.FadeFinished += OnFadeFinishedLoadGame;
                 Vector3 fadeLocalPos3 = AdventureScene.Instance.fade.transform.localPosition;
                 fadeLocalPos3.z = 1f;
@@ -255,6 +256,7 @@ public class GuiLoadGame : MonoBehaviour
             if (DebuggerLog.SaveGameSystem) Debug.Log("LOAD CHECKPOINT SAVE AFTER COPY");
             AdventureScene.Instance.ResumeGame();
             pauseUI.DisableTC();
+            InputManager.AllowGamePad = false;
             AdventureScene.Instance.fade.FadeFinished += OnFadeFinishedLoadGame;
             Vector3 fadeLocalPos4 = AdventureScene.Instance.fade.transform.localPosition;
             fadeLocalPos4.z = 1f;
