@@ -330,9 +330,9 @@ StartCoroutine(ShowControllerInfoDelayed());
         }
 
 
-        // Any key or button held or pressed this frame switches to gamepad mode; when the mode is
-        // already GamePad the method returns, and the Linux cursor check below is not reached.
-        if (Input.anyKey || Input.anyKeyDown)
+        // In gamepad mode, any key or button held or pressed this frame makes the method return,
+        // and the Linux cursor check below is not reached; CheckForGamePad handles switching.
+        if (mode == InputMode.GamePad && (Input.anyKey || Input.anyKeyDown))
         {
 
             if (mode == InputMode.GamePad)
@@ -445,9 +445,9 @@ StartCoroutine(ShowControllerInfoDelayed());
             }
         }
 
-        // Input.anyKey also covers keyboard keys and mouse buttons, so those count as activity
-        // here too.
-        if (Input.anyKey || Input.anyKeyDown)
+        // Once pad activity is pending, keyboard keys and mouse buttons also hold the wait until
+        // everything is released.
+        if (waitForGamePadRelease && (Input.anyKey || Input.anyKeyDown))
         {
             isGamepadPooled = true;
         }
