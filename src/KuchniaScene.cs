@@ -59,9 +59,9 @@ public class KuchniaScene : AdventureScene {
 			}
 		}
 
-		// lastLayer starts at -1, so the first frame only records the layer. After that, the
-		// shadow's pose and render queue are resampled every frame before the transition checks.
-		if (lastLayer != -1) {
+		// lastLayer starts at -1, so on the first frame the shadow's pose and render queue
+		// are set from the current layer before the transition checks.
+		if (lastLayer == -1) {
 			InitViolettShadow();
 		}
 
