@@ -139,7 +139,7 @@ public class Language
 				return @object;
 			}
 		}
-		@object = Resources.Load(prefabName, typeof(GameObject));
+		@object = Resources.Load(prefabName, type);
 		if (@object == null)
 		{
 			Debug.LogWarning(string.Format("Localized resource \"{0}\" not found.", prefabName));
