@@ -65,7 +65,7 @@ public class LazienkaScene : AdventureScene
         {
             // When the cat is back at addint, idle and empty-handed, a match spawns under
             // ItemTransform with an identity local transform and unit scale.
-            kot.GetComponent<Animation>().Play("Klamerka_kot_idle");
+            kot.klamerka.GetComponent<Animation>().Play("Klamerka_kot_idle");
             GameObject zapalka = Instantiate(zapalkaPrefab, Vector3.zero, Quaternion.identity) as GameObject;
             zapalka.transform.parent = kot.ItemTransform;
             kot.Item = zapalka;
