@@ -17,14 +17,14 @@ public class LinkedButton : Button
     public override bool OnGamePadDirection(Vector2 dir)
     {
         // Returns true when a callback took the direction. Example: (-0.8, 0.3) goes left, while
-        // (-0.2, -0.9) fails dir.x < dir.y and is not handled.
-        if (leftButtonAction != null && dir.x < 0 && dir.x < dir.y)
+        // (-0.2, -0.9) is mostly vertical and is not handled.
+        if (leftButtonAction != null && dir.x < 0 && -dir.x > Mathf.Abs(dir.y))
         {
             leftButtonAction(this);
 
             return true;
         }
-        else if (rightButtonAction != null && dir.x > 0 && dir.x > dir.y)
+        else if (rightButtonAction != null && dir.x > 0 && dir.x > Mathf.Abs(dir.y))
         {
             rightButtonAction(this);
 
