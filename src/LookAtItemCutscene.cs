@@ -27,7 +27,7 @@ public class LookAtItemCutscene : Cutscene
 				}
 			}
 			
-			GameObject go = item.GetMasterGameObject();
+			GameObject go = (item != null) ? item.GetMasterGameObject() : null;
 			if (go != null) {
 				lookAtTr = go.transform;
 			}
@@ -43,7 +43,9 @@ public class LookAtItemCutscene : Cutscene
 
 		// now is passed through unchanged. If the master GameObject was null, lookAtTr stays null
 		// and is passed on as it is.
-		npc.LookAt(lookAtTr, now);
+		if (npc != null) {
+			npc.LookAt(lookAtTr, now);
+		}
 	}
 
 	public int npcId;
