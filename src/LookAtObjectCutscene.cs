@@ -42,6 +42,11 @@ public class LookAtObjectCutscene : Cutscene
 			}
 		}
 
+		if (npc == null) {
+			Debug.LogWarning(string.Format("LookAtObjectCutscene::npc \"{0}\" not found", npcId));
+			return;
+		}
+
 		// With an empty objPath, lookAtTr stays null at this point.
 		npc.LookAt(lookAtTr, now);
 	}
