@@ -323,7 +323,7 @@ public class RopeSpring : AdventureItem
 		GetComponent<Animation>().Sample();
 		
 		secondRope.Blend(springCietaState.name, 1.0f, 0.0f);
-		GetComponent<Animation>().Blend(idleCietaState.name, 0.0f, 0.0f);
+		secondRope.Blend(idleCietaState.name, 0.0f, 0.0f);
 		springCietaState.normalizedTime = offset / 4.0f;
 		secondRope.Sample();
 	}
