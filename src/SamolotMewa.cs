@@ -207,13 +207,13 @@ public class SamolotMewa : AdventureNPC
 
     /// <summary>
     /// Only the first trigger attacks; onAttackPhase stays true afterwards until ViolettRunAway
-    /// clears it. StopAllCoroutines also cancels a pending StartFly.
+    /// clears it. A pending StartFly keeps running.
     /// </summary>
     public void OnTrigger()
     {
         if (onAttackPhase == false)
         {
-            StopAllCoroutines();
+            StopCoroutine("Attack");
             StartCoroutine("Attack");
         }
     }
