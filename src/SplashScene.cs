@@ -100,6 +100,10 @@ public class SplashScene : MonoBehaviour
 			if (Platform.Current.Status == PlatformStatus.Initalized)
 			{
 				this.allowExitScene = true;
+				if (this.current >= this.nodes.Length)
+				{
+					this.OnNextScene();
+				}
 			}
 			if (Platform.Current.Status == PlatformStatus.NotAvailable && !this.error.gameObject.activeSelf)
 			{
