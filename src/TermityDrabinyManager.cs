@@ -1,7 +1,7 @@
 /*
  * Decides which NavMesh areas the NPC violett may walk on, from its level and the stored state of
  * five ladders. RecalculateLayers reads ladder states from variables 3018 to 3022 and disables
- * areas Layer1 to Layer6. It then enables the area of the current level and walks up and down
+ * areas Layer1 to Layer7. It then enables the area of the current level and walks up and down
  * through CheckLayer, opening each next level that a ladder connects. OnBeforeEnter allocates
  * ladderState, so it must run first.
  */
@@ -40,7 +40,7 @@ public class TermityDrabinyManager : AdventureItem
 			ladderState[i] = AdventureManager.Instance.GetVariable(3018 + i);
 		}
 		
-		for(int j = 1; j < 7 ; j++)
+		for(int j = 1; j < 8 ; j++)
 		{
 			violett.NPCController.DisableLayer(NavMesh.GetAreaFromName("Layer" + j));
 		}	
