@@ -122,6 +122,7 @@ public class TermitySpluwaczka : AdventureItem
 			water.GetComponent<OnAnimationEvent>().onAnimationEvent += StartEnded;
 			
 			start = false;		
+			stop = false;
 			
 			AdventureManager.Instance.SetVariable(3008 + myId, 10);
 			
@@ -142,6 +143,7 @@ public class TermitySpluwaczka : AdventureItem
 			water.GetComponent<OnAnimationEvent>().onAnimationEvent += StopEnded;
 			
 			stop = false;
+			start = false;
 			
 			// Particles turn off as soon as the stop begins, not when the animation ends.
 			SetParticle(false);
