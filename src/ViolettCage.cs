@@ -242,7 +242,7 @@ public class ViolettCage : AdventureItem
                 // without a swipe, which clears both flags. For example, if the cage is in its
                 // Right half and right was pushed 0.5 s ago, nothing happens until the cage
                 // crosses into Left.
-                float deltaT = Time.time - lastSwipeTime;
+                float deltaT = Time.timeSinceLevelLoad - lastSwipeTime;
                 float timeDean = 0.2f;
 
                 if (deltaT > 1.5f)
@@ -253,7 +253,7 @@ public class ViolettCage : AdventureItem
 
                 if (deltaT > timeDean)
                 {
-                    lastSwipeTime = Time.time;
+                    lastSwipeTime = Time.timeSinceLevelLoad;
 
                     if (CageDirection == CageDir.Right && !rightSwiped)
                     {
