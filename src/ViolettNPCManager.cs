@@ -148,6 +148,7 @@ public class ViolettNPCManager : AdventureItem
 
 
 		isMoving = true;
+		int steps = 0;
 
 		do
 		{
@@ -165,7 +166,7 @@ public class ViolettNPCManager : AdventureItem
 			}
 			
 			yield return new WaitForSeconds(0.1f);
-		} while (!Move(ladderSocket[curPosLadder].socket.position));
+		} while (!Move(ladderSocket[curPosLadder].socket.position) && ++steps < ladderSocket.Length * 2);
 		
 		isMoving = false;
 		
