@@ -225,6 +225,9 @@ public class WeatherChanger : MonoBehaviour
             PreviousPogodaType = pogodaType;
             pogodaType = type;
 
+            for (int i = 0; i < piorun.Length; i++)
+                piorun[i].GetComponent<Renderer>().enabled = type == WyspaPogoda.Burzowa;
+
             AdventureManager.Instance.SetVariable("Pogoda", (int)type);
 
             // The enable hook runs before the disable hook, and both disable hooks for rain check
