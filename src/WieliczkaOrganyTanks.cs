@@ -169,6 +169,7 @@ public class WieliczkaOrganyTanks : MonoBehaviour
 		PluskParticle(0);
 		AdventureManager.Instance.SetVariable(2614 + id, 5);
 		level = 0;
+		AdventureManager.Instance.SetVariable(30335 + id, level);
 	}
 	
 	public void PlayCatchAnimation()
