@@ -11,7 +11,8 @@ public class WiezaElevatorCutscene : SynchronizedCutscene
 	public WiezaElevatorCutscene(GameBinaryReader reader) : base(reader)
 	{
 		string winda = reader.ReadString();
-		elevator = GameObject.Find(winda).GetComponent<WiezaWinda>();
+		GameObject windaObject = GameObject.Find(winda);
+		elevator = windaObject != null ? windaObject.GetComponent<WiezaWinda>() : null;
 	}
 
 	public override void Start()
