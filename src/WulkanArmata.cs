@@ -92,15 +92,21 @@ public class WulkanArmata : AdventureItem {
     }
 
     /// <summary>
-    /// Tests every target against a ray built from the ball's previous position. The first target
-    /// in list order that is closer to that line than its distance field counts as hit.
+    /// Tests every target against the step the ball made since its previous position. The first
+    /// target in list order that lies beside that step and closer to it than its distance field
+    /// counts as hit.
     /// </summary>
     bool inHole(courtineParams prm) {
         WulkanTarget targ = null;
         courtineParams prm2 = prm;
         foreach (WulkanTarget t in targets) {
-            Ray ray = new Ray(prm.lpos, prm2.obj.transform.position);
-            if (DistanceToLine(ray, t.transform.position) < t.distance) {
+            Vector3 dir = prm2.obj.transform.position - prm.lpos;
+            if (dir == Vector3.zero) {
+                break;
+            }
+            Ray ray = new Ray(prm.lpos, dir);
+            float along = Vector3.Dot(t.transform.position - prm.lpos, ray.direction);
+            if (along >= 0 && along <= dir.magnitude && DistanceToLine(ray, t.transform.position) < t.distance) {
                 targ = t;
                 break;
             }
