@@ -91,9 +91,10 @@ public class WyspaController : MonoBehaviour
 			AttachViolett(initialAttachment);
 		}
 		
-		// Subscribes the forwarding handlers. DettachFromWalkmesh subscribes them again and
-		// AttachToWalkmesh removes them.
-		AddEvents();
+		// Subscribes the forwarding handlers when off the walkmesh. While walking,
+		// DettachFromWalkmesh subscribes them later and AttachToWalkmesh removes them.
+		if(controllState != ControllerState.Walkmesh)
+			AddEvents();
 	}
 
 	#region BoatController implementation
