@@ -189,7 +189,7 @@ public class WyspaEvaluator : BaseSceneEvaluator
             case 65:
                 return Convert.ToInt32 (__getVar (2404) == 10);
             case 66:
-                return Convert.ToInt32 (__getVar (2405) == 11);
+                return Convert.ToInt32 (__getVar (2405) == 10);
             case 67:
                 return Convert.ToInt32 (0);
             case 68:
