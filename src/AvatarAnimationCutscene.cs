@@ -119,6 +119,7 @@ public class AvatarAnimationCutscene : SynchronizedCutscene
 
 
 		base.Start();
+		if (Wait && !IsPlaying) return;
 
 		// Without Wait, the animation still plays but the step ends on the next Update and no
 		// controller events are subscribed.
