@@ -19,11 +19,7 @@ public class WiezaElevatorCutscene : SynchronizedCutscene
 	{
 		base.Start();
 
-		if(elevator != null)
-		{
-			IsPlaying = true;
-		}
-		else
+		if(elevator == null)
 		{
 			IsPlaying = false;
 		}
