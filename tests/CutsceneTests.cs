@@ -294,4 +294,19 @@ public class CutsceneTests : EngineTest
     {
         animation.AddClip(StoryScene.Clip(name, length), name);
     }
+
+    /// <summary>A step released by a step that has already ended stops blocking at once.</summary>
+    [Fact]
+    public void AStepWhoseReleaseStepHasAlreadyEndedLetsTheNextStepsRunAtOnce()
+    {
+        SlimakiScene scene = Slimaki(new CutsceneFile().Add(Utility(1,
+            WaitForSeconds(5, 0.1f),
+            Step(CutsceneType.WaitForSeconds, 6, CutsceneFlags.Default, w => { w.Write(NoId); w.Write(NoId); w.Write(5); w.Write(NoId); w.Write(10f); }),
+            Evaluate(A, 10))));
+
+        StoryScene.Run(() => scene.PlayCutscene(1));
+        Seconds(1f);
+
+        Assert.Equal(1, Manager.GetVariable(A));
+    }
 }
