@@ -309,4 +309,19 @@ public class CutsceneTests : EngineTest
 
         Assert.Equal(1, Manager.GetVariable(A));
     }
+
+    /// <summary>A waiting sound step whose sync step has already ended ends at once, without error.</summary>
+    [Fact]
+    public void ASoundStepWhoseSyncStepHasAlreadyEndedEndsAndTheNextStepsRun()
+    {
+        SlimakiScene scene = Slimaki(new CutsceneFile().Add(Utility(1,
+            WaitForSeconds(5, 0.1f),
+            Step(CutsceneType.Sound, NoId, CutsceneFlags.Blocker, w => { w.Write(5); w.Write(NoId); w.Write(NoId); w.Write(NoId); w.Write("click"); w.Write(true); w.Write(0); }),
+            Evaluate(A, 10))));
+
+        StoryScene.Run(() => scene.PlayCutscene(1));
+        Seconds(1f);
+
+        Assert.Equal(1, Manager.GetVariable(A));
+    }
 }
