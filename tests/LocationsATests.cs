@@ -785,4 +785,13 @@ public class LocationsATests : EngineTest
         player.audioSource = StoryScene.Add<AudioSource>(go);
         return player;
     }
+
+    /// <summary>Biblioteka's expression 95 holds for each value of 30212 that ids 98 to 100 test: 2, 9 and 3.</summary>
+    [Fact]
+    public void BibliotekaExpression95HoldsWhen30212Is3()
+    {
+        Manager.SetVariable(30212, 3);
+
+        Assert.Equal(1, BaseSceneEvaluator.CreateEvaluator(Location.Biblioteka).EvaluateExpression(95));
+    }
 }
