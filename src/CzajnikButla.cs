@@ -154,12 +154,12 @@ public class CzajnikButla : AdventureItem {
 	
 	public void Drag(Vector3 position, ButtonBase button)
 	{
-        // Only works with swipe enabled and reads the first touch.
+        // Only works with swipe enabled and reads the first touch, or the mouse when there is none.
         if (ViolettPlayerPrefs.NoSwipe) return;
 		if ( !zaparzacz.Holding )
 		{
 			lastTouch = currentTouch;
-			currentTouch = (Vector3)Input.touches[0].position;
+			currentTouch = Input.touchCount > 0 ? (Vector3)Input.touches[0].position : Input.mousePosition;
 			// Force is added only near rest with the spoon grabbed; a 20-pixel downward move on a
 			// 1000-pixel screen with violettStr 0.0005 adds about 0.005.
 			if (time < 0.15f & state == hz.grabedSpoon)
@@ -178,7 +178,7 @@ public class CzajnikButla : AdventureItem {
 			// spoonPlacement, otherwise 27; the touch baseline is reset first.
 			if(!zaparzacz.Holding && state == hz.dropedSpoon)
 			{
-				currentTouch = (Vector3)Input.touches[0].position;
+				currentTouch = Input.touchCount > 0 ? (Vector3)Input.touches[0].position : Input.mousePosition;
 				lastTouch = currentTouch;
                 if (CutsceneManager.Instance.IsPlaying) return;
                 if (Vector3.Distance(spoonPlacement.transform.position, violett.transform.position) < maxSpoonDist)
