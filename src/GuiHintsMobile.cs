@@ -311,7 +311,7 @@ public class GuiHintsMobile : GuiState
 	}
 
 	/// <summary>
-	/// Bubble-sorts every HintPopup by name, swapping a pair when string.Compare returns 1.
+	/// Bubble-sorts every HintPopup by name, swapping a pair when string.Compare is positive.
 	/// Elsewhere hintGraphic[i] is indexed with the same i as hintButtons[i], so name order decides
 	/// which popup each button opens.
 	/// </summary>
@@ -325,7 +325,7 @@ public class GuiHintsMobile : GuiState
 			for (int i = 0; i < array.Length - 1; i++)
 			{
 				int num = string.Compare(array[i].name, array[i + 1].name);
-				if (num == 1)
+				if (num > 0)
 				{
 					HintPopup hintPopup = array[i + 1];
 					array[i + 1] = array[i];
