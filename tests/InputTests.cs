@@ -283,4 +283,23 @@ public class InputTests : EngineTest
         Assert.Equal(1, played);
         Assert.Equal(expected, AdventureManager.Instance.GetVariable("Var202"));
     }
+
+    [Fact]
+    public void AMouseClickKeepsTheMouseModeWhileAPadButtonTakesOverOnRelease()
+    {
+        Platform.InputManagerScript.SwitchToMouseAndKeyboard();
+
+        EngineLoop.SetMouseButton(0, true);
+        EngineLoop.Frames(2);
+        EngineLoop.SetMouseButton(0, false);
+        EngineLoop.Frame();
+        Assert.True(Platform.InputManagerScript.UseMouseAndKeyboard);
+
+        EngineLoop.SetKey(KeyCode.JoystickButton0, true);
+        EngineLoop.Frame();
+        Assert.True(Platform.InputManagerScript.UseMouseAndKeyboard);
+        EngineLoop.SetKey(KeyCode.JoystickButton0, false);
+        EngineLoop.Frames(2);
+        Assert.True(Platform.InputManagerScript.UseGamePad);
+    }
 }
