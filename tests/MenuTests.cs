@@ -847,4 +847,31 @@ public class MenuTests : EngineTest
         Assert.False(ViolettMenuScene.IsTheEnd);
         Assert.True(menu.credits.animNapisy[0].IsPlaying);
     }
+
+    [Fact]
+    public void TheSplashLoadsTheMenuWhenThePlatformIsReadyOnlyAfterItsLastNode()
+    {
+        Platform.Initialize();
+        Platform.Current.Shutdown();
+        try
+        {
+            GameObject splash = new GameObject("Splash");
+            splash.SetActive(false);
+            SplashScene scene = splash.AddComponent<SplashScene>();
+            scene.logoAnim = SplashNode("Logo").GetComponent<Animation>();
+            scene.error = new GameObject("Error");
+            splash.SetActive(true);
+            EngineLoop.Frames(240);
+            Assert.False(scene.logoAnim.gameObject.activeSelf);
+            Assert.NotEqual("menu", SceneManager.GetActiveScene().name);
+
+            Platform.Current.Initialize();
+
+            Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == "menu", 10));
+        }
+        finally
+        {
+            Platform.Current.Initialize();
+        }
+    }
 }
