@@ -330,4 +330,20 @@ public class SmallScreenTests : EngineTest
             SystemInfo.memorySize = 1024;
         }
     }
+
+    [Fact]
+    public void AMouseClickOnTheRightOfTheBookTurnsToTheNextPage()
+    {
+        FoundPages(0, 2);
+        BestiariuszScene scene = Bestiary();
+        Assert.True(EngineLoop.RunUntil(() => Time.frameCount > 2 && BookIdle(scene), 120));
+
+        EngineLoop.SetMousePosition(new Vector3(1000f, 360f, 0f));
+        EngineLoop.Frame();
+        scene.pad.broadCollider.AddInputPhase(InputPhase.InputBegan, true);
+        scene.pad.broadCollider.AddInputPhase(InputPhase.InputEnded, true);
+        Assert.True(EngineLoop.RunUntil(() => BookIdle(scene), 120));
+
+        Assert.Equal("papier3", scene.matPrawy.mainTexture.name);
+    }
 }
