@@ -273,8 +273,8 @@ public class BudowaOdwaznik : AdventureItem
 		if(inputPhase == InputPhase.InputEnded){
 			if(main.scene.IsViolettOnBike == true){
 				// Release is not gated on _dragging, so any release on the bike before the frame
-				// threshold runs Move.
-				if(!isDrag){
+				// threshold runs Move, unless the weight already left its socket in a drag.
+				if(!isDrag && !isMoving){
 					Move();
 				}
 				dragStart = false;
