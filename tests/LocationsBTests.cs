@@ -827,4 +827,25 @@ public class LocationsBTests : EngineTest, IDisposable
 
         Assert.Equal(1, Manager.GetVariable(30368));
     }
+
+    [Fact]
+    public void AQuickDragHangsTheWeightOnTheTapItWasDroppedOn()
+    {
+        BudowaState();
+        BudowaScene scene = Budowa(BikeCutscenes());
+        BudowaOdwaznik weight = scene.uchwyty.odwaznikScr[0];
+        BroadcastCollider collider = weight.GetComponent<BroadcastCollider>();
+        StoryScene.Run(() => scene.SetCameraOnPipes("", 0));
+        StoryScene.Run(() => collider.OnInputBegan(), 2);
+
+        StoryScene.Run(() =>
+        {
+            weight.AdventureItem_Drag(weight.transform.position, collider);
+            weight.AdventureItem_Drag(scene.uchwyty.kranSocket[3].position, collider);
+        }, 5);
+        StoryScene.Run(() => collider.OnInputEnded(), 120);
+
+        Assert.Equal(3, Manager.GetVariable(2811));
+        Assert.Equal(new[] { 7, 8 }, new[] { Manager.GetVariable(2821), Manager.GetVariable(2822) });
+    }
 }
