@@ -289,7 +289,7 @@ public class LazienkaBober : AdventureNPC
         // the loop.
         particleparent.transform.position = transform.position;
 
-        for (int i = 0; i < particles.Length - 1; i++)
+        for (int i = 0; i < particles.Length; i++)
         {
             particles[i].Emit(30);
         }
