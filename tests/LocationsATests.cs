@@ -794,4 +794,19 @@ public class LocationsATests : EngineTest
 
         Assert.Equal(1, BaseSceneEvaluator.CreateEvaluator(Location.Biblioteka).EvaluateExpression(95));
     }
+
+    [Fact]
+    public void AClickOnTheClockWheelLeavesFixedHandsWhereTheyAre()
+    {
+        ClockWheel wheel;
+        Zegar(out wheel);
+        Manager.SetVariable(AdventureVariables.ID.WSKAZOWKA_FIKSACJA, 1);
+        int hours = Manager.GetVariable(AdventureVariables.ID.WSKAZOWKA_GODZ);
+        int minutes = Manager.GetVariable(AdventureVariables.ID.WSKAZOWKA_MIN);
+
+        Tap(wheel.Colliders[0]);
+
+        Assert.Equal(hours, Manager.GetVariable(AdventureVariables.ID.WSKAZOWKA_GODZ));
+        Assert.Equal(minutes, Manager.GetVariable(AdventureVariables.ID.WSKAZOWKA_MIN));
+    }
 }
