@@ -848,4 +848,28 @@ public class LocationsBTests : EngineTest, IDisposable
         Assert.Equal(3, Manager.GetVariable(2811));
         Assert.Equal(new[] { 7, 8 }, new[] { Manager.GetVariable(2821), Manager.GetVariable(2822) });
     }
+
+    [Fact]
+    public void ADrainedTankIsRestoredEmptyNextTime()
+    {
+        int[] levels = { 0, 1, 1, 2, 3, 3 };
+        for (int i = 0; i < 6; i++)
+            Manager.SetVariable(30335 + i, levels[i]);
+        WieliczkaScene scene = Wieliczka(new CutsceneFile().Add(
+            CutsceneFile.Root(1, "Kurek_On", -1, AdventureCutsceneMode.Utility, Invoke(-1, "KurekOn", 4))));
+        WieliczkaOrganyTanks tank = scene.organy.tanks[4];
+        tank.waterAnimation = StoryScene.Clips(StoryScene.Make("Wyplyw", tank.transform), 0.5f, "water_fall", "water_hide_2");
+        tank.waterParticle = StoryScene.Add<ParticleSystem>(StoryScene.Make("Strumien", tank.transform));
+        tank.waterSFX = Sound(StoryScene.Make("Szum", tank.transform));
+        foreach (GameObject segment in tank.tankObj)
+            StoryScene.Add<Animator>(segment);
+        StoryScene.Activate();
+
+        StoryScene.Run(() => CutsceneManager.Instance.PlayCutscene(1), 180);
+
+        Assert.Equal(5, Manager.GetVariable(2618));
+        StoryScene.Run(() => scene.organy.Initialize());
+        Assert.Equal(0, tank.Level);
+        Assert.False(tank.tankObj[0].activeSelf);
+    }
 }
