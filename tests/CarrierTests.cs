@@ -125,4 +125,16 @@ public class CarrierTests : EngineTest
 
         Assert.True(lift.IsDown());
     }
+
+    [Fact]
+    public void TheLiftStartingUpFromTheBottomGrowsTheHeroFromHerBoatSize()
+    {
+        Island(ElevatorState.Down);
+        StoryScene.Run(() => controller.AttachToElevator());
+
+        StoryScene.Run(() => liftAnimation.Play(ElevatorAnimations.CLIP_WINDA_W_GORE), 10);
+
+        Assert.Equal(ElevatorState.GoingUp, lift.state);
+        Assert.InRange(hero.Scale, Elevator._SMALLBOAT_SCALE, Elevator._UP_SCALE);
+    }
 }
