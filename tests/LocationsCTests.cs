@@ -600,6 +600,41 @@ public class LocationsCTests : EngineTest
         float perFrame = (weather.Thunderbolts[struck].transform.localScale.x - before) / 2f;
         Assert.Equal(peak[struck] / induction[struck] / 60f, perFrame, 3);
     }
+
+    [Fact]
+    public void AGullThatTheHeroWalksIntoAsItTakesOffStillFliesToItsNewPerch()
+    {
+        const int dzwon = 4320;
+        CutsceneFile file = new CutsceneFile().Add(
+            CutsceneFile.Root(1, "Dzwon_CLICK", dzwon, AdventureCutsceneMode.OnClick, Invoke(-1, "SamolotScene", "DzwonBimBam", (int)MewaColor.Pink)));
+        SamolotMewa gull = null;
+        AdventureItem bell = null;
+        StoryScene.Start<SamolotScene>(Location.Samolot, file, s =>
+        {
+            hero = StoryHero.Add(Vector3.zero);
+            s.violett = hero.GetComponent<NPCController>();
+            s.violettNPC = hero;
+            bell = Touchable<AdventureItem>(dzwon, "Dzwon");
+            SamolotMewy mewy = s.samolotMewy = StoryScene.Add<SamolotMewy>(StoryScene.Make("Mewy"));
+            mewy.belka = new SamolotBelka[5];
+            for (int b = 0; b < 5; b++)
+                mewy.belka[b] = new SamolotBelka
+                {
+                    transform = LocationsCScene.Points("Belka" + b + "_", mewy.transform, new Vector3(0, 2 * b, 0), new Vector3(1, 2 * b, 0), new Vector3(2, 2 * b, 0), new Vector3(3, 2 * b, 0)),
+                    isOccupy = new bool[4],
+                };
+            mewy.mewa = new[] { gull = Gull(4301, MewaColor.Pink, mewy.transform) };
+            mewy.paths = new[] { FlightPath("Lot0", mewy.transform) };
+        });
+        EngineLoop.Frames(60);
+
+        Tap(bell.Colliders[0], 1);
+        StoryScene.Run(() => gull.OnTrigger());
+
+        Assert.True(EngineLoop.RunUntil(() => AdventureManager.Instance.GetVariable(30439) == 0, 1200));
+        int perch = AdventureManager.Instance.GetVariable(4301);
+        Assert.Equal(new Vector3(perch, 0, 0), gull.transform.position);
+    }
 }
 
 /// <summary>
