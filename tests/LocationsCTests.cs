@@ -635,6 +635,51 @@ public class LocationsCTests : EngineTest
         int perch = AdventureManager.Instance.GetVariable(4301);
         Assert.Equal(new Vector3(perch, 0, 0), gull.transform.position);
     }
+
+    [Fact]
+    public void ATapOnALadderThatCannotMoveLeavesItForTheNextTap()
+    {
+        ViolettNPCManager manager = null;
+        StoryScene.Start<RuryScene>(Location.Rury, new CutsceneFile().Preload(EnterHero()), s =>
+        {
+            hero = StoryHero.Add(Vector3.zero);
+            hero.transform.position = new Vector3(4, 0, 0);
+            ControllerRury rury = s.controller = StoryScene.Add<ControllerRury>(hero.gameObject);
+            rury.activeLayers = new[] { new ControllerRury.ActiveLayers { moves = new int[0] } };
+            s.follower = StoryScene.Add<SwietlikTheFollower>(StoryScene.Make("Swietlik"));
+            s.follower.hole = StoryScene.Make("Dziura", StoryScene.Make("Tlo").transform);
+            s.follower.SetFollowTarget(hero.transform, true);
+
+            manager = Touchable<ViolettNPCManager>(3610, "DrabinaPrzesuwana");
+            manager.controller = rury;
+            manager.broadcastCollider = manager.GetComponent<BroadcastCollider>();
+            manager.lookAt = StoryScene.Add<NPCHeadController>(hero.gameObject);
+            manager.ladder = StoryScene.Make("Drabina");
+            StoryScene.Clips(manager.ladder, 0.5f, "drabina_0_1", "drabina_1_0");
+            manager.ghost = StoryScene.Make("Duch");
+            StoryScene.Add<MeshRenderer>(manager.ghost);
+            StoryScene.Clips(manager.ghost, 0.2f, "ghostShow", "ghostHide");
+            manager.ladderSocket = Array.ConvertAll(LocationsCScene.Points("Gniazdo", null, Vector3.zero, new Vector3(4, 0, 0), new Vector3(8, 0, 0)),
+                t => new ViolettNPCManager.LadderSocket { socket = t });
+            manager.posible = new[]
+            {
+                new ViolettNPCManager.PosibleMoves { moves = new List<int>() },
+                new ViolettNPCManager.PosibleMoves { moves = new List<int> { 1 } },
+            };
+            manager.defaultPos = StoryScene.Make("DrabinaStart").transform;
+            manager.parent_1 = StoryScene.Make("Rury").transform;
+            manager.parent_2 = StoryScene.Make("RuryRuch").transform;
+            Cursor(s);
+        });
+        EngineLoop.Frames(60);
+
+        Tap(manager.broadcastCollider, 120);
+        StoryScene.Run(() => manager.ViolettPosition("", 1), 120);
+        Assert.Equal(0, AdventureManager.Instance.GetVariable(30410));
+
+        Tap(manager.broadcastCollider, 120);
+        Assert.Equal(1, AdventureManager.Instance.GetVariable(30410));
+    }
 }
 
 /// <summary>
