@@ -20,6 +20,10 @@ public class ItemSample : Cutscene
 	}
 
 	public override void Start() {
+		if (item == null) {
+			IsPlaying = false;
+			return;
+		}
 		item.GetComponent<Animation>()[clipName].enabled = true;
 		item.GetComponent<Animation>()[clipName].weight = 1;
 		// If both flags are set, time is applied after normalizedTime and wins. A time of 0.5
