@@ -155,8 +155,8 @@ public class FinalScene : AdventureScene {
     base.OnInitialize();
     clickInterceptor.Input += clickInterceptor_Input;
     clickInterceptor.DragInput += clickInterceptor_DragInput;
-    ((Behaviour)spiderCtrl).enabled = false;
-    ((Behaviour)violettCtrl).enabled = false;
+    spiderCtrl.enabled = false;
+    violettCtrl.enabled = false;
     clickInterceptor.gameObject.SetActive(false);
     CursorScript.Instance.LockCursor(AdventureItemHintIcon.Busy);
     // Mouse input and the controllers resume after 2 seconds. SetFinalGUIDelayed shows the meters
@@ -206,8 +206,8 @@ public class FinalScene : AdventureScene {
   IEnumerator ShowStartupHint() {
     yield return new WaitForSeconds(2f);
     gameUI.hints.visible = true;
-    ((Behaviour)spiderCtrl).enabled = true;
-    ((Behaviour)violettCtrl).enabled = true;
+    spiderCtrl.enabled = true;
+    violettCtrl.enabled = true;
     clickInterceptor.gameObject.SetActive(true);
     CursorScript.Instance.UpdateCursor(AdventureItemHintIcon.Arrow);
     CursorScript.Instance.LockCursor(AdventureItemHintIcon.Arrow);
@@ -685,41 +685,41 @@ public class FinalScene : AdventureScene {
     if (gameUI.hints.uniqeHintsTaken <= 10) {
       SetAchievement(string.Empty, 22);
     }
-    ((Behaviour)violettCtrl).enabled = false;
+    violettCtrl.enabled = false;
     yield return null;
     // Below level 3, she plays the walk-in clip and is then placed at levels[3] before walking
     // out.
     if (violettCtrl.currentLevel < 3) {
-      ((Component)violettCtrl).GetComponent<Animation>().Rewind(FinalViolettController.WALK_IN);
-      ((Component)violettCtrl).GetComponent<Animation>().Stop(FinalViolettController.IDLE1);
-      ((Component)violettCtrl).GetComponent<Animation>().Stop(FinalViolettController.IDLE2);
-      ((Component)violettCtrl).GetComponent<Animation>().CrossFade(FinalViolettController.WALK_IN, 0f, PlayMode.StopAll);
-      while (((Component)violettCtrl).GetComponent<Animation>()[FinalViolettController.WALK_IN].enabled) {
+      violettCtrl.GetComponent<Animation>().Rewind(FinalViolettController.WALK_IN);
+      violettCtrl.GetComponent<Animation>().Stop(FinalViolettController.IDLE1);
+      violettCtrl.GetComponent<Animation>().Stop(FinalViolettController.IDLE2);
+      violettCtrl.GetComponent<Animation>().CrossFade(FinalViolettController.WALK_IN, 0f, PlayMode.StopAll);
+      while (violettCtrl.GetComponent<Animation>()[FinalViolettController.WALK_IN].enabled) {
         yield return null;
       }
-      ((Component)violettCtrl).transform.position = violettCtrl.levels[3].transform.position;
-      ((Component)violettCtrl).GetComponent<Animation>().Rewind(FinalViolettController.WALK_OUT);
-      ((Component)violettCtrl).GetComponent<Animation>().CrossFade(FinalViolettController.WALK_OUT, 0f, PlayMode.StopAll);
-      ((Component)violettCtrl).GetComponent<Animation>().CrossFadeQueued(FinalViolettController.IDLE1);
-      while (((Component)violettCtrl).GetComponent<Animation>()[FinalViolettController.WALK_OUT].enabled) {
+      violettCtrl.transform.position = violettCtrl.levels[3].transform.position;
+      violettCtrl.GetComponent<Animation>().Rewind(FinalViolettController.WALK_OUT);
+      violettCtrl.GetComponent<Animation>().CrossFade(FinalViolettController.WALK_OUT, 0f, PlayMode.StopAll);
+      violettCtrl.GetComponent<Animation>().CrossFadeQueued(FinalViolettController.IDLE1);
+      while (violettCtrl.GetComponent<Animation>()[FinalViolettController.WALK_OUT].enabled) {
         yield return null;
       }
     }
-    ((Component)violettCtrl).GetComponent<Animation>()[FinalViolettController.WALK].wrapMode = WrapMode.Loop;
-    ((Component)violettCtrl).GetComponent<Animation>().Play(FinalViolettController.WALK);
+    violettCtrl.GetComponent<Animation>()[FinalViolettController.WALK].wrapMode = WrapMode.Loop;
+    violettCtrl.GetComponent<Animation>().Play(FinalViolettController.WALK);
 
     // Walks through WalkPoints at runspeed (0.6 units per second), turning smoothly, with
     // CamFollow placed on her each frame.
     int currentPoint = 0;
     while (true) {
-      float d1 = Vector3.Distance(((Component)violettCtrl).transform.position, WalkPoints[currentPoint].position);
-      Vector3 dir = -(((Component)violettCtrl).transform.position - WalkPoints[currentPoint].position).normalized;
+      float d1 = Vector3.Distance(violettCtrl.transform.position, WalkPoints[currentPoint].position);
+      Vector3 dir = -(violettCtrl.transform.position - WalkPoints[currentPoint].position).normalized;
 
-      ((Component)violettCtrl).transform.position += dir * Time.deltaTime * runspeed;
+      violettCtrl.transform.position += dir * Time.deltaTime * runspeed;
       var rotziomek = Quaternion.LookRotation(dir, Vector3.up);
-      ((Component)violettCtrl).transform.rotation = Quaternion.Lerp(((Component)violettCtrl).transform.rotation, rotziomek, Time.deltaTime * 3.5f);
-      ((Component)CamFollow).transform.position = ((Component)violettCtrl).transform.position;
-      float d2 = Vector3.Distance(((Component)violettCtrl).transform.position, WalkPoints[currentPoint].position);
+      violettCtrl.transform.rotation = Quaternion.Lerp(violettCtrl.transform.rotation, rotziomek, Time.deltaTime * 3.5f);
+      CamFollow.position = violettCtrl.transform.position;
+      float d2 = Vector3.Distance(violettCtrl.transform.position, WalkPoints[currentPoint].position);
 
       // Advances when a step overshoots the point (the distance grew) or lands within 0.01. For
       // example, at 60 fps a step is about 0.01 units, so a point 0.005 away is passed and the
@@ -731,33 +731,33 @@ public class FinalScene : AdventureScene {
       // After the last point, she is snapped exactly onto it.
       if (currentPoint >= WalkPoints.Length)
       {
-        ((Component)violettCtrl).transform.position = WalkPoints[currentPoint - 1].position;
+        violettCtrl.transform.position = WalkPoints[currentPoint - 1].position;
         break;
       }
       yield return null;
     }
-    ((Component)violettCtrl).GetComponent<Animation>().Blend(FinalViolettController.WALK, 0f);
-    ((Component)violettCtrl).GetComponent<Animation>().CrossFade(FinalViolettController.IDLE2);
-    ((Component)violettCtrl).GetComponent<Animation>().CrossFadeQueued(FinalViolettController.IDLE1);
+    violettCtrl.GetComponent<Animation>().Blend(FinalViolettController.WALK, 0f);
+    violettCtrl.GetComponent<Animation>().CrossFade(FinalViolettController.IDLE2);
+    violettCtrl.GetComponent<Animation>().CrossFadeQueued(FinalViolettController.IDLE1);
     yield return new WaitForSeconds(2f);
-    ((Component)violettCtrl).GetComponent<Animation>().Rewind(FinalViolettController.GROWTH);
-    ((Component)violettCtrl).GetComponent<Animation>().CrossFade(FinalViolettController.GROWTH);
+    violettCtrl.GetComponent<Animation>().Rewind(FinalViolettController.GROWTH);
+    violettCtrl.GetComponent<Animation>().CrossFade(FinalViolettController.GROWTH);
     violettCtrl.SetSpellActive(true);
     // Waits until 60 percent of the GROWTH clip has played before the strong cast.
-    while (((Component)violettCtrl).GetComponent<Animation>()[FinalViolettController.GROWTH].normalizedTime < 0.6f) {
+    while (violettCtrl.GetComponent<Animation>()[FinalViolettController.GROWTH].normalizedTime < 0.6f) {
       yield return null;
     }
-    ((Component)violettCtrl).GetComponent<Animation>().Rewind(FinalViolettController.STRONG_CAST);
-    ((Component)violettCtrl).GetComponent<Animation>().CrossFade(FinalViolettController.STRONG_CAST);
-    while (((Component)violettCtrl).GetComponent<Animation>()[FinalViolettController.STRONG_CAST].normalizedTime < CHARGE_DELAY_TIME) {
+    violettCtrl.GetComponent<Animation>().Rewind(FinalViolettController.STRONG_CAST);
+    violettCtrl.GetComponent<Animation>().CrossFade(FinalViolettController.STRONG_CAST);
+    while (violettCtrl.GetComponent<Animation>()[FinalViolettController.STRONG_CAST].normalizedTime < CHARGE_DELAY_TIME) {
       yield return null;
     }
     violettCtrl.SetSpellActive(false);
-    ((Component)Camera.main).GetComponent<Animation>().Play();
+    Camera.main.GetComponent<Animation>().Play();
     // The explosion is centred on the scene object's own position. The outro follows 2.5 seconds
     // later.
     medialionExplosion.SetActive(true);
-    medialionExplosion.GetComponent<HitExplosion>().Show(((Component)this).transform.position, 1.5f, ((Component)this).transform.position.z);
+    medialionExplosion.GetComponent<HitExplosion>().Show(this.transform.position, 1.5f, this.transform.position.z);
     yield return new WaitForSeconds(2.5f);
     AdventureScene.Instance.SetMovieLocation(Location.Menu, "Outro");
     Debug.Log("---> Final battle END");
