@@ -607,7 +607,7 @@ public class GuiHintsMobile : GuiState
 			{
 				if (inputPhase == InputPhase.InputBegan)
 				{
-					buttonMobile = (ButtonMobile)(object)button;
+					buttonMobile = (ButtonMobile)button;
 					autoNormal = true;
 					if (readyForClick)
 					{
@@ -649,7 +649,7 @@ public class GuiHintsMobile : GuiState
 					{
 						buttonMobile2.ButtonState = ButtonState.NormalWithoutScale;
 					}
-					buttonMobile = (ButtonMobile)(object)button;
+					buttonMobile = (ButtonMobile)button;
 					if (buttonMobile.IsButtonEnabled)
 					{
 						buttonMobile.ButtonState = ButtonState.EnabledWithGlow;
@@ -687,7 +687,7 @@ public class GuiHintsMobile : GuiState
 				{
 					allowEnd = false;
 					autoNormal = true;
-					buttonMobile = (ButtonMobile)(object)button;
+					buttonMobile = (ButtonMobile)button;
 					if (readyForClick)
 					{
 						// In tap mode any positive timer counts, since timeCount was set on this
