@@ -503,8 +503,7 @@ public class GuiHintsMobile : GuiState
 	{
 		if (bs == ButtonState.Normal)
 		{
-			ButtonMobile[] array = hintButtons;
-			foreach (ButtonMobile buttonMobile in array)
+			foreach (ButtonMobile buttonMobile in hintButtons)
 			{
 				buttonMobile.ButtonState = ButtonState.Normal;
 			}
@@ -517,8 +516,7 @@ public class GuiHintsMobile : GuiState
 		}
 		else
 		{
-			ButtonMobile[] array = hintButtons;
-			foreach (ButtonMobile buttonMobile2 in array)
+			foreach (ButtonMobile buttonMobile2 in hintButtons)
 			{
 				if (buttonMobile2.IsButtonEnabled && !withGlow)
 				{
@@ -644,8 +642,7 @@ public class GuiHintsMobile : GuiState
 				if ((inputPhase == InputPhase.InputFocusOn || inputPhase == InputPhase.FocusOn) && timer >= 0.5f)
 				{
 					autoNormal = false;
-					ButtonMobile[] array = hintButtons;
-					foreach (ButtonMobile buttonMobile2 in array)
+					foreach (ButtonMobile buttonMobile2 in hintButtons)
 					{
 						buttonMobile2.ButtonState = ButtonState.NormalWithoutScale;
 					}
@@ -670,8 +667,7 @@ public class GuiHintsMobile : GuiState
 				}
 				if ((inputPhase == InputPhase.InputFocusOff || inputPhase == InputPhase.FocusOff) && timer >= 0.5f)
 				{
-					ButtonMobile[] array = hintButtons;
-					foreach (ButtonMobile buttonMobile3 in array)
+					foreach (ButtonMobile buttonMobile3 in hintButtons)
 					{
 						buttonMobile3.ButtonState = ButtonState.NormalWithoutScale;
 					}
@@ -1201,8 +1197,7 @@ public class GuiHintsMobile : GuiState
 				// and the others dim; the auto-close timer is cancelled.
 				if (autoNormal)
 				{
-					ButtonMobile[] array = hintButtons;
-					foreach (ButtonMobile buttonMobile in array)
+					foreach (ButtonMobile buttonMobile in hintButtons)
 					{
 						if (tempButton == buttonMobile)
 						{
