@@ -260,11 +260,11 @@ public class GuiHintsMobile : GuiState
 		{
 			hintUseBar[k].GetComponent<Renderer>().enabled = false;
 		}
-		int variable2 = AdventureManager.Instance.GetVariable(30035);
+		int hintExp = AdventureManager.Instance.GetVariable(30035);
 		Vector3 localScale = levelBar.localScale;
 		// The bar scale is the fraction of 300 saved in 30035; for example, 150 gives an x scale
 		// of 0.5.
-		localScale.x = (float)variable2 / (float)hintBar_count;
+		localScale.x = (float)hintExp / (float)hintBar_count;
 		levelBar.localScale = localScale;
 		SortHints();
 		Platform.InputManagerScript.InputChanged += InputManagerScript_InputChanged;
@@ -281,15 +281,15 @@ public class GuiHintsMobile : GuiState
 	/// </summary>
 	private void CountTakenHints()
 	{
-		int num = Enum.GetNames(typeof(Location)).Length;
-		int num2 = 0;
-		for (int i = 0; i < num; i++)
+		int locationCount = Enum.GetNames(typeof(Location)).Length;
+		int hintsTaken = 0;
+		for (int i = 0; i < locationCount; i++)
 		{
-			Location arg = (Location)i;
-			int variable = AdventureManager.Instance.GetVariable(arg + "_Hints");
-			num2 += CountHintsEnabled(DecToBin(variable));
+			Location location = (Location)i;
+			int variable = AdventureManager.Instance.GetVariable(location + "_Hints");
+			hintsTaken += CountHintsEnabled(DecToBin(variable));
 		}
-		_uniqeHintsTaken = num2;
+		_uniqeHintsTaken = hintsTaken;
 	}
 
 	/// <summary>
@@ -299,15 +299,15 @@ public class GuiHintsMobile : GuiState
 	protected int CountHintsEnabled(string str)
 	{
 		char[] array = str.ToCharArray();
-		int num = 0;
+		int hintsEnabled = 0;
 		for (int i = 0; i < hints_count; i++)
 		{
 			if (array[i] == '1')
 			{
-				num++;
+				hintsEnabled++;
 			}
 		}
-		return num;
+		return hintsEnabled;
 	}
 
 	/// <summary>
@@ -318,23 +318,23 @@ public class GuiHintsMobile : GuiState
 	private void SortHints()
 	{
 		HintPopup[] array = UnityEngine.Object.FindObjectsOfType<HintPopup>();
-		bool flag;
+		bool swapped;
 		do
 		{
-			flag = false;
+			swapped = false;
 			for (int i = 0; i < array.Length - 1; i++)
 			{
-				int num = string.Compare(array[i].name, array[i + 1].name);
-				if (num > 0)
+				int compareResult = string.Compare(array[i].name, array[i + 1].name);
+				if (compareResult > 0)
 				{
 					HintPopup hintPopup = array[i + 1];
 					array[i + 1] = array[i];
 					array[i] = hintPopup;
-					flag = true;
+					swapped = true;
 				}
 			}
 		}
-		while (flag);
+		while (swapped);
 		hintGraphic = array;
 	}
 
@@ -345,14 +345,14 @@ public class GuiHintsMobile : GuiState
 	/// </summary>
 	protected string DecToBin(int val)
 	{
-		string text = Convert.ToString(val, 2);
-		string text2 = string.Empty;
-		for (int i = 0; i < hints_count - text.Length; i++)
+		string binary = Convert.ToString(val, 2);
+		string padded = string.Empty;
+		for (int i = 0; i < hints_count - binary.Length; i++)
 		{
-			text2 += "0";
+			padded += "0";
 		}
-		text2 += text;
-		return text2;
+		padded += binary;
+		return padded;
 	}
 
 	/// <summary>
@@ -405,21 +405,21 @@ public class GuiHintsMobile : GuiState
 		{
 			return;
 		}
-		int num = -1;
+		int hintIndex = -1;
 		for (int i = 0; i < hints_count; i++)
 		{
 			if (!hintButtons[i].IsButtonEnabled)
 			{
-				num = i;
+				hintIndex = i;
 				break;
 			}
 		}
-		if (num != -1)
+		if (hintIndex != -1)
 		{
 			// The button is enabled before GetHintsEnable runs, so the saved bitmask includes the
 			// new hint.
-			hintButtons[num].SetEnable(true);
-			hintGraphic[num].PowerShow(string.Empty, 0);
+			hintButtons[hintIndex].SetEnable(true);
+			hintGraphic[hintIndex].PowerShow(string.Empty, 0);
 			AdventureManager.Instance.SetVariable(variableName, BinToDec(GetHintsEnable()));
 			// Decrementing first makes hintUses the index of the indicator to hide: 10 uses
 			// becomes 9 and hides indicator 9.
@@ -893,26 +893,26 @@ public class GuiHintsMobile : GuiState
 		{
 			return;
 		}
-		int num = AdventureManager.Instance.GetVariable(30035);
-		if (num + val > hintBar_count)
+		int hintExp = AdventureManager.Instance.GetVariable(30035);
+		if (hintExp + val > hintBar_count)
 		{
 			if (HintAdd())
 			{
-				num = num + val - hintBar_count;
+				hintExp = hintExp + val - hintBar_count;
 			}
 			else
 			{
-				num = 0;
+				hintExp = 0;
 			}
-			AdventureManager.Instance.SetVariable(30035, num);
+			AdventureManager.Instance.SetVariable(30035, hintExp);
 		}
 		else
 		{
-			num += val;
-			AdventureManager.Instance.SetVariable(30035, num);
+			hintExp += val;
+			AdventureManager.Instance.SetVariable(30035, hintExp);
 		}
 		Vector3 localScale = levelBar.localScale;
-		localScale.x = (float)num / (float)hintBar_count;
+		localScale.x = (float)hintExp / (float)hintBar_count;
 		levelBar.localScale = localScale;
 	}
 
@@ -1049,15 +1049,15 @@ public class GuiHintsMobile : GuiState
 	private void UpdateButtons()
 	{
 		hintButtons[0].CanShowHint = true;
-		for (int num = hintButtons.Length - 1; num > 0; num--)
+		for (int i = hintButtons.Length - 1; i > 0; i--)
 		{
-			if (hintButtons[num].IsButtonEnabled)
+			if (hintButtons[i].IsButtonEnabled)
 			{
-				hintButtons[num].CanShowHint = true;
+				hintButtons[i].CanShowHint = true;
 			}
-			else if (hintButtons[num - 1].IsButtonEnabled)
+			else if (hintButtons[i - 1].IsButtonEnabled)
 			{
-				hintButtons[num].CanShowHint = true;
+				hintButtons[i].CanShowHint = true;
 			}
 		}
 	}
