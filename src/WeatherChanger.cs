@@ -150,7 +150,7 @@ public class WeatherChanger : MonoBehaviour
     {
         // Caches the state of the windmill's default clip so the weather hooks can change its
         // speed; wiatrakAnimation must have a clip assigned.
-        wiatrakState = wiatrakAnimation[((UnityEngine.Object)wiatrakAnimation.clip).name];
+        wiatrakState = wiatrakAnimation[wiatrakAnimation.clip.name];
     }
 
     public void OnBeforeEnter()
