@@ -624,7 +624,7 @@ public class NPCController : MonoBehaviour
   /// </summary>
   private void TeleportToFinish()
   {
-    transform.position = (Vector3)agent.currentOffMeshLinkData.endPos;
+    transform.position = agent.currentOffMeshLinkData.endPos;
     agent.CompleteOffMeshLink();
 
   }
@@ -1462,11 +1462,11 @@ public class NPCController : MonoBehaviour
   /// </summary>
   private void UpdatePathWalk()
   {
-    offset =  (Vector3)agent.currentOffMeshLinkData.endPos - transform.position;
+    offset =  agent.currentOffMeshLinkData.endPos - transform.position;
 
     float distanceFactor = 1;
 
-    transform.position = (Vector3)agent.currentOffMeshLinkData.endPos;
+    transform.position = agent.currentOffMeshLinkData.endPos;
     agent.CompleteOffMeshLink();
 
     if(!agent.isOnOffMeshLink)
