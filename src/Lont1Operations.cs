@@ -18,7 +18,7 @@ public class Lont1Operations : WayPointOperationsMachine
 				
 		// The coroutine started below belongs to this component, so it keeps running after the
 		// fuse object is destroyed.
-		Destroy(((CurvePathMover)mover).gameObject);
+		Destroy(mover.gameObject);
 		
 		StartCoroutine("ActionTracking");
 	}
