@@ -17,7 +17,7 @@ public class Lont2Operations : WayPointOperationsMachine
 	public override void ExecuteOperations(CurvePathMover mover)
 	{
 		base.ExecuteOperations (mover);
-		Destroy(((CurvePathMover)mover).gameObject);
+		Destroy(mover.gameObject);
 		machine.lont2.GetComponent<SoundPlayer>().Stop(true);
 		machine.smiglo.GetComponent<SoundPlayer>().Play();
 		// Starting at the clip's end with speed -1 plays it in reverse.
