@@ -102,7 +102,7 @@ public class LabiryntDoorActions
                 AdventureItem item = target.GetComponent<AdventureItem>();
                 // Only interactable items are switched; items in any other state keep their
                 // current visibility.
-                if (item.State.value == (int)AdventureItemState.ON)
+                if (item.State.value == AdventureItemState.ON)
                 {
                     HideAndDisableAdventureItem(item, go);
                 }
@@ -110,7 +110,7 @@ public class LabiryntDoorActions
             else if (isNote)
             {
                 AdventureItem item = go.GetComponent<AdventureItem>();
-                if (item.State.value == (int)AdventureItemState.ON)
+                if (item.State.value == AdventureItemState.ON)
                 {
                     HideAndDisableAdventureItem(item, go);
                 }
@@ -166,7 +166,7 @@ public class LabiryntDoorActions
             {
                 GameObject target = go.transform.parent.gameObject;
                 AdventureItem item = target.GetComponent<AdventureItem>();
-                if (item.State.value == (int)AdventureItemState.ON)
+                if (item.State.value == AdventureItemState.ON)
                 {
                     ShowAndEnableAdventureItem(item, go);
                 }
@@ -174,7 +174,7 @@ public class LabiryntDoorActions
             else if (isNote)
             {
                 AdventureItem item = go.GetComponent<AdventureItem>();
-                if (item.State.value == (int)AdventureItemState.ON)
+                if (item.State.value == AdventureItemState.ON)
                 {
                     ShowAndEnableAdventureItem(item, go);
                 }
@@ -265,7 +265,7 @@ public class LabiryntDoorActions
             {
                 GameObject target = go.transform.parent.gameObject;
                 AdventureItem item = target.GetComponent<AdventureItem>();
-                if (item.State.value == (int)AdventureItemState.ON)
+                if (item.State.value == AdventureItemState.ON)
                 {
                     HideAndDisableAdventureItem(item, go);
                 }
@@ -273,7 +273,7 @@ public class LabiryntDoorActions
             else if (isNote)
             {
                 AdventureItem item = go.GetComponent<AdventureItem>();
-                if (item.State.value == (int)AdventureItemState.ON)
+                if (item.State.value == AdventureItemState.ON)
                 {
                     HideAndDisableAdventureItem(item, go);
                 }
@@ -326,7 +326,7 @@ public class LabiryntDoorActions
             {
                 GameObject target = go.transform.parent.gameObject;
                 AdventureItem item = target.GetComponent<AdventureItem>();
-                if (item.State.value == (int)AdventureItemState.ON)
+                if (item.State.value == AdventureItemState.ON)
                 {
                     ShowAndEnableAdventureItem(item, go);
                 }
@@ -334,7 +334,7 @@ public class LabiryntDoorActions
             else if (isNote)
             {
                 AdventureItem item = go.GetComponent<AdventureItem>();
-                if (item.State.value == (int)AdventureItemState.ON)
+                if (item.State.value == AdventureItemState.ON)
                 {
                     ShowAndEnableAdventureItem(item, go);
                 }
