@@ -70,7 +70,7 @@ public class KsiegaItem : AdventureItem {
 			// Collider 0 only counts when the swipe variable holds 1, and collider 1 only when it
 			// holds 0. Each book owns two consecutive cutscenes, so ksiegaId 1 uses 23 for this
 			// swipe and 24 for the other.
-			if(broadcastCollider.Equals(Colliders[0]) && AdventureManager.Instance.GetVariable(variable) == (int)1 && AdventureScene.Instance.CanPlayCutscene)
+			if(broadcastCollider.Equals(Colliders[0]) && AdventureManager.Instance.GetVariable(variable) == 1 && AdventureScene.Instance.CanPlayCutscene)
 			{
 				if(ksiega.CanFlip(1))
 				{
@@ -86,7 +86,7 @@ public class KsiegaItem : AdventureItem {
 				}
 			}
 				
-			if(broadcastCollider.Equals(Colliders[1]) && AdventureManager.Instance.GetVariable(variable) == (int)0 && AdventureScene.Instance.CanPlayCutscene)
+			if(broadcastCollider.Equals(Colliders[1]) && AdventureManager.Instance.GetVariable(variable) == 0 && AdventureScene.Instance.CanPlayCutscene)
 			{
 				if(ksiega.CanFlip(0))
 				{
@@ -130,7 +130,7 @@ public class KsiegaItem : AdventureItem {
 			}
 			
 			// Second book only, and only while variable 1231 equals 1.
-			if(ksiegaId == 1 && (AdventureManager.Instance.GetVariable(1231) == (int)1))
+			if(ksiegaId == 1 && (AdventureManager.Instance.GetVariable(1231) == 1))
 			{
 				main.CukierekSpada();
 			}
