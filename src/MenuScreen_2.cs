@@ -627,9 +627,9 @@ public class MenuScreen_2 : MenuScreen
     public void GetValues()
     {
         // music volume
-        musicVolume = (int)Mathf.CeilToInt(ViolettPlayerPrefs.MusicVolume * 10f);
+        musicVolume = Mathf.CeilToInt(ViolettPlayerPrefs.MusicVolume * 10f);
         // sfx volume
-        sfxVolume = (int)Mathf.CeilToInt(ViolettPlayerPrefs.SfxVolume * 10f);
+        sfxVolume = Mathf.CeilToInt(ViolettPlayerPrefs.SfxVolume * 10f);
         // is help hints allowed
         hints = ViolettPlayerPrefs.AllowHelpHints;
         // language
