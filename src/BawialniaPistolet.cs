@@ -94,7 +94,7 @@ public class BawialniaPistolet : BawialniaBasic
     {
         // A press restarts both counters and clears every drag flag, so each press begins a fresh
         // hold.
-        if (inputPhase == global::InputPhase.InputBegan)
+        if (inputPhase == InputPhase.InputBegan)
         {
             if(!cursorLock)
             {
@@ -112,7 +112,7 @@ public class BawialniaPistolet : BawialniaBasic
 
         // Release clears target, which stops aiming. Only a release without a drag shows the drag
         // hint and starts the spin.
-        if (inputPhase == global::InputPhase.InputEnded)
+        if (inputPhase == InputPhase.InputEnded)
         {
             if (cursorLock)
             {
