@@ -49,20 +49,20 @@ public class NPCHeadController : BaseNPCLookController
 			bendingSegment.angleV = 0f;
 			bendingSegment.dirUp = bendingSegment.referenceUpDir;
 			bendingSegment.chainLength = 1;
-			Transform transform = bendingSegment.lastTransform;
+			Transform bone = bendingSegment.lastTransform;
 			// Counts bones from lastTransform up to firstTransform, both included, and stops at
 			// the hierarchy root if firstTransform is not an ancestor.
-			while (transform != bendingSegment.firstTransform && transform != transform.root)
+			while (bone != bendingSegment.firstTransform && bone != bone.root)
 			{
 				bendingSegment.chainLength++;
-				transform = transform.parent;
+				bone = bone.parent;
 			}
 			bendingSegment.origRotations = new Quaternion[bendingSegment.chainLength];
-			transform = bendingSegment.lastTransform;
+			bone = bendingSegment.lastTransform;
 			for (int j = bendingSegment.chainLength - 1; j >= 0; j--)
 			{
-				bendingSegment.origRotations[j] = transform.localRotation;
-				transform = transform.parent;
+				bendingSegment.origRotations[j] = bone.localRotation;
+				bone = bone.parent;
 			}
 		}
 	}
@@ -118,41 +118,41 @@ public class NPCHeadController : BaseNPCLookController
 		BendingSegment[] array2 = segments;
 		foreach (BendingSegment bendingSegment in array2)
 		{
-			Transform transform2 = bendingSegment.lastTransform;
+			Transform bone = bendingSegment.lastTransform;
 			// When animation does not rewrite the bones each frame, restoring the stored rotations
 			// stops the rotations applied below from adding up frame after frame.
 			if (overrideAnimation)
 			{
 				for (int k = bendingSegment.chainLength - 1; k >= 0; k--)
 				{
-					transform2.localRotation = bendingSegment.origRotations[k];
-					transform2 = transform2.parent;
+					bone.localRotation = bendingSegment.origRotations[k];
+					bone = bone.parent;
 				}
 			}
 			Quaternion rotation = bendingSegment.firstTransform.parent.rotation;
 			Quaternion rotation2 = Quaternion.Inverse(rotation);
 			Vector3 normalized = (target - bendingSegment.lastTransform.position).normalized;
 			Vector3 lhs = rotation2 * normalized;
-			// num is the horizontal angle to the target around the up direction, and num2 is the
+			// hAngle is the horizontal angle to the target around the up direction, and vAngle is the
 			// vertical angle out of the horizontal plane.
-			float num = AngleAroundAxis(bendingSegment.referenceLookDir, lhs, bendingSegment.referenceUpDir);
+			float hAngle = AngleAroundAxis(bendingSegment.referenceLookDir, lhs, bendingSegment.referenceUpDir);
 			Vector3 vector = Vector3.Cross(bendingSegment.referenceUpDir, lhs);
 			Vector3 from = lhs - Vector3.Project(lhs, bendingSegment.referenceUpDir);
-			float num2 = AngleAroundAxis(from, lhs, vector);
-			float num3 = Mathf.Max(0f, Mathf.Abs(num) - bendingSegment.thresholdAngleDifference) * Mathf.Sign(num);
-			float num4 = Mathf.Max(0f, Mathf.Abs(num2) - bendingSegment.thresholdAngleDifference) * Mathf.Sign(num2);
+			float vAngle = AngleAroundAxis(from, lhs, vector);
+			float hAngleThr = Mathf.Max(0f, Mathf.Abs(hAngle) - bendingSegment.thresholdAngleDifference) * Mathf.Sign(hAngle);
+			float vAngleThr = Mathf.Max(0f, Mathf.Abs(vAngle) - bendingSegment.thresholdAngleDifference) * Mathf.Sign(vAngle);
 			// Past the threshold the bone follows bendingMultiplier of the angle but never lags
 			// the target by more than maxAngleDifference: with threshold 0, multiplier 0.6 and
 			// limit 30, an angle of 50 gives max(30, 20) = 30 and 100 gives max(60, 70) = 70,
 			// before clamping to maxBendingAngle.
-			num = Mathf.Max(Mathf.Abs(num3) * Mathf.Abs(bendingSegment.bendingMultiplier), Mathf.Abs(num) - bendingSegment.maxAngleDifference) * Mathf.Sign(num) * Mathf.Sign(bendingSegment.bendingMultiplier);
-			num2 = Mathf.Max(Mathf.Abs(num4) * Mathf.Abs(bendingSegment.bendingMultiplier), Mathf.Abs(num2) - bendingSegment.maxAngleDifference) * Mathf.Sign(num2) * Mathf.Sign(bendingSegment.bendingMultiplier);
-			num = Mathf.Clamp(num, 0f - bendingSegment.maxBendingAngle, bendingSegment.maxBendingAngle);
-			num2 = Mathf.Clamp(num2, 0f - bendingSegment.maxBendingAngle, bendingSegment.maxBendingAngle);
-			Vector3 vector2 = Vector3.Cross(bendingSegment.referenceUpDir, bendingSegment.referenceLookDir);
-			bendingSegment.angleH = Mathf.Lerp(bendingSegment.angleH, num, Time.deltaTime * bendingSegment.responsiveness);
-			bendingSegment.angleV = Mathf.Lerp(bendingSegment.angleV, num2, Time.deltaTime * bendingSegment.responsiveness);
-			lhs = Quaternion.AngleAxis(bendingSegment.angleH, bendingSegment.referenceUpDir) * Quaternion.AngleAxis(bendingSegment.angleV, vector2) * bendingSegment.referenceLookDir;
+			hAngle = Mathf.Max(Mathf.Abs(hAngleThr) * Mathf.Abs(bendingSegment.bendingMultiplier), Mathf.Abs(hAngle) - bendingSegment.maxAngleDifference) * Mathf.Sign(hAngle) * Mathf.Sign(bendingSegment.bendingMultiplier);
+			vAngle = Mathf.Max(Mathf.Abs(vAngleThr) * Mathf.Abs(bendingSegment.bendingMultiplier), Mathf.Abs(vAngle) - bendingSegment.maxAngleDifference) * Mathf.Sign(vAngle) * Mathf.Sign(bendingSegment.bendingMultiplier);
+			hAngle = Mathf.Clamp(hAngle, 0f - bendingSegment.maxBendingAngle, bendingSegment.maxBendingAngle);
+			vAngle = Mathf.Clamp(vAngle, 0f - bendingSegment.maxBendingAngle, bendingSegment.maxBendingAngle);
+			Vector3 referenceRightDir = Vector3.Cross(bendingSegment.referenceUpDir, bendingSegment.referenceLookDir);
+			bendingSegment.angleH = Mathf.Lerp(bendingSegment.angleH, hAngle, Time.deltaTime * bendingSegment.responsiveness);
+			bendingSegment.angleV = Mathf.Lerp(bendingSegment.angleV, vAngle, Time.deltaTime * bendingSegment.responsiveness);
+			lhs = Quaternion.AngleAxis(bendingSegment.angleH, bendingSegment.referenceUpDir) * Quaternion.AngleAxis(bendingSegment.angleV, referenceRightDir) * bendingSegment.referenceLookDir;
 			Vector3 normalized2 = bendingSegment.referenceUpDir;
 			Vector3.OrthoNormalize(ref lhs, ref normalized2);
 			Vector3 normal = lhs;
@@ -166,11 +166,11 @@ public class NPCHeadController : BaseNPCLookController
 			// parents carry their children, the last bone ends up turned by about the full
 			// weighted amount.
 			Quaternion b = Quaternion.Slerp(identity, quaternion, weight / (float)bendingSegment.chainLength);
-			transform2 = bendingSegment.lastTransform;
+			bone = bendingSegment.lastTransform;
 			for (int l = 0; l < bendingSegment.chainLength; l++)
 			{
-				transform2.rotation = b * transform2.rotation;
-				transform2 = transform2.parent;
+				bone.rotation = b * bone.rotation;
+				bone = bone.parent;
 			}
 		}
 		for (int m = 0; m < nonAffectedJoints.Length; m++)
