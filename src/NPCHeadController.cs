@@ -38,8 +38,7 @@ public class NPCHeadController : BaseNPCLookController
 		{
 			rootNode = base.transform;
 		}
-		BendingSegment[] array = segments;
-		foreach (BendingSegment bendingSegment in array)
+		foreach (BendingSegment bendingSegment in segments)
 		{
 			Quaternion rotation = bendingSegment.firstTransform.parent.rotation;
 			Quaternion rotation2 = Quaternion.Inverse(rotation);
@@ -115,8 +114,7 @@ public class NPCHeadController : BaseNPCLookController
 				break;
 			}
 		}
-		BendingSegment[] array2 = segments;
-		foreach (BendingSegment bendingSegment in array2)
+		foreach (BendingSegment bendingSegment in segments)
 		{
 			Transform bone = bendingSegment.lastTransform;
 			// When animation does not rewrite the bones each frame, restoring the stored rotations
