@@ -123,8 +123,8 @@ public class FinalSpidernessController : MonoBehaviour
     {
         get
         {
-            float num = this.scene.spidernessAccuracy * Mathf.Clamp((float)this.hp / (float)this.scene.spidernessHP * 2f, 0.5f, 5f);
-            return -num + (float)this.random.NextDouble() * num * 2f;
+            float spread = this.scene.spidernessAccuracy * Mathf.Clamp((float)this.hp / (float)this.scene.spidernessHP * 2f, 0.5f, 5f);
+            return -spread + (float)this.random.NextDouble() * spread * 2f;
         }
     }
 
@@ -214,11 +214,11 @@ public class FinalSpidernessController : MonoBehaviour
                 {
                     if (this.castState.normalizedTime > 0.45f)
                     {
-                        Vector3 vector = this.scene.violettCtrl.transform.position;
+                        Vector3 aimPoint = this.scene.violettCtrl.transform.position;
                         // The aim uses the fireball's own depth, so the throw stays in its plane.
                         // The target is the player's position plus vecViolettHIT*(1 + Accuracy).
-                        vector.z = this.currentFireball.transform.position.z;
-                        Vector3 normalized = (vector + this.vecViolettHIT + this.vecViolettHIT * this.Accuracy - this.currentFireball.transform.position).normalized;
+                        aimPoint.z = this.currentFireball.transform.position.z;
+                        Vector3 normalized = (aimPoint + this.vecViolettHIT + this.vecViolettHIT * this.Accuracy - this.currentFireball.transform.position).normalized;
                         this.currentFireball.SetFireballActive(true);
                         this.currentFireball.Fire(normalized, 0.9f);
                         this.currentFireball = null;
@@ -289,19 +289,19 @@ public class FinalSpidernessController : MonoBehaviour
     {
         if (this.random.NextDouble() < movement)
         {
-            int num = this.random.Next(this.moveCmds.Length);
-            this.lastCmd = this.moveCmds[num];
+            int moveIndex = this.random.Next(this.moveCmds.Length);
+            this.lastCmd = this.moveCmds[moveIndex];
         }
         else
         {
-            int num2 = this.random.Next(this.actionCmds.Length);
+            int actionIndex = this.random.Next(this.actionCmds.Length);
             // Stops two taunts in a row from happening. Taunt sits at index 2, so it moves to
             // index 3, which is Cast.
-            if (this.lastCmd == FinalSpidernessController.SpidernessCommand.Taunt && this.actionCmds[num2] == FinalSpidernessController.SpidernessCommand.Taunt)
+            if (this.lastCmd == FinalSpidernessController.SpidernessCommand.Taunt && this.actionCmds[actionIndex] == FinalSpidernessController.SpidernessCommand.Taunt)
             {
-                num2 = (num2 + 1) % this.actionCmds.Length;
+                actionIndex = (actionIndex + 1) % this.actionCmds.Length;
             }
-            this.lastCmd = this.actionCmds[num2];
+            this.lastCmd = this.actionCmds[actionIndex];
         }
         // The first time the AI runs after the first hit, it always taunts. This also ends the
         // forced-shield phase in SetShieldActive.
@@ -351,14 +351,14 @@ public class FinalSpidernessController : MonoBehaviour
                 this.spiderAnim.Blend(FinalSpidernessController.TAUNT, 0f, 0.1f);
                 break;
         }
-        int num = this.scene.spidernessHitWeight;
+        int damage = this.scene.spidernessHitWeight;
         if (fireball != null)
         {
             // The explosion size grows with throw strength, from 0.3 up to 0.9 at a strength of 1.
             this.forceShield.InstantiateHitExplosion(contactPoint, 0.3f + fireball.throwStrength * 0.6f, false);
-            num = Mathf.CeilToInt(fireball.throwStrength * (float)this.scene.spidernessHitWeight);
+            damage = Mathf.CeilToInt(fireball.throwStrength * (float)this.scene.spidernessHitWeight);
         }
-        this.hp -= num;
+        this.hp -= damage;
         if (this.hp > 0)
         {
             this.scene.PlaySfx(FinalSceneSFX.Kula_Uderza_Pajak);
@@ -502,11 +502,11 @@ public class FinalSpidernessController : MonoBehaviour
     {
         this.state = FinalSpidernessController.State.Cast;
         Vector3 position = base.transform.position + this.CastPosition;
-        Vector3 position2 = Camera.main.WorldToScreenPoint(position);
-        position2.z = this.scene.violettCtrl.transform.position.z - Camera.main.transform.position.z;
-        position = Camera.main.ScreenToWorldPoint(position2);
-        GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.fireballPrefab.gameObject, position, Quaternion.identity);
-        this.currentFireball = gameObject.GetComponent<FinalSpidernessFireball>();
+        Vector3 screenPosition = Camera.main.WorldToScreenPoint(position);
+        screenPosition.z = this.scene.violettCtrl.transform.position.z - Camera.main.transform.position.z;
+        position = Camera.main.ScreenToWorldPoint(screenPosition);
+        GameObject fireballObject = UnityEngine.Object.Instantiate<GameObject>(this.fireballPrefab.gameObject, position, Quaternion.identity);
+        this.currentFireball = fireballObject.GetComponent<FinalSpidernessFireball>();
         this.spiderAnim.Rewind(FinalSpidernessController.CAST);
         this.spiderAnim.Blend(FinalSpidernessController.CAST, 1f, 0.1f);
         this.castState = this.spiderAnim[FinalSpidernessController.CAST];
@@ -521,9 +521,9 @@ public class FinalSpidernessController : MonoBehaviour
     {
         if (collision.gameObject.CompareTag("Fireball"))
         {
-            FinalViolettFireball component = collision.gameObject.GetComponent<FinalViolettFireball>();
-            this.Hit(component, collision.contacts[0].point);
-            component.OnSpidernessHit(this);
+            FinalViolettFireball fireball = collision.gameObject.GetComponent<FinalViolettFireball>();
+            this.Hit(fireball, collision.contacts[0].point);
+            fireball.OnSpidernessHit(this);
             this.hitCount++;
             if (this.hitCount == 1)
             {
