@@ -180,8 +180,7 @@ public class FinalSpidernessController : MonoBehaviour
                     }
                     // Once the body has dropped below y = -1.5, the spider is hidden, marked Dead
                     // and the final cutscene is started. The Dead state has no case in Update.
-                    bool flag = base.transform.position.y < -1.5f;
-                    if (flag)
+                    if (base.transform.position.y < -1.5f)
                     {
                         base.gameObject.SetActive(false);
                         this.state = FinalSpidernessController.State.Dead;
