@@ -85,9 +85,9 @@ public class FinalSpidernessForceShield : MonoBehaviour
     /// </summary>
     public void InstantiateHitExplosion(Vector3 position, float power = 1f, bool shieldActive = true)
     {
-        GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(this.hitExplosion.gameObject, Vector3.zero, this.hitExplosion.transform.rotation);
-        gameObject.SetActive(true);
-        gameObject.GetComponent<HitExplosion>().Show(position, 0.4f * power, -1.2f);
+        GameObject explosion = UnityEngine.Object.Instantiate<GameObject>(this.hitExplosion.gameObject, Vector3.zero, this.hitExplosion.transform.rotation);
+        explosion.SetActive(true);
+        explosion.GetComponent<HitExplosion>().Show(position, 0.4f * power, -1.2f);
         if (shieldActive)
         {
             this.hitShieldParticle.Emit(8);
@@ -102,9 +102,9 @@ public class FinalSpidernessForceShield : MonoBehaviour
         Debug.Log("SPIDERNESS SHIELD HIT: " + collision.gameObject);
         if (collision.gameObject.CompareTag("Fireball"))
         {
-            FinalViolettFireball component = collision.gameObject.GetComponent<FinalViolettFireball>();
-            this.OnForceShieldHit(component, collision.contacts[0].point);
-            component.OnSpidernessForceShieldHit(this);
+            FinalViolettFireball fireball = collision.gameObject.GetComponent<FinalViolettFireball>();
+            this.OnForceShieldHit(fireball, collision.contacts[0].point);
+            fireball.OnSpidernessForceShieldHit(this);
         }
     }
 
