@@ -537,13 +537,13 @@ public class FinalViolettController : MonoBehaviour
 			// castTime advances by dt times the curve value at its current progress;
 			// currentCastTime follows at 10·dt, and its progress sets the pose at up to 0.7 of the
 			// clip and the size of the fireball.
-			float num = Mathf.Clamp01(castTime / castLength);
-			castTime += Time.deltaTime * scene.violettBallCurve.Evaluate(num);
+			float castProgress = Mathf.Clamp01(castTime / castLength);
+			castTime += Time.deltaTime * scene.violettBallCurve.Evaluate(castProgress);
 			currentCastTime = Mathf.Lerp(currentCastTime, castTime, Time.deltaTime * 10f);
-			num = Mathf.Clamp01(currentCastTime / castLength);
-			castState.normalizedTime = num * 0.7f;
+			castProgress = Mathf.Clamp01(currentCastTime / castLength);
+			castState.normalizedTime = castProgress * 0.7f;
 			violettAnim.Sample();
-			fireball.OnCastUpdate(num);
+			fireball.OnCastUpdate(castProgress);
 			if (!(castTime > castLength))
 			{
 				break;
@@ -711,15 +711,15 @@ public class FinalViolettController : MonoBehaviour
 	/// </summary>
 	public bool CanMove()
 	{
-		float num = (Platform.InputManagerScript.UseMouseAndKeyboard ? 0.4f : 0.9f);
-		float num2 = (Platform.InputManagerScript.UseMouseAndKeyboard ? 0.5f : 0.9f);
-		bool num3 = state == State.Idle || (state == State.WalkingIn && waitForEndState.normalizedTime <= num && waitForEndState.normalizedTime > 0f) || (state == State.WalkingOut && waitForEndState.normalizedTime >= num2);
-		if (!num3 && state == State.GrowPlant && scene.currentPlant != null)
+		float walkInLimit = (Platform.InputManagerScript.UseMouseAndKeyboard ? 0.4f : 0.9f);
+		float walkOutLimit = (Platform.InputManagerScript.UseMouseAndKeyboard ? 0.5f : 0.9f);
+		bool canMove = state == State.Idle || (state == State.WalkingIn && waitForEndState.normalizedTime <= walkInLimit && waitForEndState.normalizedTime > 0f) || (state == State.WalkingOut && waitForEndState.normalizedTime >= walkOutLimit);
+		if (!canMove && state == State.GrowPlant && scene.currentPlant != null)
 		{
 			scene.currentPlant.CancelGrowth();
-			num3 |= true;
+			canMove |= true;
 		}
-		return num3;
+		return canMove;
 	}
 
 	/// <summary>
@@ -736,13 +736,13 @@ public class FinalViolettController : MonoBehaviour
 		{
 			return false;
 		}
-		bool flag = state == State.Idle;
-		if (!flag && state == State.GrowPlant && scene.currentPlant != null)
+		bool canSetShield = state == State.Idle;
+		if (!canSetShield && state == State.GrowPlant && scene.currentPlant != null)
 		{
 			scene.currentPlant.CancelGrowth();
-			flag |= true;
+			canSetShield |= true;
 		}
-		return flag;
+		return canSetShield;
 	}
 
 	public void UpdateGrowth(float normTime)
@@ -773,11 +773,11 @@ public class FinalViolettController : MonoBehaviour
 			fireball.OnBeginCast();
 			fireball.OnCastUpdate(0f);
 			SetSpellActive(active: true);
-			Vector3 vector = base.transform.position + FireballSocket;
-			Vector3 position = Camera.main.WorldToScreenPoint(vector);
-			position.z = scene.spiderCtrl.transform.position.z - Camera.main.transform.position.z;
-			vector = Camera.main.ScreenToWorldPoint(position);
-			fireball.transform.position = vector;
+			Vector3 fireballPosition = base.transform.position + FireballSocket;
+			Vector3 screenPosition = Camera.main.WorldToScreenPoint(fireballPosition);
+			screenPosition.z = scene.spiderCtrl.transform.position.z - Camera.main.transform.position.z;
+			fireballPosition = Camera.main.ScreenToWorldPoint(screenPosition);
+			fireball.transform.position = fireballPosition;
 		}
 	}
 
@@ -878,19 +878,19 @@ public class FinalViolettController : MonoBehaviour
 	/// </summary>
 	protected void OnViolettHit(FinalSpidernessFireball fireball, Vector3 position, float power)
 	{
-		GameObject obj = Object.Instantiate(hitExplosion.gameObject, Vector3.zero, hitExplosion.transform.rotation);
-		int num = Mathf.CeilToInt(power * scene.violettHitWeight);
-		scene.IncPower(FinalScene.powerVitality, -num);
+		GameObject explosion = Object.Instantiate(hitExplosion.gameObject, Vector3.zero, hitExplosion.transform.rotation);
+		int damage = Mathf.CeilToInt(power * scene.violettHitWeight);
+		scene.IncPower(FinalScene.powerVitality, -damage);
 		if (DebuggerLog.FinalScene)
 		{
-			Debug.Log("VIOLETT DAMAGE " + num + ", total: " + scene.GetPower(FinalScene.powerVitality));
+			Debug.Log("VIOLETT DAMAGE " + damage + ", total: " + scene.GetPower(FinalScene.powerVitality));
 		}
 		if (scene.GetPower(FinalScene.powerVitality) <= 0 && DebuggerLog.FinalScene)
 		{
 			Debug.Log("Violett killed by Her Spiderness");
 		}
-		obj.SetActive(value: true);
-		obj.GetComponent<HitExplosion>().Show(position, 0.2f * power, base.transform.position.z);
+		explosion.SetActive(value: true);
+		explosion.GetComponent<HitExplosion>().Show(position, 0.2f * power, base.transform.position.z);
 	}
 
 	/// <summary>
@@ -927,9 +927,9 @@ public class FinalViolettController : MonoBehaviour
 			violettAnim.Blend(waitForEndState.name, 0f, 0.1f);
 			break;
 		}
-		FinalSpidernessFireball component = collision.gameObject.GetComponent<FinalSpidernessFireball>();
-		OnViolettHit(component, collision.contacts[0].point, 1.5f);
-		component.OnViolettHit(this);
+		FinalSpidernessFireball spiderFireball = collision.gameObject.GetComponent<FinalSpidernessFireball>();
+		OnViolettHit(spiderFireball, collision.contacts[0].point, 1.5f);
+		spiderFireball.OnViolettHit(this);
 		BallExplode();
 	}
 }
