@@ -46,30 +46,30 @@ public class Door : MonoBehaviour
 
 	private void AddTrigger(string tag, DoorTriggerReceiver doorTrigger)
 	{
-		List<DoorTriggerReceiver> value;
-		if (!doorPaths.TryGetValue(tag, out value))
+		List<DoorTriggerReceiver> path;
+		if (!doorPaths.TryGetValue(tag, out path))
 		{
-			value = new List<DoorTriggerReceiver>();
-			doorPaths.Add(tag, value);
+			path = new List<DoorTriggerReceiver>();
+			doorPaths.Add(tag, path);
 		}
-		value.Add(doorTrigger);
-		if (value.Count > longestPath)
+		path.Add(doorTrigger);
+		if (path.Count > longestPath)
 		{
 			// Keeps only the newest longestPath entries; for example, with longestPath 3 a fourth
 			// entry drops the oldest one.
-			value.RemoveRange(0, value.Count - longestPath);
+			path.RemoveRange(0, path.Count - longestPath);
 		}
 	}
 
 	private bool CompareTriggerPath(List<DoorTriggerReceiver> list, DoorTriggerReceiver[] compareTo)
 	{
-		int num = compareTo.Length;
+		int pathLength = compareTo.Length;
 		// Aligns compareTo with the end of list: for history [C, A, B] and path [A, B] the offset
 		// is 1, and entries 1 and 2 are compared; HitTest ensures list is long enough.
-		int num2 = list.Count - num;
-		for (int i = 0; i < num; i++)
+		int offset = list.Count - pathLength;
+		for (int i = 0; i < pathLength; i++)
 		{
-			if (compareTo[i] != list[i + num2])
+			if (compareTo[i] != list[i + offset])
 			{
 				return false;
 			}
@@ -80,14 +80,14 @@ public class Door : MonoBehaviour
 	private bool HitTest(string tag, out int index)
 	{
 		index = -1;
-		List<DoorTriggerReceiver> value = null;
-		if (!doorPaths.TryGetValue(tag, out value))
+		List<DoorTriggerReceiver> path = null;
+		if (!doorPaths.TryGetValue(tag, out path))
 		{
 			return false;
 		}
 		for (int i = 0; i < triggers.Length; i++)
 		{
-			if (triggers[i].tag == tag && value.Count >= triggers[i].entities.Length && CompareTriggerPath(value, triggers[i].entities))
+			if (triggers[i].tag == tag && path.Count >= triggers[i].entities.Length && CompareTriggerPath(path, triggers[i].entities))
 			{
 				index = i;
 				return true;
