@@ -24,8 +24,7 @@ public class Door : MonoBehaviour
 	{
 		longestPath = 0;
 		doorPaths = new Dictionary<string, List<DoorTriggerReceiver>>();
-		TriggerList[] array = triggers;
-		foreach (TriggerList triggerList in array)
+		foreach (TriggerList triggerList in triggers)
 		{
 			if (triggerList.entities.Length > longestPath)
 			{
@@ -37,8 +36,7 @@ public class Door : MonoBehaviour
 	private void Reset()
 	{
 		receivers = base.transform.GetComponentsInChildren<DoorTriggerReceiver>();
-		DoorTriggerReceiver[] array = receivers;
-		foreach (DoorTriggerReceiver doorTriggerReceiver in array)
+		foreach (DoorTriggerReceiver doorTriggerReceiver in receivers)
 		{
 			doorTriggerReceiver.door = this;
 		}
