@@ -545,14 +545,14 @@ public class AdventureScene : BaseAdventureItem
     {
         if (DebuggerLog.AdventureScene)
             Debug.Log("Current quality: " + QualitySettings.names[QualitySettings.GetQualityLevel()] + " = " + QualitySettings.GetQualityLevel());
-        MonoBehaviour bloom = (MonoBehaviour)((object)GetComponent("Bloom"));
-        MonoBehaviour sunShafts = (MonoBehaviour)((object)GetComponent("SunShafts"));
+        MonoBehaviour bloom = (MonoBehaviour)GetComponent("Bloom");
+        MonoBehaviour sunShafts = (MonoBehaviour)GetComponent("SunShafts");
         if (bloom != null)
             bloom.enabled = false;
-        MonoBehaviour antialiasing = (MonoBehaviour)((object)GetComponent("AntialiasingAsPostEffect"));
+        MonoBehaviour antialiasing = (MonoBehaviour)GetComponent("AntialiasingAsPostEffect");
         if (antialiasing != null)
             antialiasing.enabled = false;
-        MonoBehaviour fastbloom = (MonoBehaviour)((object)GetComponent("FastBloom"));
+        MonoBehaviour fastbloom = (MonoBehaviour)GetComponent("FastBloom");
         if (fastbloom != null)
             fastbloom.enabled = false;
 
@@ -604,7 +604,7 @@ public class AdventureScene : BaseAdventureItem
         Camera.main.transparencySortMode = transparencySortMode;
       
         if (gameUI == null)        
-            gameUI = (SuperGui)((Component)FindObjectOfType(typeof(SuperGui)));        
+            gameUI = (SuperGui)FindObjectOfType(typeof(SuperGui));        
     }
 
     /// <summary>
@@ -714,7 +714,7 @@ public class AdventureScene : BaseAdventureItem
 
         adventureCamera.Initialize();
 
-        MonoBehaviour sunShafts = (MonoBehaviour)((object)GetComponent("SunShafts"));
+        MonoBehaviour sunShafts = (MonoBehaviour)GetComponent("SunShafts");
         if (sunShafts != null)
             sunShafts.enabled = false;
     }
