@@ -309,7 +309,7 @@ public class AdventureScene : BaseAdventureItem
     /// </summary>
     public void SetAchievement(string s, int id)
     {
-        if (id < 1 || id >= 24)
+        if (id < 1 || id >= (int)AchievementType.Last)
         {
             Debug.LogWarning("Achievement id out of range: " + id);
             return;
@@ -1475,23 +1475,23 @@ public class AdventureScene : BaseAdventureItem
         }
 
         if (managerScript.AirPower * 2 >= 71)
-            Instance.SetAchievement(string.Empty, 18);
+            Instance.SetAchievement(string.Empty, (int)AchievementType.CzeladnikMocyPowietrza);
         if (managerScript.FloraPower * 2 >= 71)
-            Instance.SetAchievement(string.Empty, 16);
+            Instance.SetAchievement(string.Empty, (int)AchievementType.CzeladnikMocyZiemii);
         if (managerScript.WaterPower * 2 >= 71)
-            Instance.SetAchievement(string.Empty, 17);
+            Instance.SetAchievement(string.Empty, (int)AchievementType.CzeladnikMocyWody);
         if ((managerScript.AirPower + managerScript.WaterPower + managerScript.FloraPower) * 2 >= 213)
-            Instance.SetAchievement(string.Empty, 19);
+            Instance.SetAchievement(string.Empty, (int)AchievementType.CzeladnikZywiolow);
         if (managerScript.AirPower >= Mathf.FloorToInt(63.9f))
-            Instance.SetAchievement(string.Empty, 14);
+            Instance.SetAchievement(string.Empty, (int)AchievementType.WladcaMocyPowietrza);
         if (managerScript.FloraPower >= Mathf.FloorToInt(63.9f))
-            Instance.SetAchievement(string.Empty, 12);
+            Instance.SetAchievement(string.Empty, (int)AchievementType.WladcaMocyZiemii);
         if (managerScript.WaterPower >= Mathf.FloorToInt(63.9f))
-            Instance.SetAchievement(string.Empty, 13);
+            Instance.SetAchievement(string.Empty, (int)AchievementType.WladcaMocyWody);
         if (managerScript.AirPower + managerScript.WaterPower + managerScript.FloraPower >= Mathf.FloorToInt(191.7f))
-            Instance.SetAchievement(string.Empty, 15);
+            Instance.SetAchievement(string.Empty, (int)AchievementType.WladcaZywiolow);
         if (managerScript.AirPower + managerScript.WaterPower + managerScript.FloraPower >= 212)
-            Instance.SetAchievement(string.Empty, 7);
+            Instance.SetAchievement(string.Empty, (int)AchievementType.MocyPrzybywaj);
     }
 
     /// <summary>
@@ -1525,7 +1525,7 @@ public class AdventureScene : BaseAdventureItem
         this.SetupPower(powerType, p + val);
 
         AdventureManager.PowerMask mask = (AdventureManager.PowerMask)(1 << (int)powerType);
-        if ((managerScript.medalion & mask) == (AdventureManager.PowerMask)(0))
+        if ((managerScript.medalion & mask) == AdventureManager.PowerMask.None)
         {
             switch (powerType)
             {
