@@ -65,7 +65,7 @@ public class FlyingPage : MonoBehaviour
 
 					if(ViolettPlayerPrefs.AllBestiaryPagesUnlocked())
 					{
-						AdventureScene.Instance.SetAchievement(string.Empty, 2);
+						AdventureScene.Instance.SetAchievement(string.Empty, (int)AchievementType.SkompletujBestiariusz);
 					}
 				}
 
