@@ -178,7 +178,7 @@ public class CzajnikZaparzacz : AdventureItem
 
 			if(AdventureManager.Instance.GetVariable(402) == 12) {
 				oko.RemoveTargetViolett("", 0);
-				AdventureScene.Instance.SetAchievement("", 1);
+				AdventureScene.Instance.SetAchievement("", (int)AchievementType.MuchaUwieziona);
 			} else {
 				
 				AdventureManager.Instance.SetVariable(30150, 2);
