@@ -302,17 +302,17 @@ public class ZegarScene : AdventureScene
 		// A saved value of 7, which StateToString shows as "Opened", adds the hole to
 		// NonLockedHoles; variables 1628, 1629 and 1630 stand for holes 0, 1 and 2.
 		int holeLocked = AdventureManager.Instance.GetVariable(1628);
-		if (holeLocked == 7)
+		if (holeLocked == AdventureItemState.Opened)
 		{
 			NonLockedHoles.Add(0);
 		}
 		holeLocked = AdventureManager.Instance.GetVariable(1629);
-		if (holeLocked == 7)
+		if (holeLocked == AdventureItemState.Opened)
 		{
 			NonLockedHoles.Add(1);
 		}
 		holeLocked = AdventureManager.Instance.GetVariable(1630);
-		if (holeLocked == 7)
+		if (holeLocked == AdventureItemState.Opened)
 		{
 			NonLockedHoles.Add(2);
 		}
@@ -484,10 +484,10 @@ public class ZegarScene : AdventureScene
 
 		// By StateToString's names: cork 1 and cork 6 Invisible, cork 5 Taken. Cork 5 is reset to
 		// Spawned (1) and cutscene 89 replays.
-		bool cond1 = (cork1State == 3 && cork5State == 4 && cork6State == 3);
+		bool cond1 = (cork1State == AdventureItemState.Invisible && cork5State == AdventureItemState.Taken && cork6State == AdventureItemState.Invisible);
 		if (cond1)
 		{
-			AdventureManager.Instance.SetVariable(1607, 1);
+			AdventureManager.Instance.SetVariable(1607, AdventureItemState.Spawned);
 			AdventureScene.Instance.PlayCutscene(89, true);
 		}
 		else
@@ -495,10 +495,10 @@ public class ZegarScene : AdventureScene
 			// Checked only when the first case fails: cork 1 and cork 6 Invisible, cork 5 anything
 			// but Spawned. Cork 6 becomes Taken (4), cutscene 88 plays and the working ant is
 			// told. If neither case matches, nothing changes.
-			bool cond2 = (cork1State == 3 && (cork5State != 1) && cork6State == 3);
+			bool cond2 = (cork1State == AdventureItemState.Invisible && (cork5State != AdventureItemState.Spawned) && cork6State == AdventureItemState.Invisible);
 			if (cond2)
 			{
-				AdventureManager.Instance.SetVariable(1608, 4);
+				AdventureManager.Instance.SetVariable(1608, AdventureItemState.Taken);
 				AdventureScene.Instance.PlayCutscene(88, true);
 				WorkingAnt.OnTryRepairSave();
 			}
