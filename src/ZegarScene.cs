@@ -144,13 +144,13 @@ public class ZegarScene : AdventureScene
 	/// </summary>
 	public int GetRandomUnlockedHole()
 	{
-		int val = -1;
+		int hole = -1;
 		if (NonLockedHoles.Count > 0)
 		{
-			val = Random.Range(0, NonLockedHoles.Count);
-			val = NonLockedHoles[val];
+			hole = Random.Range(0, NonLockedHoles.Count);
+			hole = NonLockedHoles[hole];
 		}
-		return val;
+		return hole;
 	}
 	
 	/// <summary>
@@ -278,9 +278,9 @@ public class ZegarScene : AdventureScene
 		}
 		else
 		{
-			Vector3 vector3 = KeyHints.transform.position;
-			vector3.Set(KeyHints.transform.position.x, 155, KeyHints.transform.position.z);
-			KeyHints.transform.position = vector3;
+			Vector3 position = KeyHints.transform.position;
+			position.Set(KeyHints.transform.position.x, 155, KeyHints.transform.position.z);
+			KeyHints.transform.position = position;
 		}
 
 		// Restores the footbridge blackberries flag from its saved field in variable 30270.
@@ -301,18 +301,18 @@ public class ZegarScene : AdventureScene
 
 		// A saved value of 7, which StateToString shows as "Opened", adds the hole to
 		// NonLockedHoles; variables 1628, 1629 and 1630 stand for holes 0, 1 and 2.
-		int holeLocked = AdventureManager.Instance.GetVariable(1628);
-		if (holeLocked == AdventureItemState.Opened)
+		int holeState = AdventureManager.Instance.GetVariable(1628);
+		if (holeState == AdventureItemState.Opened)
 		{
 			NonLockedHoles.Add(0);
 		}
-		holeLocked = AdventureManager.Instance.GetVariable(1629);
-		if (holeLocked == AdventureItemState.Opened)
+		holeState = AdventureManager.Instance.GetVariable(1629);
+		if (holeState == AdventureItemState.Opened)
 		{
 			NonLockedHoles.Add(1);
 		}
-		holeLocked = AdventureManager.Instance.GetVariable(1630);
-		if (holeLocked == AdventureItemState.Opened)
+		holeState = AdventureManager.Instance.GetVariable(1630);
+		if (holeState == AdventureItemState.Opened)
 		{
 			NonLockedHoles.Add(2);
 		}
