@@ -284,7 +284,7 @@ public class ZegarScene : AdventureScene
 		}
 
 		// Restores the footbridge blackberries flag from its saved field in variable 30270.
-		m_BlackberriesAtFootbridge = AreStrawberriesGivenToCuckoo();
+		m_BlackberriesAtFootbridge = AreBlackberriesGivenToCuckoo();
 		// FootbridgeAnimation, LeftCone and RightCone each receive this scene through Init.
 		FootbridgeAnimation fba = Footbridge.GetComponent<FootbridgeAnimation>();
 		fba.Init(this);
@@ -516,7 +516,7 @@ public class ZegarScene : AdventureScene
 		return (val != 0);
 	}
 
-	public bool AreStrawberriesGivenToCuckoo()
+	public bool AreBlackberriesGivenToCuckoo()
 	{
 		int var = AdventureManager.Instance.GetVariable(30270);
 		int val = var & 0xf0;
