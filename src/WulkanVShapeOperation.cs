@@ -14,12 +14,12 @@ public class WulkanVShapeOperation : WayPointOperations
     {
         base.ExecuteOperations(mover);
         int variable = AdventureManager.Instance.GetVariable(item.ItemId);
-        if (variable == 20)
+        if (variable == AdventureItemState.Left)
         {
             leftOperation.ExecuteOperations(mover);
             return;
         }
-        if (variable == 21)
+        if (variable == AdventureItemState.Right)
         {
             rightOperation.ExecuteOperations(mover);
             return;
