@@ -61,7 +61,7 @@ public class PowerBallAdventureItem : AdventureItem {
     public void OnBallTaken(int param) {
         AdventureScene.Instance.IncPower(powerType, 1);
         // we're setting current ball as taken, so we won't create it again
-        AdventureManager.Instance.SetVariable(ItemId, 4);
+        AdventureManager.Instance.SetVariable(ItemId, AdventureItemState.Taken);
 
         gameObject.SetActive(false);
         // Variable 30141 guards cutscene 6, so the cutscene is queued only for the first such orb.
