@@ -44,7 +44,7 @@ public class MolusikNPC : AdventureNPC
 		// Posing runs before the per-state setup so that setup starts from the saved pose.
 		SetOnStartPosition();
 		
-		if((int)molState == 0)
+		if(molState == MolState.BawiSie)
 		{
 			idleBehaviour.StartIdle("Base");
 			GetComponent<Collider>().enabled = true;
@@ -81,7 +81,7 @@ public class MolusikNPC : AdventureNPC
 	//=======================================================================================
 	private void SetOnStartPosition()
 	{
-		if((int)molState == 0)
+		if(molState == MolState.BawiSie)
 		{
 			SetHint(AdventureItemHintIcon.Talk);
 			
@@ -122,7 +122,7 @@ public class MolusikNPC : AdventureNPC
 		AdventureManager.Instance.SetVariable(1203+moldId, (int)state);
 		
 		// For states other than BawiSie any running sound is left playing.
-		if((int)molState == 0 && molSfx.IsPlaying)
+		if(molState == MolState.BawiSie && molSfx.IsPlaying)
 		{
 			molSfx.ForceStop(true);
 		}
