@@ -171,7 +171,7 @@ public class PajakManager : MonoBehaviour
 		// pathId is cast straight to EnterDir, so 0 is East, 1 is West and 2 is North.
 		currDir = (EnterDir) pathId;
 
-		if((int) currDir == 0)//EAST
+		if(currDir == EnterDir.East)
 		{
 			int random = Random.Range(0, enter_east.Length);
 			spider.Deploy(enter_east[random], 0, EnterDir.East, false);
