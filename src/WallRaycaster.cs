@@ -18,7 +18,7 @@ public class WallRaycaster : MonoBehaviour
 	public GameObject HitPointGO;
 
 	/// <summary>
-	/// Same value as the literal passed to Physics.Raycast: only bit 31 is set, so only layer 31 is
+	/// Same value as the mask passed to Physics.Raycast: only bit 31 is set, so only layer 31 is
 	/// hit.
 	/// </summary>
 	public const int wallLayerMask = int.MinValue;
@@ -60,7 +60,7 @@ public class WallRaycaster : MonoBehaviour
 		bool flag = false;
 		walkPosition = Vector3.zero;
 		RaycastHit hitInfo;
-		if (Physics.Raycast(tr.position, padDir, out hitInfo, rayDistance, -2147483648))
+		if (Physics.Raycast(tr.position, padDir, out hitInfo, rayDistance, 1 << GlobalLayers.Wall))
 		{
 			WallContainer wallContainer = WallManager.Instance.GetWallContainer(hitInfo.collider);
 			lastWallContainer = wallContainer;
