@@ -57,7 +57,7 @@ public class WallRaycaster : MonoBehaviour
 	/// </summary>
 	public bool Raycast(out Vector3 walkPosition, Vector3 padDir)
 	{
-		bool flag = false;
+		bool slid = false;
 		walkPosition = Vector3.zero;
 		RaycastHit hitInfo;
 		if (Physics.Raycast(tr.position, padDir, out hitInfo, rayDistance, 1 << GlobalLayers.Wall))
@@ -99,19 +99,19 @@ public class WallRaycaster : MonoBehaviour
 			{
 				b = polygon.points[point + 1];
 			}
-			Vector3 normalized = (b - a).normalized;
-			lastNormal = normalized;
+			Vector3 segmentDir = (b - a).normalized;
+			lastNormal = segmentDir;
 			// The sign of the dot product between the segment direction and padDir picks the slide
-			// direction (num2 = +1 forward along the points, -1 backward). A magnitude below 0.1
+			// direction (slideDir = +1 forward along the points, -1 backward). A magnitude below 0.1
 			// means nearly head-on, so the character just walks to the closest point on the
 			// segment.
-			float num = Vector3.Dot(normalized, padDir);
-			lastDot = num;
-			int num2 = ((num > 0f) ? 1 : (-1));
+			float dot = Vector3.Dot(segmentDir, padDir);
+			lastDot = dot;
+			int slideDir = ((dot > 0f) ? 1 : (-1));
 			path.Add(tr.position);
 			Vector3 position = tr.position;
 			lastHitPoint = GetClosestPointOnLineSegment(a, b, hitInfo.point);
-			if (Mathf.Abs(num) < 0.1f)
+			if (Mathf.Abs(dot) < 0.1f)
 			{
 				path.Clear();
 				path.Add(lastHitPoint);
@@ -120,43 +120,43 @@ public class WallRaycaster : MonoBehaviour
 			}
 			// The slide budget is the limit minus the distance to the hit; a limit of 1 with a hit
 			// 0.3 away leaves 0.7 to spend along the wall.
-			float num3 = Vector3.Distance(tr.position, hitInfo.point);
-			float num4 = wallRayDistanceLimit - num3;
+			float distance = Vector3.Distance(tr.position, hitInfo.point);
+			float budget = wallRayDistanceLimit - distance;
 			Vector3 from = lastHitPoint;
 			Vector3 to = Vector3.zero;
-			int num5 = point;
-			// num5 is the first corner reached: the segment's end point when sliding forward, or
+			int corner = point;
+			// corner is the first corner reached: the segment's end point when sliding forward, or
 			// its start point when sliding back; -1 marks running off the end of an open outline.
-			if (num > 0f)
+			if (dot > 0f)
 			{
-				num5 = (point + 1) % polygon.points.Count;
-				if (num5 == 0 && !lastWallContainer.polygons[lastPolygon].isClosed)
+				corner = (point + 1) % polygon.points.Count;
+				if (corner == 0 && !lastWallContainer.polygons[lastPolygon].isClosed)
 				{
-					num5 = -1;
+					corner = -1;
 				}
 			}
-			else if (num5 == 0 && !lastWallContainer.polygons[lastPolygon].isClosed)
+			else if (corner == 0 && !lastWallContainer.polygons[lastPolygon].isClosed)
 			{
-				num5 = -1;
+				corner = -1;
 			}
-			if (num4 > 0f)
+			if (budget > 0f)
 			{
-				if (num5 == -1)
+				if (corner == -1)
 				{
 					// Off the open end, the target is the end point pushed half of rayDistance
 					// further, away from the hit.
 					walkPosition = polygon.points[point] + (polygon.points[point] - lastHitPoint).normalized * rayDistance * 0.5f;
 					return true;
 				}
-				flag = true;
+				slid = true;
 				path.Add(from);
-				to = polygon.points[num5];
-				num3 = Vector3.Distance(from, to);
+				to = polygon.points[corner];
+				distance = Vector3.Distance(from, to);
 				// If the budget runs out before the corner, the point is interpolated; 0.7 left
 				// with a corner 1.4 away stops halfway.
-				if (num3 >= num4)
+				if (distance >= budget)
 				{
-					Vector3 end = Vector3.Lerp(lastHitPoint, to, num4 / num3);
+					Vector3 end = Vector3.Lerp(lastHitPoint, to, budget / distance);
 					// A dot below 0.1 means that, seen from the character, the new point lies
 					// sideways or behind relative to the hit, so the slide stops at the last
 					// accepted point.
@@ -177,30 +177,30 @@ public class WallRaycaster : MonoBehaviour
 					path.Add(to);
 					from = to;
 				}
-				num4 -= num3;
+				budget -= distance;
 			}
 			else
 			{
 				// When the hit is farther than the limit, the character walks only limit divided
 				// by distance of the way toward it.
-				path.Add(Vector3.Lerp(tr.position, hitInfo.point, wallRayDistanceLimit / num3));
+				path.Add(Vector3.Lerp(tr.position, hitInfo.point, wallRayDistanceLimit / distance));
 			}
-			// Moves corner to corner in direction num2 until the budget is spent; at an open end
+			// Moves corner to corner in direction slideDir until the budget is spent; at an open end
 			// the last point is pushed half of rayDistance outward.
-			while (num4 > 0f)
+			while (budget > 0f)
 			{
-				int nextIndex = GetNextIndex(num5 + num2, polygon.points.Count);
+				int nextIndex = GetNextIndex(corner + slideDir, polygon.points.Count);
 				if (nextIndex == -1)
 				{
-					int nextIndex2 = GetNextIndex(num5 - num2, polygon.points.Count);
+					int nextIndex2 = GetNextIndex(corner - slideDir, polygon.points.Count);
 					path[path.Count - 1] += (path[path.Count - 1] - polygon.points[nextIndex2]).normalized * rayDistance * 0.5f;
 					break;
 				}
 				to = polygon.points[nextIndex];
-				num3 = Vector3.Distance(from, to);
-				if (num3 > num4)
+				distance = Vector3.Distance(from, to);
+				if (distance > budget)
 				{
-					Vector3 end2 = Vector3.Lerp(from, to, num4 / num3);
+					Vector3 end2 = Vector3.Lerp(from, to, budget / distance);
 					if (Vector3.Dot((tr.position - end2).normalized, (tr.position - lastHitPoint).normalized) < 0.1f)
 					{
 						walkPosition = path[path.Count - 1];
@@ -217,9 +217,9 @@ public class WallRaycaster : MonoBehaviour
 					}
 					path.Add(to);
 					from = to;
-					num5 = nextIndex;
+					corner = nextIndex;
 				}
-				num4 -= num3;
+				budget -= distance;
 			}
 		}
 		else
@@ -230,7 +230,7 @@ public class WallRaycaster : MonoBehaviour
 		{
 			walkPosition = path[path.Count - 1];
 		}
-		return flag;
+		return slid;
 	}
 
 	/// <summary>
@@ -239,20 +239,20 @@ public class WallRaycaster : MonoBehaviour
 	/// </summary>
 	public static Vector3 GetClosestPointOnLineSegment(Vector3 A, Vector3 B, Vector3 P)
 	{
-		Vector3 vector = P - A;
-		Vector3 vector2 = B - A;
-		float sqrMagnitude = vector2.sqrMagnitude;
-		float num = Vector3.Dot(vector, vector2);
-		float num2 = num / sqrMagnitude;
-		if (num2 < 0f)
+		Vector3 ap = P - A;
+		Vector3 ab = B - A;
+		float sqrMagnitude = ab.sqrMagnitude;
+		float num = Vector3.Dot(ap, ab);
+		float t = num / sqrMagnitude;
+		if (t < 0f)
 		{
 			return A;
 		}
-		if (num2 > 1f)
+		if (t > 1f)
 		{
 			return B;
 		}
-		return A + vector2 * num2;
+		return A + ab * t;
 	}
 
 	/// <summary>
