@@ -53,12 +53,12 @@ public class MenuScreen_1 : MenuScreen
 		base.Initialize();
 		// Indices 0 to 5 follow the first six Buttons members: NewGame, LoadGame, GameLog,
 		// Options, Credits, Continue.
-		this.button[0].OnClick += new OnButtonClick(this.Button_NewGame);
-		this.button[1].OnClick += new OnButtonClick(this.Button_LoadGame);
-		this.button[2].OnClick += new OnButtonClick(this.Button_GameLog);
-		this.button[3].OnClick += new OnButtonClick(this.Button_Options);
-		this.button[4].OnClick += new OnButtonClick(this.Button_Credits);
-		this.button[5].OnClick += new OnButtonClick(this.Button_ContinueGame);
+		this.button[(int)Buttons.NewGame].OnClick += new OnButtonClick(this.Button_NewGame);
+		this.button[(int)Buttons.LoadGame].OnClick += new OnButtonClick(this.Button_LoadGame);
+		this.button[(int)Buttons.GameLog].OnClick += new OnButtonClick(this.Button_GameLog);
+		this.button[(int)Buttons.Options].OnClick += new OnButtonClick(this.Button_Options);
+		this.button[(int)Buttons.Credits].OnClick += new OnButtonClick(this.Button_Credits);
+		this.button[(int)Buttons.Continue].OnClick += new OnButtonClick(this.Button_ContinueGame);
 	}
 	public override void OnEnter()
 	{
@@ -246,14 +246,14 @@ public class MenuScreen_1 : MenuScreen
 		{
 			// With continue shown the button group sits at y 0; without it, the group is moved to
 			// y 2.
-			this.button[5].SetActive(true);
+			this.button[(int)Buttons.Continue].SetActive(true);
 			Vector3 localPosition = this.buttonCenter.transform.localPosition;
 			localPosition.y = 0f;
 			this.buttonCenter.transform.localPosition = localPosition;
 		}
 		else
 		{
-			this.button[5].SetActive(false);
+			this.button[(int)Buttons.Continue].SetActive(false);
 			Vector3 localPosition2 = this.buttonCenter.transform.localPosition;
 			localPosition2.y = 2f;
 			this.buttonCenter.transform.localPosition = localPosition2;
