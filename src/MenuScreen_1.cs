@@ -234,15 +234,15 @@ public class MenuScreen_1 : MenuScreen
 	public void CheckButtons()
 	{
 		this.buyFullVersionCenter.SetActive(false);
-		bool flag = false;
+		bool canContinue = false;
 		// The slot must be below both the SaveGames length and 100, and the inner test adds that
 		// it is not negative, exists and is not virtual. For example, a slot of -1 passes this
-		// check but leaves flag false.
+		// check but leaves canContinue false.
 		if (ViolettPlayerPrefs.LastSaveGameSlot < this.menuScene.SaveGames.Length && ViolettPlayerPrefs.LastSaveGameSlot < 100)
 		{
-			flag = (ViolettPlayerPrefs.LastSaveGameSlot >= 0 && this.menuScene.SaveGames[ViolettPlayerPrefs.LastSaveGameSlot].exists && !this.menuScene.SaveGames[ViolettPlayerPrefs.LastSaveGameSlot].isVirtual);
+			canContinue = (ViolettPlayerPrefs.LastSaveGameSlot >= 0 && this.menuScene.SaveGames[ViolettPlayerPrefs.LastSaveGameSlot].exists && !this.menuScene.SaveGames[ViolettPlayerPrefs.LastSaveGameSlot].isVirtual);
 		}
-		if (flag)
+		if (canContinue)
 		{
 			// With continue shown the button group sits at y 0; without it, the group is moved to
 			// y 2.
