@@ -198,7 +198,6 @@ public class MenuScreen_1 : MenuScreen
 			// LoadGame receives. This button is shown only when CheckButtons has found that slot
 			// in range, existing and not virtual.
 			int index = this.menuScene.SaveGames[ViolettPlayerPrefs.LastSaveGameSlot].index;
-			index = this.menuScene.SaveGames[ViolettPlayerPrefs.LastSaveGameSlot].index;
 			AdventureManager.Instance.LoadGame(index, -1);
 			this.ChangeScreenAfter(ViolettMenuScene.MenuScreens.Loading);
 		}
