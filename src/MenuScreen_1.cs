@@ -101,12 +101,12 @@ public class MenuScreen_1 : MenuScreen
 	private void Instance_Finished(int id)
 	{
 		// The handler unsubscribes itself, so it runs once per animation that it was attached to.
-		global::Animate.Instance.Finished -= new AnimateEventHandler(this.Instance_Finished);
+		Animate.Instance.Finished -= new AnimateEventHandler(this.Instance_Finished);
 		this.menuScene.EnableInput();
 	}
 	private void Instance_FinishedToMenu(int id)
 	{
-		global::Animate.Instance.Finished -= new AnimateEventHandler(this.Instance_FinishedToMenu);
+		Animate.Instance.Finished -= new AnimateEventHandler(this.Instance_FinishedToMenu);
 		this.menuScene.EnableInput();
 		// After the prompt closes, the main button list and the saved focus index are restored.
 		GamePadManager.Instance.AllowedButtons = this.AllowedGamePadButtons;
@@ -137,8 +137,8 @@ public class MenuScreen_1 : MenuScreen
 		// Input stays disabled until showMenu finishes; the handler is subscribed before
 		// StartKeyFrame so the Finished event is caught.
 		this.menuScene.DisableInput();
-		global::Animate.Instance.Finished += new AnimateEventHandler(this.Instance_FinishedToMenu);
-		global::Animate.Instance.StartKeyFrame(this.showMenu);
+		Animate.Instance.Finished += new AnimateEventHandler(this.Instance_FinishedToMenu);
+		Animate.Instance.StartKeyFrame(this.showMenu);
 		this.exitMenuOpened = false;
 	}
 	public void Button_NewGame(InputPhase inputPhase, ButtonBase button)
