@@ -62,56 +62,56 @@ public class BaseDetector : MonoBehaviour
 		Vector3 forward = itemByTag.transform.forward;
 		forward.y = 0f;
 		forward.Normalize();
-		float num = Vector3.Dot(forward2D, forward);
+		float direction = Vector3.Dot(forward2D, forward);
 		// The mode test covers all three values, so this reduces to the hero's facing passing
 		// angleRange.
-		bool flag = num > angleRange && (mode == DetectorMode.PositionOnly || mode == DetectorMode.Both || mode == DetectorMode.WalkDir);
+		bool detected = direction > angleRange && (mode == DetectorMode.PositionOnly || mode == DetectorMode.Both || mode == DetectorMode.WalkDir);
 		if (mode == DetectorMode.WalkDir && showDebug)
 		{
-			Debug.Log("Collider with: " + other.name + ", dir : " + num, other);
+			Debug.Log("Collider with: " + other.name + ", dir : " + direction, other);
 		}
 		string msg = string.Empty;
 		bool fromGamePad = false;
 		float x = Platform.InputManagerScript.movement.x;
-		float num2 = Platform.InputManagerScript.movement.y;
+		float y = Platform.InputManagerScript.movement.y;
 		if (!InputManager.AllowGamePad)
 		{
 			x = 0f;
-			num2 = 0f;
+			y = 0f;
 		}
 		// With the stick moved, PositionOnly judges the stick instead of the facing, Both needs
 		// facing and stick to pass, and WalkDir ignores the stick.
-		if (!Mathf.Approximately(x, 0f) || !Mathf.Approximately(num2, 0f))
+		if (!Mathf.Approximately(x, 0f) || !Mathf.Approximately(y, 0f))
 		{
 			if (mode != DetectorMode.WalkDir)
 			{
 				// Stick y maps to world z, so the stick is compared in world axes.
-				Vector3 normalized = new Vector3(x, 0f, num2).normalized;
-				num = Vector3.Dot(normalized, forward2D);
-				bool num3 = flag;
-				flag = num > angleRange;
+				Vector3 stickDir = new Vector3(x, 0f, y).normalized;
+				direction = Vector3.Dot(stickDir, forward2D);
+				bool facingPassed = detected;
+				detected = direction > angleRange;
 				if (mode == DetectorMode.Both)
 				{
-					flag = flag && num3;
+					detected = detected && facingPassed;
 				}
-				fromGamePad = flag;
+				fromGamePad = detected;
 				if (showDebug)
 				{
-					Debug.Log("Collider with: " + other.name + ", dir : " + num + ", gamepad " + normalized + ", forward " + forward2D + " , ok " + flag, other);
-					msg = "Collider with: " + other.name + ", dir : " + num + ", gamepad " + normalized + ", forward " + forward2D;
+					Debug.Log("Collider with: " + other.name + ", dir : " + direction + ", gamepad " + stickDir + ", forward " + forward2D + " , ok " + detected, other);
+					msg = "Collider with: " + other.name + ", dir : " + direction + ", gamepad " + stickDir + ", forward " + forward2D;
 				}
 			}
 		}
 		else if (mode == DetectorMode.Both)
 		{
 			// With the stick idle, Both can never fire.
-			flag = false;
+			detected = false;
 		}
-		if (flag && evaluator != null)
+		if (detected && evaluator != null)
 		{
-			flag = evaluator.CheckRequirements();
+			detected = evaluator.CheckRequirements();
 		}
-		if (flag && AdventureScene.Instance.CurrentHero.NPCController.allowGamePadCtrl && OnDetected(fromGamePad, num))
+		if (detected && AdventureScene.Instance.CurrentHero.NPCController.allowGamePadCtrl && OnDetected(fromGamePad, direction))
 		{
 			Debug.LogWarning(msg);
 			if (BlockNPCOnCutscene)
