@@ -124,7 +124,7 @@ public class Elevator : AttachedToObject
 			{
 				this.currentTime = this.durationTime;
 			}
-			float num = Mathf.InverseLerp(0f, this.durationTime, this.currentTime);
+			float progress = Mathf.InverseLerp(0f, this.durationTime, this.currentTime);
 			string name = "Winda_w_dol";
 			if (this.state == ElevatorState.GoingUp)
 			{
@@ -133,28 +133,28 @@ public class Elevator : AttachedToObject
 			// Progress is the clip's own playback time over its length. Example: with a 4 s clip
 			// at 1 s going down, progress is 0.25 and the scale is Lerp(1.9125, 0.85, 0.25) =
 			// 1.646875.
-			num = this.Anim[name].time / this.Anim[name].length;
+			progress = this.Anim[name].time / this.Anim[name].length;
 			if (this.state == ElevatorState.GoingDown)
 			{
-				float num2 = Mathf.Lerp(this.upScale, this.downScale, num);
+				float violettScale = Mathf.Lerp(this.upScale, this.downScale, progress);
 				// The transform scale and the Violett.Scale value are set together so they stay
 				// equal.
-				base.ViolettController.transform.localScale = new Vector3(num2, num2, num2);
-				this.Violett.Scale = num2;
+				base.ViolettController.transform.localScale = new Vector3(violettScale, violettScale, violettScale);
+				this.Violett.Scale = violettScale;
 				// Re-pinning to the socket each update keeps the heroine riding the moving
 				// platform.
 				base.ViolettController.transform.position = this.ViolettSocket.position;
-				base.ViolettController.OverrideNormal(Vector3.Lerp(this.upNormal, this.downNormal, num));
+				base.ViolettController.OverrideNormal(Vector3.Lerp(this.upNormal, this.downNormal, progress));
 			}
 			else if (this.state == ElevatorState.GoingUp)
 			{
 				// upScale is forced to the top value before going up, so the scale ends at 1.9125.
 				this.upScale = 1.9125f;
-				float num3 = Mathf.Lerp(this.downScale, this.upScale, num);
-				base.ViolettController.transform.localScale = new Vector3(num3, num3, num3);
-				this.Violett.Scale = num3;
+				float violettScale = Mathf.Lerp(this.downScale, this.upScale, progress);
+				base.ViolettController.transform.localScale = new Vector3(violettScale, violettScale, violettScale);
+				this.Violett.Scale = violettScale;
 				base.ViolettController.transform.position = this.ViolettSocket.position;
-				base.ViolettController.OverrideNormal(Vector3.Lerp(this.downNormal, this.upNormal, num));
+				base.ViolettController.OverrideNormal(Vector3.Lerp(this.downNormal, this.upNormal, progress));
 			}
 		}
 		else if (this.state == ElevatorState.Down)
