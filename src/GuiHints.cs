@@ -205,13 +205,13 @@ public class GuiHints : GuiState
 	/// </summary>
 	void CountTakenHints()
 	{
-		int _maxLocationIndex = Enum.GetNames (typeof (Location)).Length;
+		int _locationCount = Enum.GetNames (typeof (Location)).Length;
 		int _uniqeHintsCounter = 0;
 
-		for (int i = 0; i < _maxLocationIndex; ++i)
+		for (int i = 0; i < _locationCount; ++i)
 		{
-			Location _locationIndex = (Location)i;
-			int _varRead = AdventureManager.Instance.GetVariable (_locationIndex + "_Hints");	
+			Location _location = (Location)i;
+			int _varRead = AdventureManager.Instance.GetVariable (_location + "_Hints");	
 
 			_uniqeHintsCounter += CountHintsEnabled (DecToBin (_varRead));
 		}
