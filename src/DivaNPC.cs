@@ -31,11 +31,11 @@ public class DivaNPC : AdventureNPC
 	protected override void Awake()
 	{
 		base.Awake();
-		AnimationHandler component = base.GetComponent<AnimationHandler>();
+		AnimationHandler animationHandler = base.GetComponent<AnimationHandler>();
 		// At normalized time 1 each idle clip calls the matching OnIdle handler, which starts the
 		// next random idle.
-		component.BuildOnFinishedEvent("Idle1", "OnIdle1Finished", 1f);
-		component.BuildOnFinishedEvent("Idle2", "OnIdle2Finished", 1f);
+		animationHandler.BuildOnFinishedEvent("Idle1", "OnIdle1Finished", 1f);
+		animationHandler.BuildOnFinishedEvent("Idle2", "OnIdle2Finished", 1f);
 	}
 
 	public override void OnInitialize()
@@ -56,34 +56,34 @@ public class DivaNPC : AdventureNPC
 
 	public void OnMusicGivenToDiva(WyspaPogoda pogoda)
 	{
-		int num = (int)pogoda;
+		int music = (int)pogoda;
 		// A song already owned is ignored, so the count grows only for new songs. Example: given
 		// song 0 first, 30325 becomes 1, last given becomes 0 (stored in 30324), and the count
 		// goes from 1 to 2 (stored in 30322).
-		if (!this.m_Musics[num])
+		if (!this.m_Musics[music])
 		{
-			this.m_Musics[num] = true;
-			if (num == 0)
+			this.m_Musics[music] = true;
+			if (music == 0)
 			{
 				AdventureManager.Instance.SetVariable(30325, 1);
 			}
-			else if (num == 1)
+			else if (music == 1)
 			{
 				AdventureManager.Instance.SetVariable(30326, 1);
 			}
-			else if (num == 2)
+			else if (music == 2)
 			{
 				AdventureManager.Instance.SetVariable(30327, 1);
 			}
-			else if (num == 3)
+			else if (music == 3)
 			{
 				AdventureManager.Instance.SetVariable(30328, 1);
 			}
-			else if (num == 4)
+			else if (music == 4)
 			{
 				AdventureManager.Instance.SetVariable(30329, 1);
 			}
-			this.m_LastGivenMusic = num;
+			this.m_LastGivenMusic = music;
 			AdventureManager.Instance.SetVariable(30324, this.m_LastGivenMusic);
 			this.m_MusicsNo++;
 			AdventureManager.Instance.SetVariable(30322, this.m_MusicsNo);
@@ -97,20 +97,20 @@ public class DivaNPC : AdventureNPC
 	/// </summary>
 	public int DetermineNextMusic()
 	{
-		int num = this.m_CurrentMusic + 1;
+		int nextMusic = this.m_CurrentMusic + 1;
 		for (int i = 0; i < 5; i++)
 		{
-			if (num >= 5)
+			if (nextMusic >= 5)
 			{
-				num = 0;
+				nextMusic = 0;
 			}
-			if (this.m_Musics[num])
+			if (this.m_Musics[nextMusic])
 			{
 				break;
 			}
-			num++;
+			nextMusic++;
 		}
-		return num;
+		return nextMusic;
 	}
 
 	/// <summary>
@@ -119,20 +119,20 @@ public class DivaNPC : AdventureNPC
 	/// </summary>
 	public void ChangeToNextMusic()
 	{
-		int num = this.m_CurrentMusic + 1;
+		int nextMusic = this.m_CurrentMusic + 1;
 		for (int i = 0; i < 5; i++)
 		{
-			if (num >= 5)
+			if (nextMusic >= 5)
 			{
-				num = 0;
+				nextMusic = 0;
 			}
-			if (this.m_Musics[num])
+			if (this.m_Musics[nextMusic])
 			{
 				break;
 			}
-			num++;
+			nextMusic++;
 		}
-		this.m_CurrentMusic = num;
+		this.m_CurrentMusic = nextMusic;
 	}
 
 	public void ChangeToLastGivenMusic()
@@ -154,19 +154,19 @@ public class DivaNPC : AdventureNPC
 	{
 		// Range(0, 2) with int arguments yields 0 or 1, so each idle is picked half the time.
 		int num = UnityEngine.Random.Range(0, 2);
-		AnimationHandler component = base.GetComponent<AnimationHandler>();
+		AnimationHandler animationHandler = base.GetComponent<AnimationHandler>();
 		// While WolanieOKartki is playing, no idle is started, so that clip is not cut off.
-		if (component.IsClipPlaying("WolanieOKartki"))
+		if (animationHandler.IsClipPlaying("WolanieOKartki"))
 		{
 			return;
 		}
 		if (num == 0)
 		{
-			component.CrossFadeToClip("Idle1", 1f);
+			animationHandler.CrossFadeToClip("Idle1", 1f);
 		}
 		else
 		{
-			component.CrossFadeToClip("Idle2", 1f);
+			animationHandler.CrossFadeToClip("Idle2", 1f);
 		}
 	}
 
