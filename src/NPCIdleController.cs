@@ -129,10 +129,10 @@ public class NPCIdleController : MonoBehaviour, IIdleBehaviour
 	/// </summary>
 	protected void NormalizeIdle(int idleIdx)
 	{
-		float num = 0f;
+		float weightSum = 0f;
 		for (int i = 0; i < _idleSettings[idleIdx].idleAnimations.Length; i++)
 		{
-			num += _idleSettings[idleIdx].idleAnimations[i].weight;
+			weightSum += _idleSettings[idleIdx].idleAnimations[i].weight;
 			AnimationState animationState = anim[_idleSettings[idleIdx].idleAnimations[i].animationName];
 			if (animationState != null)
 			{
@@ -140,16 +140,16 @@ public class NPCIdleController : MonoBehaviour, IIdleBehaviour
 				animationState.layer = _idleSettings[idleIdx].idleAnimations[i].layer;
 			}
 		}
-		if (Mathf.Approximately(num, 0f))
+		if (Mathf.Approximately(weightSum, 0f))
 		{
-			num = 1f;
+			weightSum = 1f;
 		}
-		float num2 = 0f;
+		float runningTotal = 0f;
 		for (int j = 0; j < _idleSettings[idleIdx].idleAnimations.Length; j++)
 		{
-			_idleSettings[idleIdx].idleAnimations[j].NormalizedWeight = _idleSettings[idleIdx].idleAnimations[j].weight / num;
-			num2 += _idleSettings[idleIdx].idleAnimations[j].NormalizedWeight;
-			_idleSettings[idleIdx].idleAnimations[j].TotalWeight = num2;
+			_idleSettings[idleIdx].idleAnimations[j].NormalizedWeight = _idleSettings[idleIdx].idleAnimations[j].weight / weightSum;
+			runningTotal += _idleSettings[idleIdx].idleAnimations[j].NormalizedWeight;
+			_idleSettings[idleIdx].idleAnimations[j].TotalWeight = runningTotal;
 		}
 	}
 
