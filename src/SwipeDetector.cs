@@ -199,7 +199,7 @@ public class SwipeDetector : MonoBehaviour
 		// up; AngleBetweenEx turns both back into local directions.
 		Vector3 to = base.transform.position + base.transform.TransformDirection((vLocalEnd - vLocalStart).normalized);
 		Vector3 from = base.transform.position + base.transform.up;
-		float num = AngleBetweenEx(to, from);
+		float swipeAngle = AngleBetweenEx(to, from);
 		for (int i = 0; i < swipeData.Count; i++)
 		{
 			// Drags not yet longer than length (world distance from the start) are not judged, so
@@ -212,7 +212,7 @@ public class SwipeDetector : MonoBehaviour
 			// any further match until the next press.
 			if (swipeData[i].startAngle < swipeData[i].endAngle)
 			{
-				if (num >= swipeData[i].startAngle && num <= swipeData[i].endAngle)
+				if (swipeAngle >= swipeData[i].startAngle && swipeAngle <= swipeData[i].endAngle)
 				{
 					swipeData[i].OnSuccess();
 					dragging = false;
@@ -221,7 +221,7 @@ public class SwipeDetector : MonoBehaviour
 					break;
 				}
 			}
-			else if (num >= swipeData[i].startAngle || num <= swipeData[i].endAngle)
+			else if (swipeAngle >= swipeData[i].startAngle || swipeAngle <= swipeData[i].endAngle)
 			{
 				swipeData[i].OnSuccess();
 				dragging = false;
@@ -238,13 +238,13 @@ public class SwipeDetector : MonoBehaviour
 	/// </summary>
 	public float AngleBetweenEx(Vector3 v1, Vector3 v2)
 	{
-		Vector3 v3 = base.transform.InverseTransformDirection((v1 - base.transform.position).normalized);
-		v3.z = 0f;
-		v3.Normalize();
-		Vector3 v4 = base.transform.InverseTransformDirection((v2 - base.transform.position).normalized);
-		v4.z = 0f;
-		v4.Normalize();
-		return AngleBetween(v3, v4);
+		Vector3 localDir1 = base.transform.InverseTransformDirection((v1 - base.transform.position).normalized);
+		localDir1.z = 0f;
+		localDir1.Normalize();
+		Vector3 localDir2 = base.transform.InverseTransformDirection((v2 - base.transform.position).normalized);
+		localDir2.z = 0f;
+		localDir2.Normalize();
+		return AngleBetween(localDir1, localDir2);
 	}
 
 	/// <summary>
