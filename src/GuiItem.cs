@@ -129,22 +129,22 @@ public class GuiItem : GuiSlot
 
 	protected void SetInventoryAlpha(Transform destination)
 	{
-		float val = Mathf.Abs(gui.inventory.transform.position.x - base.transform.position.x);
-		float val2 = Mathf.Abs(base.transform.localPosition.y);
+		float distanceX = Mathf.Abs(gui.inventory.transform.position.x - base.transform.position.x);
+		float distanceY = Mathf.Abs(base.transform.localPosition.y);
 		float alpha;
 		// Example with ITEMS_VISIBLE_ON_SIDE of 3: the cutoff is 30, so an inner item 36 away gets
 		// 1 - 6/12 = 0.5. The first or last item starts fading 6 later and stays at 1 there.
 		// Vertical offset then adds 0.1 per unit, and the result is not clamped.
-		if (val < 12 * gui.inventory.mover.ITEMS_VISIBLE_ON_SIDE - 6f)
+		if (distanceX < 12 * gui.inventory.mover.ITEMS_VISIBLE_ON_SIDE - 6f)
 		{
 			alpha = 1f;
 		}
 		else
 		{
 			alpha = ((index != 0 && index != gui.inventory.items.Count - 1)
-				? (1f - (val - (12 * gui.inventory.mover.ITEMS_VISIBLE_ON_SIDE - 6f)) / 12f)
-				: (1f - (val - 12 * gui.inventory.mover.ITEMS_VISIBLE_ON_SIDE) / 12f));
-			alpha += val2 * 0.1f;
+				? (1f - (distanceX - (12 * gui.inventory.mover.ITEMS_VISIBLE_ON_SIDE - 6f)) / 12f)
+				: (1f - (distanceX - 12 * gui.inventory.mover.ITEMS_VISIBLE_ON_SIDE) / 12f));
+			alpha += distanceY * 0.1f;
 		}
 		// A fully faded item loses its collider, so it cannot be clicked.
 		if (alpha <= 0f)
