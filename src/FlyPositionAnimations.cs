@@ -116,20 +116,20 @@ public class FlyPositionAnimations : AnimationHandler
 
 	public void PlayRandomLoopClip(int prevIndex = -1)
 	{
-		int num = 0;
+		int clipIndex = 0;
 		// Range(0, 4) with int arguments gives 0 to 3. A roll equal to prevIndex moves on to the
 		// next clip, wrapping 3 to 0. Example: with prevIndex 1, rolls of 1 and 2 both give clip
 		// 2, so it comes up half the time and clip 1 never does.
-		num = UnityEngine.Random.Range(0, 4);
-		if (prevIndex != -1 && num == prevIndex)
+		clipIndex = UnityEngine.Random.Range(0, 4);
+		if (prevIndex != -1 && clipIndex == prevIndex)
 		{
-			num++;
-			if (num > 3)
+			clipIndex++;
+			if (clipIndex > 3)
 			{
-				num = 0;
+				clipIndex = 0;
 			}
 		}
-		switch (num)
+		switch (clipIndex)
 		{
 		case 0:
 			this.PlayLoop1Clip();
