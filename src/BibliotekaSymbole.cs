@@ -212,7 +212,7 @@ public class BibliotekaSymbole : MonoBehaviour
 
     private void CheckSymbols()
     {
-        int num = 0;
+        int goodCount = 0;
 
         for (int i = 0; i < symbol.Length; i++)
         {
@@ -225,11 +225,11 @@ public class BibliotekaSymbole : MonoBehaviour
                     return;
                 }
 
-                num++;
+                goodCount++;
             } 
         }
 
-        if (num == 5)
+        if (goodCount == 5)
         {
             StartCoroutine("OnFinished");
         }
