@@ -69,15 +69,15 @@ public class StalagnatDrabina_0 : StalagnatDrabina
 
 	public void ViolettLookAtSzczebel(string s, int p)
 	{
-		int num = this.progress + AdventureManager.Instance.GetVariable(30397);
+		int szczebelIndex = this.progress + AdventureManager.Instance.GetVariable(30397);
 		// The clamp keeps the index within 0 to 4, so szczebelPos needs five entries; p equal to 1
 		// turns only the head.
-		num = Mathf.Clamp(num, 0, 4);
+		szczebelIndex = Mathf.Clamp(szczebelIndex, 0, 4);
 		if (p != 1)
 		{
-			this.advCamera.LookAt(this.szczebelPos[num], 0f, 0.5f, true);
+			this.advCamera.LookAt(this.szczebelPos[szczebelIndex], 0f, 0.5f, true);
 		}
-		this.lookAt.SetTarget(this.szczebelPos[num], false);
+		this.lookAt.SetTarget(this.szczebelPos[szczebelIndex], false);
 	}
 
 	public GameObject[] szczebel;
