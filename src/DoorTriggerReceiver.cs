@@ -10,10 +10,10 @@ public class DoorTriggerReceiver : MonoBehaviour
 
 	private void Reset()
 	{
-		Door component = base.transform.parent.GetComponent<Door>();
-		if (component != null)
+		Door parentDoor = base.transform.parent.GetComponent<Door>();
+		if (parentDoor != null)
 		{
-			door = component;
+			door = parentDoor;
 		}
 	}
 
