@@ -218,10 +218,10 @@ public class FlyItem : AdventureItem
 			float d2 = num2 * Mathf.Cos(this.fallingTime * 3f);
 			// Progress 1 gives the start point and 0 gives the end point, so the fly moves from
 			// start to end.
-			Vector3 a = Vector3.Lerp(this.fallingEndPos.transform.position, this.fallingStartPos, this.fallingProgress);
-			a.x += d;
-			a.z += d2;
-			this.PositionAnimations.gameObject.transform.position = a;
+			Vector3 position = Vector3.Lerp(this.fallingEndPos.transform.position, this.fallingStartPos, this.fallingProgress);
+			position.x += d;
+			position.z += d2;
+			this.PositionAnimations.gameObject.transform.position = position;
 			// The finish step runs after the final position is set.
 			if (!this.fallingDown)
 			{
@@ -252,10 +252,10 @@ public class FlyItem : AdventureItem
 			float num5 = 0.05f * this.fallingProgress;
 			float d3 = num4 * Mathf.Sin(this.fallingTime * 3f);
 			float d4 = num5 * Mathf.Cos(this.fallingTime * 3f);
-			Vector3 a2 = Vector3.Lerp(this.fallingToZabonEndPos.position, this.fallingToZabonStartPos.position, this.fallingProgress);
-			a2.y += d3;
-			a2.z += d4;
-			this.FlyForZabon.gameObject.transform.position = a2;
+			Vector3 position = Vector3.Lerp(this.fallingToZabonEndPos.position, this.fallingToZabonStartPos.position, this.fallingProgress);
+			position.y += d3;
+			position.z += d4;
+			this.FlyForZabon.gameObject.transform.position = position;
 			if (!this.fallingToZabon)
 			{
 				this.OnFallingToZabonFinished();
