@@ -241,8 +241,9 @@ public class LocationsCTests : EngineTest
 
     // ---- J52 Rury ----
 
-    [Fact]
-    public void J52_TappingTheLadderMovesItToTheNextSocketTheHeroCanReachAndStoresIt()
+    /// <summary>Rury with the hero at the middle of three ladder sockets and the sliding ladder, whose
+    /// position i may move to the sockets moves[i].</summary>
+    ViolettNPCManager RuryLadder(params List<int>[] moves)
     {
         ViolettNPCManager manager = null;
         StoryScene.Start<RuryScene>(Location.Rury, new CutsceneFile().Preload(EnterHero()), s =>
@@ -266,13 +267,20 @@ public class LocationsCTests : EngineTest
             StoryScene.Clips(manager.ghost, 0.2f, "ghostShow", "ghostHide");
             manager.ladderSocket = Array.ConvertAll(LocationsCScene.Points("Gniazdo", null, Vector3.zero, new Vector3(4, 0, 0), new Vector3(8, 0, 0)),
                 t => new ViolettNPCManager.LadderSocket { socket = t });
-            manager.posible = new[] { new ViolettNPCManager.PosibleMoves { moves = new List<int> { 1 } } };
+            manager.posible = Array.ConvertAll(moves, m => new ViolettNPCManager.PosibleMoves { moves = m });
             manager.defaultPos = StoryScene.Make("DrabinaStart").transform;
             manager.parent_1 = StoryScene.Make("Rury").transform;
             manager.parent_2 = StoryScene.Make("RuryRuch").transform;
             Cursor(s);
         });
         EngineLoop.Frames(60);
+        return manager;
+    }
+
+    [Fact]
+    public void J52_TappingTheLadderMovesItToTheNextSocketTheHeroCanReachAndStoresIt()
+    {
+        ViolettNPCManager manager = RuryLadder(new List<int> { 1 });
 
         Tap(manager.broadcastCollider, 120);
 
@@ -327,6 +335,41 @@ public class LocationsCTests : EngineTest
 
     // ---- J54 Samolot ----
 
+    /// <summary>Samolot with the hero, the bell that calls the pink gulls, five beams of four perches,
+    /// gulls 4301 on of the given colours and as many flight paths.</summary>
+    SamolotMewa[] Samolot(int paths, out AdventureItem bell, params MewaColor[] colors)
+    {
+        const int dzwon = 4320;
+        CutsceneFile file = new CutsceneFile().Add(
+            CutsceneFile.Root(1, "Dzwon_CLICK", dzwon, AdventureCutsceneMode.OnClick, Invoke(-1, "SamolotScene", "DzwonBimBam", (int)MewaColor.Pink)));
+        SamolotMewa[] gulls = new SamolotMewa[colors.Length];
+        AdventureItem dzwonItem = null;
+        StoryScene.Start<SamolotScene>(Location.Samolot, file, s =>
+        {
+            hero = StoryHero.Add(Vector3.zero);
+            s.violett = hero.GetComponent<NPCController>();
+            s.violettNPC = hero;
+            dzwonItem = Touchable<AdventureItem>(dzwon, "Dzwon");
+            SamolotMewy mewy = s.samolotMewy = StoryScene.Add<SamolotMewy>(StoryScene.Make("Mewy"));
+            mewy.belka = new SamolotBelka[5];
+            for (int b = 0; b < 5; b++)
+                mewy.belka[b] = new SamolotBelka
+                {
+                    transform = LocationsCScene.Points("Belka" + b + "_", mewy.transform, new Vector3(0, 2 * b, 0), new Vector3(1, 2 * b, 0), new Vector3(2, 2 * b, 0), new Vector3(3, 2 * b, 0)),
+                    isOccupy = new bool[4],
+                };
+            for (int i = 0; i < colors.Length; i++)
+                gulls[i] = Gull(4301 + i, colors[i], mewy.transform);
+            mewy.mewa = gulls;
+            mewy.paths = new CurvePaths[paths];
+            for (int i = 0; i < paths; i++)
+                mewy.paths[i] = FlightPath("Lot" + i, mewy.transform);
+        });
+        EngineLoop.Frames(60);
+        bell = dzwonItem;
+        return gulls;
+    }
+
     /// <summary>
     /// A gull (adventure item and variable 4301..4303, holding its perch as beam * 4 + place) with
     /// its clips, idle controller and curve mover.
@@ -360,30 +403,8 @@ public class LocationsCTests : EngineTest
     [Fact]
     public void J54_TheBellSendsTheGullsOfItsColourToFreePerchesOnTheFullestBeamAndStoresThem()
     {
-        const int dzwon = 4320;
-        CutsceneFile file = new CutsceneFile().Add(
-            CutsceneFile.Root(1, "Dzwon_CLICK", dzwon, AdventureCutsceneMode.OnClick, Invoke(-1, "SamolotScene", "DzwonBimBam", (int)MewaColor.Pink)));
-        SamolotMewa[] gulls = null;
-        AdventureItem bell = null;
-        StoryScene.Start<SamolotScene>(Location.Samolot, file, s =>
-        {
-            hero = StoryHero.Add(Vector3.zero);
-            s.violett = hero.GetComponent<NPCController>();
-            s.violettNPC = hero;
-            bell = Touchable<AdventureItem>(dzwon, "Dzwon");
-            SamolotMewy mewy = s.samolotMewy = StoryScene.Add<SamolotMewy>(StoryScene.Make("Mewy"));
-            mewy.belka = new SamolotBelka[5];
-            for (int b = 0; b < 5; b++)
-                mewy.belka[b] = new SamolotBelka
-                {
-                    transform = LocationsCScene.Points("Belka" + b + "_", mewy.transform, new Vector3(0, 2 * b, 0), new Vector3(1, 2 * b, 0), new Vector3(2, 2 * b, 0), new Vector3(3, 2 * b, 0)),
-                    isOccupy = new bool[4],
-                };
-            gulls = new[] { Gull(4301, MewaColor.Pink, mewy.transform), Gull(4302, MewaColor.Pink, mewy.transform), Gull(4303, MewaColor.Green, mewy.transform) };
-            mewy.mewa = gulls;
-            mewy.paths = new[] { FlightPath("Lot0", mewy.transform), FlightPath("Lot1", mewy.transform) };
-        });
-        EngineLoop.Frames(60);
+        AdventureItem bell;
+        SamolotMewa[] gulls = Samolot(2, out bell, MewaColor.Pink, MewaColor.Pink, MewaColor.Green);
         Assert.Equal(new Vector3(1, 0, 0), gulls[1].transform.position);
 
         Tap(bell.Colliders[0], 1);
@@ -604,29 +625,8 @@ public class LocationsCTests : EngineTest
     [Fact]
     public void AGullThatTheHeroWalksIntoAsItTakesOffStillFliesToItsNewPerch()
     {
-        const int dzwon = 4320;
-        CutsceneFile file = new CutsceneFile().Add(
-            CutsceneFile.Root(1, "Dzwon_CLICK", dzwon, AdventureCutsceneMode.OnClick, Invoke(-1, "SamolotScene", "DzwonBimBam", (int)MewaColor.Pink)));
-        SamolotMewa gull = null;
-        AdventureItem bell = null;
-        StoryScene.Start<SamolotScene>(Location.Samolot, file, s =>
-        {
-            hero = StoryHero.Add(Vector3.zero);
-            s.violett = hero.GetComponent<NPCController>();
-            s.violettNPC = hero;
-            bell = Touchable<AdventureItem>(dzwon, "Dzwon");
-            SamolotMewy mewy = s.samolotMewy = StoryScene.Add<SamolotMewy>(StoryScene.Make("Mewy"));
-            mewy.belka = new SamolotBelka[5];
-            for (int b = 0; b < 5; b++)
-                mewy.belka[b] = new SamolotBelka
-                {
-                    transform = LocationsCScene.Points("Belka" + b + "_", mewy.transform, new Vector3(0, 2 * b, 0), new Vector3(1, 2 * b, 0), new Vector3(2, 2 * b, 0), new Vector3(3, 2 * b, 0)),
-                    isOccupy = new bool[4],
-                };
-            mewy.mewa = new[] { gull = Gull(4301, MewaColor.Pink, mewy.transform) };
-            mewy.paths = new[] { FlightPath("Lot0", mewy.transform) };
-        });
-        EngineLoop.Frames(60);
+        AdventureItem bell;
+        SamolotMewa gull = Samolot(1, out bell, MewaColor.Pink)[0];
 
         Tap(bell.Colliders[0], 1);
         StoryScene.Run(() => gull.OnTrigger());
@@ -639,39 +639,7 @@ public class LocationsCTests : EngineTest
     [Fact]
     public void ATapOnALadderThatCannotMoveLeavesItForTheNextTap()
     {
-        ViolettNPCManager manager = null;
-        StoryScene.Start<RuryScene>(Location.Rury, new CutsceneFile().Preload(EnterHero()), s =>
-        {
-            hero = StoryHero.Add(Vector3.zero);
-            hero.transform.position = new Vector3(4, 0, 0);
-            ControllerRury rury = s.controller = StoryScene.Add<ControllerRury>(hero.gameObject);
-            rury.activeLayers = new[] { new ControllerRury.ActiveLayers { moves = new int[0] } };
-            s.follower = StoryScene.Add<SwietlikTheFollower>(StoryScene.Make("Swietlik"));
-            s.follower.hole = StoryScene.Make("Dziura", StoryScene.Make("Tlo").transform);
-            s.follower.SetFollowTarget(hero.transform, true);
-
-            manager = Touchable<ViolettNPCManager>(3610, "DrabinaPrzesuwana");
-            manager.controller = rury;
-            manager.broadcastCollider = manager.GetComponent<BroadcastCollider>();
-            manager.lookAt = StoryScene.Add<NPCHeadController>(hero.gameObject);
-            manager.ladder = StoryScene.Make("Drabina");
-            StoryScene.Clips(manager.ladder, 0.5f, "drabina_0_1", "drabina_1_0");
-            manager.ghost = StoryScene.Make("Duch");
-            StoryScene.Add<MeshRenderer>(manager.ghost);
-            StoryScene.Clips(manager.ghost, 0.2f, "ghostShow", "ghostHide");
-            manager.ladderSocket = Array.ConvertAll(LocationsCScene.Points("Gniazdo", null, Vector3.zero, new Vector3(4, 0, 0), new Vector3(8, 0, 0)),
-                t => new ViolettNPCManager.LadderSocket { socket = t });
-            manager.posible = new[]
-            {
-                new ViolettNPCManager.PosibleMoves { moves = new List<int>() },
-                new ViolettNPCManager.PosibleMoves { moves = new List<int> { 1 } },
-            };
-            manager.defaultPos = StoryScene.Make("DrabinaStart").transform;
-            manager.parent_1 = StoryScene.Make("Rury").transform;
-            manager.parent_2 = StoryScene.Make("RuryRuch").transform;
-            Cursor(s);
-        });
-        EngineLoop.Frames(60);
+        ViolettNPCManager manager = RuryLadder(new List<int>(), new List<int> { 1 });
 
         Tap(manager.broadcastCollider, 120);
         StoryScene.Run(() => manager.ViolettPosition("", 1), 120);
