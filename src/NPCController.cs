@@ -1180,13 +1180,13 @@ public class NPCController : MonoBehaviour
             // Aligned ladders keep requesting the exit while ladderAlignFactor grows by 15 per
             // second, which OnAnimatorMove uses to turn back to defaultRotation.
             UpdateAnimation(0, 0, (int)NPCAnimations.Idle, false, (int)LadderState.Exit, goingDown ? ladder.BottomExitType : ladder.TopExitType);
+            exitRotating = true;
             if (ladderAlignFactor >= 1f)
             {
               ladderAlignFactor = 1f;
               alignWithLadder = false;
               exitRotating = false;
             }
-            exitRotating = true;
             ladderAlignFactor += Time.deltaTime * 15f;
           }
 
