@@ -39,6 +39,11 @@ public class AnimationNPCCutscene : Cutscene
 
 	public override void Start()
 	{
+		if (item == null)
+		{
+			IsPlaying = false;
+			return;
+		}
 		base.Start();
 
 		//Get the AnimationSequencer from the object

@@ -208,6 +208,18 @@ public class CutsceneTests : EngineTest
         Assert.Equal(1, Manager.GetVariable(A));
     }
 
+    /// <summary>A step whose item is missing when it starts ends at once, and the steps after it run.</summary>
+    [Theory]
+    [InlineData(CutsceneType.AnimationNPC)]
+    public void AStepWhoseItemIsMissingEndsWhenItStarts(CutsceneType type)
+    {
+        Slimaki(new CutsceneFile().Add(OnEnter(1,
+            Step(type, NoId, CutsceneFlags.Blocker, w => { w.Write(403); w.Write(1); Clip(w, "Nope"); w.Write((int)SequencePlayMode.Play); }),
+            Evaluate(A, 10))));
+
+        Assert.Equal(1, Manager.GetVariable(A));
+    }
+
     [Fact]
     public void AnAnimatorItemStepPlaysItsClipsOnTheItemAndWaitsForThem()
     {
