@@ -122,11 +122,9 @@ public class CursorScript : MonoBehaviour {
 
 		if (sprite==null && mode == CursorMode.Sprite)
 			mode = CursorMode.Hardware;
-
-        mode = CursorMode.Hidden;
-        mode = CursorMode.Sprite;
 		
-		sprite.CloneMesh(false);
+		if (sprite != null)
+			sprite.CloneMesh(false);
 		
 		// Instance must be set before Current is assigned, because the setter forwards to
 		// Instance.UpdateCursor only when Instance is non-null.

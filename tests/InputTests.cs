@@ -137,6 +137,20 @@ public class InputTests : EngineTest
         Assert.Equal("Shield", UnityEngine.Cursor.texture.name);
     }
 
+    [Fact]
+    public void APointerWithoutASpriteFallsBackToTheHardwareCursor()
+    {
+        GameObject go = new GameObject("Cursor");
+        go.SetActive(false);
+        go.AddComponent<MeshRenderer>();
+        CursorScript cursor = go.AddComponent<CursorScript>();
+        cursor.cam = MakeCamera("CameraUI");
+        go.SetActive(true);
+
+        Assert.Equal(CursorScript.CursorMode.Hardware, cursor.mode);
+        Assert.Same(cursor, CursorScript.Instance);
+    }
+
     [Theory]
     [InlineData("menu", CursorScript.CursorMode.Hidden)]
     [InlineData("poczatek", CursorScript.CursorMode.Sprite)]
