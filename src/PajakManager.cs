@@ -105,7 +105,7 @@ public class PajakManager : MonoBehaviour
 		// A spider that is in motion and not in its walk state is killed by the cut.
 		if(!spider.walkState && spider.IsMoving)
 		{
-			OnDeath();
+			spider.EndOfPath();
 		}
 		AdventureManager.Instance.SetVariable(30178, 2);
 	}
@@ -256,6 +256,7 @@ public class PajakManager : MonoBehaviour
 	void OnDeath()
 	{
 		spider.onDestinationReached -= OnDeath;
+		spider.onAttackStart -= PrepareAttack;
 		spider.PlayDeath();
 
 		if(spider.Dir == EnterDir.North && !linaCut)

@@ -219,6 +219,61 @@ public class LocationsATests : EngineTest
         Assert.Equal(7, drawers[1].openState);
     }
 
+    [Fact]
+    public void KuchniaTheFanCuttingTheLineStopsTheDescendingSpider()
+    {
+        Manager.SetVariable(30170, 1);
+        Manager.SetVariable(30172, 1);
+        Manager.SetVariable(30178, 1);
+        PajakManager pajaki = null;
+        StoryScene.Start<KuchniaScene>(Location.Kuchnia, new CutsceneFile(), s =>
+        {
+            s.szuflady = StoryScene.Add<SzufladyMinigra>(Make("Szuflady"));
+            pajaki = s.pajaki = StoryScene.Add<PajakManager>(Make("Pajaki"));
+            pajaki.npc = StoryScene.Add<GasienicaNPC>(Make("Gasienica"));
+            pajaki.pajakLina = Make("Lina");
+            StoryScene.Clips(pajaki.pajakLina, 1f, "Lina1", "Lina2Cut", "LinaIdle");
+            pajaki.wentylator = StoryScene.Add<OnAnimationEvent>(Make("Wentylator"));
+            PajakPath path = StoryScene.Add<PajakPath>(Make("Zjazd"));
+            for (int i = 0; i < 2; i++)
+            {
+                PajakNode node = StoryScene.Add<PajakNode>(Make("Wezel" + i, path.transform));
+                node.transform.position = Vector3.down * 5f * i;
+                node.attackType = GasienicaNPC.AttackType.Slash;
+                path.nodes.Add(node);
+            }
+            pajaki.enter_north = new[] { path };
+            PajakAgent spider = pajaki.spider = StoryScene.Add<PajakAgent>(Make("Pajak"));
+            StoryScene.Add<Animator>(spider.gameObject);
+            spider.shadow = Make("Cien", spider.transform);
+            StoryScene.Add<MeshRenderer>(spider.shadow);
+            spider.pajakNPC = StoryScene.Add<AdventureNPC>(Make("PajakNPC", spider.transform));
+            spider.deadSfx = StoryScene.Add<SoundPlayer>(spider.gameObject);
+            spider.deadSfx.audioSource = StoryScene.Add<AudioSource>(spider.gameObject);
+            spider.pathMover = StoryScene.Add<CurvePathMover>(spider.gameObject);
+            spider.deathPath = StoryScene.Add<CurvePaths>(Make("Smierc"));
+            for (int i = 0; i < 2; i++)
+            {
+                WayPoint point = StoryScene.Add<WayPoint>(Make("Punkt" + i, spider.deathPath.transform));
+                point.h1 = Make("H1", point.transform);
+                point.h2 = Make("H2", point.transform);
+                spider.deathPath.waypoints.Add(point);
+            }
+            s.violettNPC = StoryScene.Item<AdventureNPC>(0, "Violett");
+            s.violettShadow = Make("Cien");
+            StoryScene.Clips(s.violettShadow, 1f, "violett_shadow");
+            StoryScene.Add<MaterialRenderQueue>(s.violettShadow);
+        });
+        StoryScene.Run(() => pajaki.StartCombat());
+        Assert.True(pajaki.spider.IsMoving);
+
+        // The fan's event cuts the line while the spider is still sliding down it.
+        StoryScene.Run(() => pajaki.wentylator.PlayEvent(0), 30);
+
+        Assert.Equal(2, Manager.GetVariable(30178));
+        Assert.False(pajaki.spider.IsMoving);
+    }
+
     // ---- J36 Labirynt ----
 
     [Fact]
