@@ -533,8 +533,8 @@ public class AdventureCamera : MonoBehaviour
     }
 
     /// <summary>
-    /// Only stores the clamped target. CameraUpdate closes a fraction deltaTime * orthoSpeed of the
-    /// remaining gap each frame.
+    /// Only stores the clamped target. CameraUpdate, and FollowTarget while it follows, each close
+    /// a fraction deltaTime * orthoSpeed of the remaining gap each frame.
     /// </summary>
     public void LerpToOrthograficSize(float orthoSize)
     {
@@ -1008,8 +1008,8 @@ public class AdventureCamera : MonoBehaviour
         if (ZAxisMovePossible)
         {
             // Normal depth and size follow runs only when no zoom is active. For an orthographic
-            // camera it sets orthographicSize directly, which overrides the eased value
-            // CameraUpdate wrote earlier in the same frame.
+            // camera Lerp eases orthographicSize on from the value CameraUpdate wrote earlier in
+            // the same frame, while SmothStep sets it directly.
             if (zoomState == ZoomState.None)
             {
                 switch (followType)
@@ -1030,11 +1030,11 @@ public class AdventureCamera : MonoBehaviour
                         {
                             if (!isAbsolute)
                             {
-                                this.GetComponent<Camera>().orthographicSize = targetOrthoSize + cameraDisplacement.z;
+                                this.GetComponent<Camera>().orthographicSize = Mathf.Lerp(this.GetComponent<Camera>().orthographicSize, targetOrthoSize + cameraDisplacement.z, Time.deltaTime * orthoSpeed);
                             }
                             else
                             {
-                                this.GetComponent<Camera>().orthographicSize = targetOrthoSize;
+                                this.GetComponent<Camera>().orthographicSize = Mathf.Lerp(this.GetComponent<Camera>().orthographicSize, targetOrthoSize, Time.deltaTime * orthoSpeed);
                             }
                         }
                         break;

@@ -87,6 +87,19 @@ public class CameraTests : EngineTest
     }
 
     [Fact]
+    public void AnEasedOrthographicSizeEasesWhileFollowingAndWidensTheBoundsWithIt()
+    {
+        SlimakiScene scene = Scene(Steps(Step(CutsceneType.SetCameraOrthoSize, w => { w.Write(3f); w.Write(false); })), Vector3.zero);
+
+        StoryScene.Run(() => { scene.PlayCutscene(0); violett.position = new Vector3(30, 0, 0); }, 2);
+        Assert.InRange(Size, 4f, 4.99f);
+        StoryScene.Run(() => { }, 300);
+
+        Assert.Equal(3f, Size, 2);
+        Assert.Equal(10f + 2 * 16f / 9f, X, 2);
+    }
+
+    [Fact]
     public void CameraFollowTargetStepWithNowSnapsOntoTheNewTargetAtOnce()
     {
         SlimakiScene scene = Scene(Steps(Step(CutsceneType.CameraFollowTarget, w => { w.Write("Mucha"); w.Write(3f); w.Write(true); w.Write(0f); })), new Vector3(-6, 1, 0));
