@@ -46,6 +46,11 @@ public class AnimationSceneObjectCutscene : Cutscene
 
 	public override void Start()
 	{
+		if (itemObject == null)
+		{
+			IsPlaying = false;
+			return;
+		}
 		base.Start();
 
 		//Get the AnimationSequencer from the object

@@ -42,6 +42,11 @@ public class AnimatorItemCutscene : Cutscene
 
 	public override void Start()
 	{
+		if (item == null)
+		{
+			IsPlaying = false;
+			return;
+		}
 		base.Start();
 
 		//Get the AnimationSequencer from the object

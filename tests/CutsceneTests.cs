@@ -211,6 +211,7 @@ public class CutsceneTests : EngineTest
     /// <summary>A step whose item is missing when it starts ends at once, and the steps after it run.</summary>
     [Theory]
     [InlineData(CutsceneType.AnimationNPC)]
+    [InlineData(CutsceneType.AnimatorItem)]
     public void AStepWhoseItemIsMissingEndsWhenItStarts(CutsceneType type)
     {
         Slimaki(new CutsceneFile().Add(OnEnter(1,
