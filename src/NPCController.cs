@@ -1938,6 +1938,7 @@ public class NPCController : MonoBehaviour
             if (Physics.Raycast(search, globalDir, out hitInfo, step, 1 << GlobalLayers.Wall))
             {
               wallFound = true;
+              Vector3 wallPoint = hitInfo.point;
           
               if (Physics.Raycast(search, Vector3.down, out hitInfo, DetectionHeight, 1 << GlobalLayers.Path))
               {
@@ -1955,7 +1956,7 @@ public class NPCController : MonoBehaviour
 
               if (!foundPoint)
               {
-                search = hitInfo.point;
+                search = wallPoint;
               }
               else if (upDist < float.MaxValue && upDist < downDist)
               {

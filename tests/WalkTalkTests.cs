@@ -150,6 +150,27 @@ public class WalkTalkTests : EngineTest
     }
 
     [Fact]
+    public void AStickPushedAtAWallWithNoFloorUnderTheProbeWalksTheHeroToTheWall()
+    {
+        AdventureNPC hero = null;
+        Slimaki(new CutsceneFile().Add(StoryHero.Enter(Enter)), s => hero = StoryHero.Add(new Vector3(4f, 0f, 0f)));
+        Vector3 ahead = Camera.main.transform.TransformDirection(Vector3.forward);
+        GameObject wall = new GameObject("Wall");
+        wall.layer = GlobalLayers.Wall;
+        wall.transform.position = hero.transform.position + ahead * 0.8f;
+        wall.transform.rotation = Quaternion.LookRotation(ahead);
+        wall.AddComponent<BoxCollider>();
+
+        Assert.True(EngineLoop.RunUntil(() => Platform.InputManagerScript.IsEnabled, 300));
+        Platform.InputManagerScript.SwitchToGamePad();
+        EngineLoop.SetAxis("Vertical_Win", 1f);
+        EngineLoop.Frames(2);
+
+        // The probe meets the wall within its first step, 0.3 ahead; no Path floor is under it.
+        Assert.True(Vector3.Distance(new Vector3(4f, 0f, 0f) + ahead * 0.3f, hero.NPCController.Agent.destination) < 0.01f);
+    }
+
+    [Fact]
     public void AHeroPassingADoorsTriggersInOrderPlaysItsDoorCutsceneOnce()
     {
         // The hero's door cutscene puts the fly in the inventory, each time it runs.
