@@ -927,15 +927,14 @@ public class CursorScript : MonoBehaviour {
         {
             if (cursors[i].texture != null)
             {
-                Color32 pix = cursors[i].texture.GetPixel(0, 0);
-                cursors[i].texture.Resize(cursorSize, cursorSize);
                 Color32[] pixels = new Color32[cursorSize * cursorSize];
 
                 for (int j = 0; j < pixels.Length; ++j)
                 {
-                    pixels[j] = pix;
+                    pixels[j] = cursors[i].texture.GetPixel(j % cursorSize * cursors[i].texture.width / cursorSize, j / cursorSize * cursors[i].texture.height / cursorSize);
                 }
 
+                cursors[i].texture.Resize(cursorSize, cursorSize);
                 cursors[i].texture.SetPixels32(pixels);
                 cursors[i].texture.Apply();
             }

@@ -151,6 +151,26 @@ public class InputTests : EngineTest
         Assert.Same(cursor, CursorScript.Instance);
     }
 
+    [Fact]
+    public void TheSoftwareCursorTexturesAreScaledAndKeepTheirPicture()
+    {
+        Texture2D hand = Resources.Load<Texture2D>("Textures/HardwareCursors/Hand");
+        hand.Resize(2, 1);
+        hand.SetPixels32(new[] { new Color32(255, 0, 0, 255), new Color32(0, 0, 255, 255) });
+        GameObject go = new GameObject("Cursor");
+        go.SetActive(false);
+        go.AddComponent<MeshRenderer>();
+        go.AddComponent<Sprite>();
+        CursorScript cursor = go.AddComponent<CursorScript>();
+        cursor.cam = MakeCamera("CameraUI");
+        cursor.mode = CursorScript.CursorMode.ForceSoftware;
+        go.SetActive(true);
+
+        Assert.True(hand.width > 2);
+        Assert.Equal(new Color(1f, 0f, 0f, 1f), hand.GetPixel(0, 0));
+        Assert.Equal(new Color(0f, 0f, 1f, 1f), hand.GetPixel(hand.width - 1, hand.height - 1));
+    }
+
     [Theory]
     [InlineData("menu", CursorScript.CursorMode.Hidden)]
     [InlineData("poczatek", CursorScript.CursorMode.Sprite)]
