@@ -232,6 +232,11 @@ public class NPCIdleController : MonoBehaviour, IIdleBehaviour
 				yield break;
 			}
 		}
+		// A scheme without idle animations keeps to its base idle.
+		if (curIdle.idleAnimations.Length == 0)
+		{
+			yield break;
+		}
 		// Each pass picks the next weighted idle and plays it for its configured Length, or for
 		// the clip length when that is 0 or less. It then fades the idle out and may pause on the
 		// base idle.
@@ -283,7 +288,7 @@ public class NPCIdleController : MonoBehaviour, IIdleBehaviour
 		// loop stops itself after the animation.
 		if (idleState == NPCIdleState.Idle || idleState == NPCIdleState.TransitionToNoIdle)
 		{
-			if (CurrentIdleSettings != null && CurrentIdleSettings.CurrentIdle.needFinish)
+			if (CurrentIdleSettings != null && CurrentIdleSettings.CurrentIdle != null && CurrentIdleSettings.CurrentIdle.needFinish)
 			{
 				if (DebugNPCIdleController)
 				{

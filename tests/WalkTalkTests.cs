@@ -248,6 +248,30 @@ public class WalkTalkTests : EngineTest
     }
 
     [Fact]
+    public void SwitchingToAnIdleSchemeWithNoIdleAnimationsKeepsTheBaseIdle()
+    {
+        AdventureNPC npc = null;
+        Animation animation = null;
+        Slimaki(new CutsceneFile(), s =>
+        {
+            npc = StoryHero.Add(Vector3.zero);
+            animation = StoryScene.Add<Animation>(npc.gameObject);
+            Clip(animation, "stand", 2f);
+            Clip(animation, "scratch", 0.5f);
+            NPCIdleController idle = StoryScene.Add<NPCIdleController>(npc.gameObject);
+            NPCIdleAnimation scratch = new NPCIdleAnimation { animationName = "scratch", weight = 1f, minLength = 0.5f, maxLength = 0.5f, wrapMode = WrapMode.Once };
+            idle._idleSettings = new[] { new NPCIdleSettings { name = "calm", baseIdle = "stand", idleAnimations = new[] { scratch } },
+                new NPCIdleSettings { name = "still", baseIdle = "stand", idleAnimations = new NPCIdleAnimation[0] } };
+        });
+        Assert.True(EngineLoop.RunUntil(() => animation.IsPlaying("scratch"), 120));
+
+        StoryScene.Run(() => npc.StartIdle("still"), 60);
+
+        Assert.False(animation.IsPlaying("scratch"));
+        Assert.True(animation.IsPlaying("stand"));
+    }
+
+    [Fact]
     public void ALookAtStepTurnsTheNPCsHeadToTheItem()
     {
         Steps lookAt = CutsceneFile.Step(CutsceneType.LookAtItem, CutsceneFile.NoId, CutsceneFlags.Default, w =>
