@@ -76,7 +76,7 @@ public class AnimationItemCutscene : Cutscene
 
 		// With Wait false the sequence keeps running, but the step ends on the next Update and no
 		// finished handler is attached.
-		IsPlaying = Wait;
+		IsPlaying = Wait && clips.Count > 0;
 	}
 
 	void OnAnimationFinished()

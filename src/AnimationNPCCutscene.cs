@@ -1,7 +1,8 @@
 /*
  * Plays a clip sequence on a character's master object and always waits for it. Start subscribes
- * to the sequencer's finished event and keeps IsPlaying true until that event fires. The
- * constructor reads the item id, clip count, clips and play mode from the binary data.
+ * to the sequencer's finished event and keeps IsPlaying true until that event fires, or ends at
+ * once when there are no clips. The constructor reads the item id, clip count, clips and play
+ * mode from the binary data.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -58,7 +59,7 @@ public class AnimationNPCCutscene : Cutscene
 		animationSequencer.PlaySequence(clips, playMode, item.gameObject);
 		animationSequencer.sequenceFinished += OnAnimationFinished;
 
-		IsPlaying = true;
+		IsPlaying = clips.Count > 0;
 	}
 	void OnAnimationFinished()
 	{

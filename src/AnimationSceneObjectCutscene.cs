@@ -2,7 +2,7 @@
  * Plays a clip sequence on a scene object found by name with GameObject.Find, adding an
  * AnimationSequencer to it when it has none. The wait flag is read right after the name. When Wait
  * is set, Start subscribes to the finished event and the step stays playing until it fires;
- * otherwise the step ends on the next update.
+ * otherwise, or with no clips, the step ends on the next update.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -69,7 +69,7 @@ public class AnimationSceneObjectCutscene : Cutscene
 
 		animationSequencer.PlaySequence(clips, playMode, itemObject);
 
-		IsPlaying = Wait;
+		IsPlaying = Wait && clips.Count > 0;
 	}
 
 	void OnAnimationFinished()

@@ -1,7 +1,7 @@
 /*
  * Follows the same flow as the item animation step but has no wait flag. Start plays the clip
  * sequence on the item's master object and stays playing until the sequencer's finished event
- * fires.
+ * fires, or ends at once when there are no clips.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -63,7 +63,7 @@ public class AnimatorItemCutscene : Cutscene
 		animationSequencer.sequenceFinished += OnAnimationFinished;
 
 
-		IsPlaying = true;
+		IsPlaying = clips.Count > 0;
 	}
 
 	void OnAnimationFinished()

@@ -222,6 +222,16 @@ public class CutsceneTests : EngineTest
     }
 
     [Fact]
+    public void AWaitingAnimationStepWithNoClipsEnds()
+    {
+        Slimaki(new CutsceneFile().Add(OnEnter(1,
+            Step(CutsceneType.AnimationSceneObject, NoId, CutsceneFlags.Blocker, w => { w.Write("Lamp"); w.Write(true); w.Write(0); w.Write((int)SequencePlayMode.Play); }),
+            Evaluate(A, 10))), s => StoryScene.Make("Lamp"));
+
+        Assert.Equal(1, Manager.GetVariable(A));
+    }
+
+    [Fact]
     public void AnAnimatorItemStepPlaysItsClipsOnTheItemAndWaitsForThem()
     {
         Animation animation = null;
