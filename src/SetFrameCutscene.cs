@@ -21,6 +21,9 @@ public class SetFrameCutscene : Cutscene
 	public override void Start() {
 		IsPlaying = false;
 
+		if (sprite == null && item != null) {
+			sprite = item.GetComponent<Sprite>();
+		}
 		if (frameIdx < 0 && sprite != null) {
 			frameIdx = sprite.FindFrame(frameName);
 		}

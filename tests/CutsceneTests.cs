@@ -232,6 +232,21 @@ public class CutsceneTests : EngineTest
     }
 
     [Fact]
+    public void ASetFrameStepShowsThatFrameOnTheItemsSprite()
+    {
+        Sprite sprite = null;
+        Slimaki(new CutsceneFile().Add(OnEnter(1,
+            Step(CutsceneType.SetFrame, NoId, CutsceneFlags.Default, w => { w.Write("Open"); w.Write((byte)ObjectFindType.Item); w.Write(403); }))), s =>
+        {
+            sprite = StoryScene.Add<Sprite>(StoryScene.Item<AdventureItem>(403, "Skrzynia").gameObject);
+            sprite.spriteAsset = ScriptableObject.CreateInstance<SpriteAsset>();
+            sprite.spriteAsset.spriteNames = new[] { "Shut", "Open" };
+        });
+
+        Assert.Equal(1, sprite.frameIdx);
+    }
+
+    [Fact]
     public void AnAnimatorItemStepPlaysItsClipsOnTheItemAndWaitsForThem()
     {
         Animation animation = null;
