@@ -743,14 +743,15 @@ public class CursorScript : MonoBehaviour {
     public void LockCursor(AdventureItemHintIcon hint)
     {
 
-        // Pushes the pending icon, remembers it for restoring, and makes hint the pending icon. It
-        // takes effect at the next LateUpdate.
+        // Pushes the pending icon, remembers it for restoring when it is the first lock, and makes
+        // hint the pending icon. It takes effect at the next LateUpdate.
         if (DebuggerLog.Cursors)
             Debug.Log("LOCK " + hint);
 
         //save the current cursor to a stack
         lockedCursors.Push(_next);
-        lockSaveCursor = _next;
+        if (lockedCursors.Count == 1)
+            lockSaveCursor = _next;
 
         //cursor lock, save the last one, set current to new 
         _next = hint;

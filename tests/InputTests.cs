@@ -171,6 +171,23 @@ public class InputTests : EngineTest
         Assert.Equal(new Color(0f, 0f, 1f, 1f), hand.GetPixel(hand.width - 1, hand.height - 1));
     }
 
+    [Fact]
+    public void TwoNestedCursorLocksGiveBackTheIconShownBeforeTheFirst()
+    {
+        CursorScript cursor = MakeCursor(MakeCamera("CameraUI"));
+        cursor.mode = CursorScript.CursorMode.Hardware;
+        CursorScript.Current = AdventureItemHintIcon.Hand;
+        EngineLoop.Frame();
+
+        cursor.LockCursor(AdventureItemHintIcon.Grab);
+        cursor.LockCursor(AdventureItemHintIcon.Busy);
+        cursor.UnlockCursor();
+        cursor.UnlockCursor();
+        EngineLoop.Frame();
+
+        Assert.Equal("Hand", UnityEngine.Cursor.texture.name);
+    }
+
     [Theory]
     [InlineData("menu", CursorScript.CursorMode.Hidden)]
     [InlineData("poczatek", CursorScript.CursorMode.Sprite)]
