@@ -311,6 +311,8 @@ public class NPCController : MonoBehaviour
     agent.updateRotation = false;
     agent.updatePosition = false;
     agent.areaMask = 1; //clear any other walkable areas that may be set in editor, AdventureNPC will set everything
+    // The first Update runs before any LateUpdate has cached the upright rotation.
+    rotationCache = transform.rotation;
 
     // Parameter names are hashed once, so UpdateAnimation can set them by id every frame.
     speedId = Animator.StringToHash("Speed");

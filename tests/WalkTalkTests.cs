@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 using Steps = System.Action<GameBinaryWriter>;
@@ -71,6 +72,31 @@ public class WalkTalkTests : EngineTest
         Assert.True(EngineLoop.RunUntil(() => hero.NPCController.state == NPCController.State.Idle, 300));
         Assert.True(Vector3.Distance(Vector3.zero, hero.transform.position) < 0.1f);
         Assert.True(Time.time > 4f / StoryHero.WalkSpeed);
+    }
+
+    [Fact]
+    public void AnNPCPlacedTurnedKeepsItsFacingThroughItsFirstFrameWithoutError()
+    {
+        AdventureNPC npc = null;
+        StringWriter log = new StringWriter();
+        TextWriter console = Console.Out;
+        Console.SetOut(log);
+        try
+        {
+            Slimaki(new CutsceneFile(), s =>
+            {
+                npc = StoryHero.Add(Vector3.zero);
+                npc.transform.rotation = Quaternion.Euler(0f, 90f, 0f);
+            });
+        }
+        finally
+        {
+            Console.SetOut(console);
+            console.Write(log.ToString());
+        }
+
+        Assert.DoesNotContain("is not valid", log.ToString());
+        Assert.True(Vector3.Angle(Vector3.right, npc.transform.forward) < 1f);
     }
 
     [Theory]
