@@ -20,6 +20,11 @@ public class AttachCutscene : Cutscene
 
 	public override void Start()
 	{
+		if (sourceItem == null || targetItem == null)
+		{
+			IsPlaying = false;
+			return;
+		}
 		sourceItem.Attach(targetItem.GetSocketByName(socketName));
 		IsPlaying = false;
 	}

@@ -25,6 +25,11 @@ public class WalkLayerCutscene : Cutscene
 
 	public override void Start()
 	{		
+		if (sourceItem == null)
+		{
+			IsPlaying = false;
+			return;
+		}
 		// NavMesh.GetAreaFromName returns -1 for an unknown name.
 		int layerID = NavMesh.GetAreaFromName(layerName);
 		

@@ -212,10 +212,18 @@ public class CutsceneTests : EngineTest
     [Theory]
     [InlineData(CutsceneType.AnimationNPC)]
     [InlineData(CutsceneType.AnimatorItem)]
+    [InlineData(CutsceneType.Attach)]
+    [InlineData(CutsceneType.WalkLayer)]
     public void AStepWhoseItemIsMissingEndsWhenItStarts(CutsceneType type)
     {
         Slimaki(new CutsceneFile().Add(OnEnter(1,
-            Step(type, NoId, CutsceneFlags.Blocker, w => { w.Write(403); w.Write(1); Clip(w, "Nope"); w.Write((int)SequencePlayMode.Play); }),
+            Step(type, NoId, CutsceneFlags.Blocker, w =>
+            {
+                w.Write(403);
+                if (type == CutsceneType.Attach) { w.Write(403); w.Write("Hand"); }
+                else if (type == CutsceneType.WalkLayer) { w.Write("Walkable"); w.Write(true); }
+                else { w.Write(1); Clip(w, "Nope"); w.Write((int)SequencePlayMode.Play); }
+            }),
             Evaluate(A, 10))));
 
         Assert.Equal(1, Manager.GetVariable(A));
