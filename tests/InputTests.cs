@@ -35,14 +35,16 @@ public class InputTests : EngineTest
     }
 
     /// <summary>The pointer, as the game UI holds it: a sprite on a renderer, drawn by cam.</summary>
-    internal static CursorScript MakeCursor(Camera cam)
+    internal static CursorScript MakeCursor(Camera cam, bool withSprite = true, CursorScript.CursorMode? mode = null)
     {
         GameObject go = new GameObject("Cursor");
         go.SetActive(false);
         go.AddComponent<MeshRenderer>();
-        go.AddComponent<Sprite>();
+        if (withSprite)
+            go.AddComponent<Sprite>();
         CursorScript cursor = go.AddComponent<CursorScript>();
         cursor.cam = cam;
+        cursor.mode = mode ?? cursor.mode;
         go.SetActive(true);
         return cursor;
     }
@@ -140,12 +142,7 @@ public class InputTests : EngineTest
     [Fact]
     public void APointerWithoutASpriteFallsBackToTheHardwareCursor()
     {
-        GameObject go = new GameObject("Cursor");
-        go.SetActive(false);
-        go.AddComponent<MeshRenderer>();
-        CursorScript cursor = go.AddComponent<CursorScript>();
-        cursor.cam = MakeCamera("CameraUI");
-        go.SetActive(true);
+        CursorScript cursor = MakeCursor(MakeCamera("CameraUI"), withSprite: false);
 
         Assert.Equal(CursorScript.CursorMode.Hardware, cursor.mode);
         Assert.Same(cursor, CursorScript.Instance);
@@ -157,14 +154,7 @@ public class InputTests : EngineTest
         Texture2D hand = Resources.Load<Texture2D>("Textures/HardwareCursors/Hand");
         hand.Resize(2, 1);
         hand.SetPixels32(new[] { new Color32(255, 0, 0, 255), new Color32(0, 0, 255, 255) });
-        GameObject go = new GameObject("Cursor");
-        go.SetActive(false);
-        go.AddComponent<MeshRenderer>();
-        go.AddComponent<Sprite>();
-        CursorScript cursor = go.AddComponent<CursorScript>();
-        cursor.cam = MakeCamera("CameraUI");
-        cursor.mode = CursorScript.CursorMode.ForceSoftware;
-        go.SetActive(true);
+        MakeCursor(MakeCamera("CameraUI"), mode: CursorScript.CursorMode.ForceSoftware);
 
         Assert.True(hand.width > 2);
         Assert.Equal(new Color(1f, 0f, 0f, 1f), hand.GetPixel(0, 0));
